@@ -438,24 +438,24 @@ namespace Obnevio.AuditAnalytics.I18n
                 WriteEvent(339, at_search_id, stack_track, attributes);
             }
         }
-    }
     #region EventSourceKeywords
     /// <summary>
     /// Keywords can be used for filtering specific event types and also to group related events together.
     /// </summary>
-    public static class Keywords
+    public static partial class Keywords
     {
         /// <summary>
         /// Events that are of interest to Admins.
         /// </summary>
-        public const EventKeywords AdminCategory = (EventKeywords)1L;
+        public const EventKeywords AdminCategory = (EventKeywords)0x8000L;
 
         /// <summary>
         /// Events for operational channels; the Verbose events use this keyword. Keyword values are
-        /// bit flags, so a new keyword needs the next unused power of two, such as 4L, to keep
+        /// bit flags, so a new keyword needs the next unused power of two, such as 0x20000L, to keep
         /// filtering separate.
         /// </summary>
-        public const EventKeywords OpsCategory = (EventKeywords)2L;
+        public const EventKeywords OpsCategory = (EventKeywords)0x10000L;
     }
     #endregion
+    }
 }

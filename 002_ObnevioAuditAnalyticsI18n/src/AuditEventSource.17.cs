@@ -17,14 +17,25 @@ namespace Obnevio.AuditAnalytics.I18n
         /// <summary>
         /// EventSource finds keywords by this exact nested class name. Each value is its own bit,
         /// so a listener can combine them in a mask. A new keyword needs the next unused power of
-        /// two, which here is 16.
+        /// two, which here is 0x20000.
         /// </summary>
-        public static class Keywords
+        public static partial class Keywords
         {
             public const System.Diagnostics.Tracing.EventKeywords AdminChannel = ((System.Diagnostics.Tracing.EventKeywords)(1L));
             public const System.Diagnostics.Tracing.EventKeywords OperationalChannel = ((System.Diagnostics.Tracing.EventKeywords)(2L));
             public const System.Diagnostics.Tracing.EventKeywords DebugChannel = ((System.Diagnostics.Tracing.EventKeywords)(4L));
             public const System.Diagnostics.Tracing.EventKeywords PerformanceTracing = ((System.Diagnostics.Tracing.EventKeywords)(8L));
+            public const System.Diagnostics.Tracing.EventKeywords General = ((System.Diagnostics.Tracing.EventKeywords)(16L));
+            public const System.Diagnostics.Tracing.EventKeywords Debug = ((System.Diagnostics.Tracing.EventKeywords)(32L));
+            public const System.Diagnostics.Tracing.EventKeywords Setting = ((System.Diagnostics.Tracing.EventKeywords)(64L));
+            public const System.Diagnostics.Tracing.EventKeywords Diagnostic = ((System.Diagnostics.Tracing.EventKeywords)(128L));
+            public const System.Diagnostics.Tracing.EventKeywords Info = ((System.Diagnostics.Tracing.EventKeywords)(256L));
+            public const System.Diagnostics.Tracing.EventKeywords Performance = ((System.Diagnostics.Tracing.EventKeywords)(512L));
+            public const System.Diagnostics.Tracing.EventKeywords Operation = ((System.Diagnostics.Tracing.EventKeywords)(1024L));
+            public const System.Diagnostics.Tracing.EventKeywords App = ((System.Diagnostics.Tracing.EventKeywords)(2048L));
+            public const System.Diagnostics.Tracing.EventKeywords Configurations = ((System.Diagnostics.Tracing.EventKeywords)(4096L));
+            public const System.Diagnostics.Tracing.EventKeywords Users = ((System.Diagnostics.Tracing.EventKeywords)(8192L));
+            public const System.Diagnostics.Tracing.EventKeywords ServerErrors = ((System.Diagnostics.Tracing.EventKeywords)(16384L));
         }
         
         /// <summary>
@@ -330,7 +341,7 @@ namespace Obnevio.AuditAnalytics.I18n
         /// and data_sources and sends empty strings for column_count, stack_track and attributes.
         /// Extra trailing elements are ignored.
         /// </summary>
-        private static string SafeGetMessage(string[] parameters, int index) 
+        private string SafeGetMessage(string[] parameters, int index) 
         {
             return parameters == null || index < 0 || parameters.Length <= index || parameters[index] == null ? string.Empty : parameters[index];
         }

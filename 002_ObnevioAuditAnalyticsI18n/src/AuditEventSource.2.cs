@@ -3,9 +3,6 @@ using System.Runtime.Serialization;
 using System.Diagnostics.Tracing;
 namespace Obnevio.AuditAnalytics.I18n
 {
-    [EventSource(Name = "Obnevio-AuditTrail-Service", LocalizationResources = "Obnevio.AuditAnalytics.I18n.Properties.LogResource")]
-    [DataContract]
-    [Serializable()]
     public sealed partial class AuditEventSource : EventSource
     {
         /// <summary>

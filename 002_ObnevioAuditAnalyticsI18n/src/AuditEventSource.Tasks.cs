@@ -515,11 +515,73 @@ namespace Obnevio.AuditAnalytics.I18n {
             public const EventTask Task494 = (EventTask)494;
             public const EventTask Task495 = (EventTask)495;
             /// <summary>
-            /// This is the highest value in the set. An event that names a task outside this class
+            /// An event that names a task outside this class
             /// cannot be matched to a declared name in the manifest, so every task an event uses
             /// must be declared here first.
             /// </summary>
             public const EventTask Task496 = (EventTask)496;
+            public const EventTask Task497 = (EventTask)497;
+            public const EventTask Task498 = (EventTask)498;
+            public const EventTask Task499 = (EventTask)499;
+            public const EventTask Task500 = (EventTask)500;
+            /// <summary>
+            /// Tasks the events name after themselves; each equals its event's ID.
+            /// </summary>
+            public const EventTask STR_INFO_GENERAL_IS_STOPPED = (EventTask)87;
+            public const EventTask STR_DEBUG_REPORTING_RECORD_FAILED_LFFTS_QUERY = (EventTask)88;
+            public const EventTask STR_DEBUG_PERFORMANCE_SEARCH_LFFTS = (EventTask)89;
+            public const EventTask STR_INFO_REPORTING_ABANDON_LOCAL_DATA = (EventTask)90;
+            public const EventTask STR_INFO_REPORTING_DELETE_EXPIRED_FILE = (EventTask)91;
+            public const EventTask STR_INFO_REPORTING_DELETE_ORPHANED_FILE = (EventTask)92;
+            public const EventTask STR_INFO_REPORTING_GET_LOCAL_DATA = (EventTask)93;
+            public const EventTask STR_INFO_REPORTING_SET_FILE_CONTENTS = (EventTask)94;
+            public const EventTask STR_INFO_REPORTING_SKIP_FOLDER = (EventTask)95;
+            public const EventTask STR_DEBUG_SCHEDULER_STARTED = (EventTask)96;
+            public const EventTask STR_WARN_SCHEDULER_SKIPPING = (EventTask)97;
+            public const EventTask STR_ERROR_THREADING_LOCK_REPOSITORY = (EventTask)98;
+            public const EventTask STR_DEBUG_THREADING_LOCKED_BY_OTHERS = (EventTask)99;
+            public const EventTask STR_ERROR_CONFIGURATION_TOKEN_NOT_SET = (EventTask)100;
+            public const EventTask STR_WARN_REPOSITORY_FAILED_RETRIEVE = (EventTask)101;
+            public const EventTask STR_ERROR_THREADING_CLEAN_UP = (EventTask)102;
+            public const EventTask STR_WARN_THREADING_UNLOCK = (EventTask)103;
+            public const EventTask STR_WARN_EXCEPTION_PARSING_TAIL = (EventTask)104;
+            public const EventTask STR_INFO_DATASOURCE_INITIALIZE = (EventTask)105;
+            public const EventTask STR_INFO_DATASOURCE_REMOVE = (EventTask)106;
+            public const EventTask STR_ERROR_ENCRYPTION_DECRYPT = (EventTask)107;
+            public const EventTask STR_WARN_SESSION_CLOSE = (EventTask)108;
+            public const EventTask STR_WARN_INDEXING_SEND_REQUEST = (EventTask)109;
+            public const EventTask STR_WARN_CONSUL_CREATE_SESSION = (EventTask)110;
+            public const EventTask STR_ERROR_CONFIGURATION_LOAD = (EventTask)111;
+            public const EventTask STR_WARN_EXCEPTION_PARSING_INVALID_CONTENT = (EventTask)112;
+            public const EventTask STR_WARN_CATALOG_ALREADY_EXIST = (EventTask)113;
+            public const EventTask STR_DEBUG_PERFORMANCE_INDEXING = (EventTask)114;
+            public const EventTask STR_WARN_SCHEMA_MIGRATION_CUSTOMER_DELETED = (EventTask)452;
+            public const EventTask STR_DEBUG_CATALOG_NOT_INITIALIZED = (EventTask)453;
+            public const EventTask STR_WARN_MIGRATE_REPORT_FAIL = (EventTask)454;
+            public const EventTask STR_WARN_MIGRATE_REPORT_PARTLY_FAIL = (EventTask)455;
+            public const EventTask STR_ERROR_SCHEMA_MIGRATION_EVENT_COUNT = (EventTask)456;
+            public const EventTask STR_INFO_SCHEMA_MIGRATION_EVENT_COUNT = (EventTask)457;
+            public const EventTask STR_INFO_SCHEMA_MIGRATION_EVENT_COUNT_INDEXED = (EventTask)458;
+            public const EventTask STR_ERROR_SCHEMA_MIGRATION_EVENTS_IN_RANGE = (EventTask)459;
+            public const EventTask STR_INFO_SCHEMA_MIGRATION_EVENTS_IN_RANGE = (EventTask)460;
+            public const EventTask STR_ERROR_DOWNLOAD_S3_FAILED = (EventTask)461;
+            public const EventTask STR_INFO_CATALOG_OLDEST_ARCHIVE = (EventTask)462;
+            public const EventTask STR_INFO_SCHEMA_MIGRATION_VALIDATION_ADDITIONAL = (EventTask)463;
+            public const EventTask STR_WARN_FAILED_DELETE_LOG_FILE = (EventTask)464;
+            public const EventTask STR_DEBUG_VALIDATION_EXPORT_TYPE_MULTIPLE_SOURCES = (EventTask)465;
+            public const EventTask STR_DEBUG_VALIDATION_EXPORT_COLUMNS_COUNT = (EventTask)466;
+            public const EventTask STR_ERROR_CATALOG_SXS_FAILED_START = (EventTask)467;
+            public const EventTask STR_ERROR_CATALOG_SXS_FAILED_SWITCH = (EventTask)468;
+            public const EventTask STR_ERROR_CATALOG_SXS_STATUS_CORRUPTED = (EventTask)469;
+            public const EventTask STR_WARN_CATALOG_SXS_FAILED_DELETE = (EventTask)470;
+            public const EventTask STR_INFO_REQUEST_REINDEX = (EventTask)471;
+            public const EventTask STR_WARN_VALIDATION_SOURCE_ID_FORMAT = (EventTask)472;
+            public const EventTask STR_INFO_REPORT_MOVING = (EventTask)473;
+            public const EventTask STR_ERROR_CONFIGURATION_CHART = (EventTask)474;
+            public const EventTask STR_WARN_MIGRATION_FAILED_TO_CLEANUP_PREVIEW_ASSETS = (EventTask)475;
+            public const EventTask STR_WARN_MIGRATION_FAILED_TO_DELETE_OLD_CATALOG = (EventTask)476;
+            public const EventTask STR_ERROR_LFFTS_VERSION = (EventTask)477;
+            public const EventTask STR_DEBUG_MIGRATE_REPORT_FAIL = (EventTask)478;
         }
     }
 }

@@ -1,4 +1,5 @@
 using Obnevio.AuditAnalytics.Utility.PerfCounter;
+using Obnevio.AuditAnalytics.Utility.Interfaces;
 using System;
 using System.Runtime.Caching;
 using System.Threading.Tasks;

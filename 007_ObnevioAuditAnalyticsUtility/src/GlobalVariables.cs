@@ -33,6 +33,7 @@ namespace Obnevio.AuditAnalytics.Utility
         public bool? InitLfdsAsWebApp { get; set; }
         public bool EffectiveInitLfdsAsWebApp { get; private set; }
 
+#if NETFRAMEWORK
         /// <summary>
         /// Falls back to the AppDomain's own config file when AppConfigFilePath is null or empty,
         /// and always loads it read-only.
@@ -50,6 +51,7 @@ namespace Obnevio.AuditAnalytics.Utility
             this.EffectiveAppConfigPath = this.AppConfigPath;
             ConfigurationManager.Default.Load(this.EffectiveAppConfigPath, this.EffectiveAppConfigFilePath, readOnly: true);
         }
+#endif
 
         /// <summary>
         /// Only an admin gets a writable global config; everyone else loads it read-only.

@@ -42,14 +42,14 @@ namespace Obnevio.AuditAnalytics.Utility
         }
 
         /// <summary>
-        /// Only a writable instance takes the file lock, retrying until it gets it; read-only
+        /// Only a writable instance takes the file lock, retrying up to three times; read-only
         /// instances never lock.
         /// </summary>
         public void Init()
         {
             if (!this.ReadOnly)
             {
-                FileLocker.RetryThenLock();
+                FileLocker.RetryThenLock(3);
             }
         }
 

@@ -359,6 +359,10 @@ namespace Obnevio.AuditAnalytics.I18n.Properties
         /// Gets the key for the Pub component.
         /// </summary>
         public static string Pub => "Pub";
+        /// <summary>
+        /// Gets the key for the Illegal component.
+        /// </summary>
+        public static string Illegal => "Illegal";
         #endregion
     }
 }

@@ -9,7 +9,7 @@ namespace Obnevio.AuditAnalytics.I18n.Properties
         /// <summary>
         /// Maps a numbered audit event to its message resource on this partial class, and throws
         /// for any number that has no mapping instead of returning a failure value. Valid numbers
-        /// are exactly 1 through 496 with no gaps, so 0, negative numbers and anything from 497 up
+        /// are exactly 1 through 500 with no gaps, so 0, negative numbers and anything from 501 up
         /// are rejected.
         /// </summary>
         public static AuditResource TryGetResource(int eventId)
@@ -1018,13 +1018,21 @@ namespace Obnevio.AuditAnalytics.I18n.Properties
                     return WarnAuditNotReadyForCurrentCustomer;
                 case 495:
                     return WarnMalformedCustomData;
-                // New events go here as case 497, then 498 and so on. This keeps the range
-                // contiguous and leaves every existing number unchanged. The compiler rejects a
-                // repeated case label, so a number cannot be mapped twice.
                 case 496:
                     return DebugCatalogIndexingDiskFull;
-                // Any number outside 1 through 496 ends here. The exception message is the
-                // number's decimal text, for example "500" for eventId 500, and the parameter name
+                case 497:
+                    return DebugCatalogCreateSearchResult;
+                case 498:
+                    return DebugCatalogReturnHighlevelSearchResult;
+                case 499:
+                    return DebugFailedCreateSearchResult;
+                // New events go here as case 501, then 502 and so on. This keeps the range
+                // contiguous and leaves every existing number unchanged. The compiler rejects a
+                // repeated case label, so a number cannot be mapped twice.
+                case 500:
+                    return WarnIllegalCatalogOperation;
+                // Any number outside 1 through 500 ends here. The exception message is the
+                // number's decimal text, for example "501" for eventId 501, and the parameter name
                 // is "eventId", so the unknown number can be seen in the error.
                 default:
                     throw new ArgumentException(eventId.ToString(), nameof(eventId));

@@ -287,7 +287,7 @@ namespace Obnevio.AuditAnalytics.Utility.Helper
         container.AddRange(sources, source =>
         {
           action(source);
-        }, attachContext: true);
+        }, supportContext: true);
 
         container.Start();
 

@@ -8,7 +8,6 @@ namespace Obnevio.AuditAnalytics.Utility.Helper
 
   using NLog;
   using NLog.Common;
-  using Obnevio.AuditAnalytics.Interface;
 
   /// <summary>
   /// Helps with logging for Audit Analytics
@@ -51,7 +50,7 @@ namespace Obnevio.AuditAnalytics.Utility.Helper
             return LogLevel.Fatal;
           case AuditResource.AuditLoggingLevel.Error:
             return LogLevel.Error;
-          case AuditResource.AuditLoggingLevel.Warn:
+          case AuditResource.AuditLoggingLevel.Warning:
             return LogLevel.Warn;
           case AuditResource.AuditLoggingLevel.Info:
             return LogLevel.Info;
@@ -93,7 +92,7 @@ namespace Obnevio.AuditAnalytics.Utility.Helper
           try
           {
             // If writing to ETW succeeds, the return skips the local fallback below.
-            AuditResourceHelper.CreateReportResourceFromException(ResourceWrapper.ErrorGeneralException, e, isErrorOrAbove: true).WriteToEtw();
+            AuditResourceHelper.CreateReportResourceFromException(ResourceWrapper.ErrorGeneralException, e, true).WriteToEtw();
             return;
           }
           catch { }
@@ -183,7 +182,7 @@ namespace Obnevio.AuditAnalytics.Utility.Helper
       {
         // Exceptions that ShouldReportException rejects are not logged. The exception is always
         // returned so it can be used in a throw statement.
-        var errorMessage = AuditResourceHelper.CreateReportResourceFromException(ResourceWrapper.ErrorGeneralException, exception);
+        var errorMessage = AuditResourceHelper.CreateReportResourceFromException(ResourceWrapper.ErrorGeneralException, exception, false);
 
         if (errorMessage.ShouldReportException())
         {
@@ -204,7 +203,7 @@ namespace Obnevio.AuditAnalytics.Utility.Helper
     {
       try
       {
-        var errorMessage = AuditResourceHelper.CreateReportResourceFromException(ResourceWrapper.DebugGeneralException, exception);
+        var errorMessage = AuditResourceHelper.CreateReportResourceFromException(ResourceWrapper.DebugGeneralException, exception, false);
 
         if (errorMessage.ShouldReportException())
         {
@@ -237,7 +236,7 @@ namespace Obnevio.AuditAnalytics.Utility.Helper
     {
       try
       {
-        var errorMessage = AuditResourceHelper.CreateReportResourceFromException(ResourceWrapper.WarnGeneralException, exception);
+        var errorMessage = AuditResourceHelper.CreateReportResourceFromException(ResourceWrapper.WarnGeneralException, exception, false);
 
         if (errorMessage.ShouldReportException())
         {
@@ -324,7 +323,7 @@ namespace Obnevio.AuditAnalytics.Utility.Helper
       {
         case AuditResource.AuditLoggingLevel.Error:
           return ResourceWrapper.ErrorGeneralMessage;
-        case AuditResource.AuditLoggingLevel.Warn:
+        case AuditResource.AuditLoggingLevel.Warning:
           return ResourceWrapper.WarnGeneralMessage;
         case AuditResource.AuditLoggingLevel.Info:
           return ResourceWrapper.InfoGeneralMessage;

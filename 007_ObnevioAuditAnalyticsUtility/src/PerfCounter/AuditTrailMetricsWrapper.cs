@@ -4,6 +4,7 @@ using App.Metrics.Formatters.Prometheus;
 using App.Metrics.Gauge;
 using App.Metrics.Histogram;
 using App.Metrics.Meter;
+using Obnevio.AuditAnalytics.Utility.Interfaces;
 using Obnevio.AuditAnalytics.Utility.Models;
 
 namespace Obnevio.AuditAnalytics.Utility.PerfCounter
