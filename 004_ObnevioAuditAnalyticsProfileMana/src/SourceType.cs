@@ -28,5 +28,29 @@ namespace Obnevio.AuditAnalytics.ProfileManager.Models
         /// </summary>
         [EnumMember]
         Mixed = 4,
+
+        [EnumMember]
+        Files = 5,
+
+        [EnumMember]
+        File = 6,
+
+        [EnumMember]
+        NotConfigured = 7,
+
+        [EnumMember]
+        RDBMSOnly = 8,
+
+        [EnumMember]
+        RDBMSandS3 = 9,
+
+        [EnumMember]
+        DSAudit = 10,
+
+        [EnumMember]
+        DatasourceOnly = 11,
+
+        [EnumMember]
+        SelbetoSelfHosted = 12,
     };
 }

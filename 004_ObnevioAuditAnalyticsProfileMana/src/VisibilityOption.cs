@@ -9,7 +9,8 @@ namespace Obnevio.AuditAnalytics.ProfileManager.Models
     /// </summary>
     [Newtonsoft.Json.JsonConverter(typeof(StringEnumConverter))]
     [System.Serializable]
-    public enum VisibilityOption : byte
+    [System.Flags]
+    public enum VisibilityOption : int
     {
         /// <summary>
         /// StringEnumConverter writes the EnumMember value, such as "hidden", and not the member
@@ -26,6 +27,17 @@ namespace Obnevio.AuditAnalytics.ProfileManager.Models
         /// settings that use the old text.
         /// </summary>
         [EnumMember(Value = "optional")]
-        Optional
+        Optional,
+
+        /// <summary>
+        /// Index and Search are single bits, so AuditSchema can combine them.
+        /// </summary>
+        Index = 4,
+        Search = 8,
+        HIDDEN = 16,
+        HIDE_IN_UI = 32,
+        AutoSelect = 64,
+        Advanced = 128,
+        Basic = 256
     }
 }
