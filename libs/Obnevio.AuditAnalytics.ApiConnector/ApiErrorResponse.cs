@@ -1,0 +1,10 @@
+namespace Obnevio.AuditAnalytics.ApiConnector
+{
+    /// <summary>
+    /// Body of a refused API request.
+    /// </summary>
+    public class ApiErrorResponse
+    {
+        public string Title { get; set; }
+    }
+}
