@@ -5,7 +5,6 @@ using Obnevio.FTSClient;
 using Obnevio.AuditAnalytics.AuditUtils;
 using System;
 using System.Linq;
-using Moment = Obnevio.AuditAnalytics.AuditUtils.Moment;
 
 namespace Obnevio.AuditAnalytics.ReportService
 {

@@ -64,7 +64,7 @@ namespace Obnevio.AuditAnalytics.ReportService.Services
                 if (idx < 0) idx = finalExportFile.Length;
                 finalExportFile = finalExportFile.Substring(0, idx) + "_" + DateTime.Now.ToString("yyyyMMddHHmmss") + exportFile.Substring(idx);
             }
-            var logAttrs = HttpExtensions.GetLogAttributes().Append("operation_id", param.OperationId);
+            var logAttrs = LogHelper.BuildAttributes("operation_id", param.OperationId);
             // A file that cannot be opened throws here, outside the try. The status then stays at
             // its initial state.
             using var output = File.OpenWrite(finalExportFile);

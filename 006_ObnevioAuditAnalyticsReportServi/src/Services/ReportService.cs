@@ -76,9 +76,10 @@ namespace Obnevio.AuditAnalytics.ReportService.Services
             ExtraLogAttributesAccessor.AddThreadLogAttributes(customerId: param.CustomerId, dataSource: param.SelAuditRepository, generalOperationId: param.OperationId);
 
             var lfInfo = await GetProfile(param).ConfigureAwait(false);
-            var searchId = LogHelper.Encrypt(param.CustomerId + param.SelAuditRepository);
-            var schema = lfInfo.Schema;
-            var query = (param.BigQuery ?? this.QueryBuilder.BuildQuery(param, schema, lfInfo.SearchCatalog.Catalog)).WithBigQuery().AttachUrl(this.Options.PublicUrl);
+            var searchId = (param.CustomerId + param.SelAuditRepository).ToSha256();
+            var schema = lfInfo.GetAuditSchema();
+            var query = new FtsQuery { CqlQuery = this.QueryBuilder.BuildQuery(lfInfo, param) }.AddSearchOption().AddSortOption().ConvertNegativeClause(schema).ConvertExpansionUnlikeClause();
+            if (lfInfo.Retention != null) query.AddDataAgeClause(lfInfo.Retention.LimitationForIndex, schema.IndexingTimestampName);
             // Starts at -1 so the pre-increment in the loop condition gives attempts 0, 1 and 2
             // when MaxRetry is 3.
             int retried = -1;
@@ -98,7 +99,7 @@ namespace Obnevio.AuditAnalytics.ReportService.Services
                 try
                 {
                     string? resultId;
-                    LogHelper.Log(I18n.Properties.ResourceWrapper.DebugCatalogCreateSearchResult, optLogAttrs, searchId, retried);
+                    LogHelper.Log(I18n.Properties.ResourceWrapper.DebugCatalogCreateSearchResult, optLogAttrs, searchId, retried.ToString());
                     var optId = Guid.NewGuid().ToString();
                     resultId = AutoRetry(
                         holder.Instance,
@@ -164,7 +165,7 @@ namespace Obnevio.AuditAnalytics.ReportService.Services
                         },
                         param.OperationId);
 
-                    LogHelper.Log(I18n.Properties.ResourceWrapper.DebugCatalogReturnHighlevelSearchResult, optLogAttrs, result.TotalDocumentNum, startAt.Elapsed.TotalSeconds);
+                    LogHelper.Log(I18n.Properties.ResourceWrapper.DebugCatalogReturnHighlevelSearchResult, optLogAttrs, result.TotalDocumentNum.ToString(), startAt.Elapsed.TotalSeconds.ToString());
                     // Any exception from the result conversion is also caught below and counts as
                     // a failed attempt.
                     return func(result, lfInfo, schema);

@@ -64,7 +64,7 @@ namespace Obnevio.AuditAnalytics.ReportService.Services
             LogHelper.Log(I18n.Properties.ResourceWrapper.DebugSearchSteps, queryId, $"3.{++refId}", "build data table header.");
             var fullResult = new Models.SearchResult
             {
-                Total = result.TotalDocumentNum,
+                Total = (int)result.TotalDocumentNum,
             };
 
             // A zero total or a null document list yields an empty item array rather than null,
@@ -144,6 +144,6 @@ namespace Obnevio.AuditAnalytics.ReportService.Services
         /// <param name="source">The source array.</param>
         /// <returns>The flatten array.</returns>
         private static IEnumerable<JToken> Flatten(JArray? source) =>
-            source == null ? JToken.EmptyJEnumerable() : source.SelectMany(token => token is JArray array ? Flatten(array) : new[] { token });
+            source == null ? JEnumerable<JToken>.Empty : source.SelectMany(token => token is JArray array ? Flatten(array) : new[] { token });
     }
 }

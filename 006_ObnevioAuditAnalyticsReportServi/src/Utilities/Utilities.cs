@@ -21,7 +21,7 @@ namespace Obnevio.AuditAnalytics.ReportService.Utilities
             this PoolObjectHolder<FtsClient> holder,
             string customerId = default,
             string dataSource = default,
-            string actionId = default,
+            string logOperationId = default,
             string correlationId = default,
             string rootOperationId = default,
             string operationId = default)
@@ -32,7 +32,7 @@ namespace Obnevio.AuditAnalytics.ReportService.Utilities
             {
                 ["X-CustomerId"] = customerId,
                 ["X-DataSource"] = dataSource,
-                ["X-ActionId"] = string.IsNullOrEmpty(actionId) ? Guid.NewGuid().ToString() : actionId,
+                ["X-ActionId"] = string.IsNullOrEmpty(logOperationId) ? Guid.NewGuid().ToString() : logOperationId,
             };
             if (!string.IsNullOrEmpty(correlationId))
                 headers["X-CorrelationId"] = correlationId;

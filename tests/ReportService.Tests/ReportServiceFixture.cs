@@ -1,0 +1,134 @@
+using Microsoft.AspNetCore.Hosting.Server;
+using Microsoft.AspNetCore.Hosting.Server.Features;
+using Microsoft.Extensions.Hosting;
+using Obnevio.AuditAnalytics.ProfileManager;
+using Obnevio.AuditAnalytics.ProfileManager.Models;
+using Obnevio.AuditAnalytics.ReportService;
+using Obnevio.AuditAnalytics.ReportService.Models;
+using Obnevio.FTSClient;
+using Obnevio.SearchUtility.Pooling;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Xunit;
+
+namespace ReportService.Tests
+{
+    /// <summary>
+    /// One report service per test run (its schema manager starts once per process), started as the
+    /// README starts it: from its project folder, with the shipped ReportService.json in a config
+    /// folder whose profiles.json and FTS stand-in catalog the import service would have written.
+    /// </summary>
+    public sealed class ReportServiceFixture : IDisposable
+    {
+        public const string DataSource = "Repo1(localhost)";
+        public const string CustomerId = "123456789";
+
+        public static readonly DateTime Now = DateTime.UtcNow;
+
+        /// <summary>id, type, user, entry, days back; the last one is older than the profile's retention.</summary>
+        public static readonly (int Id, string Type, string User, string Entry, int Days)[] Events =
+        {
+            (1, "Login", "alice", "/docs/a", 6),
+            (2, "Delete", "bob", "/docs/b", 5),
+            (3, "Login", "carol", "/docs/report", 4),
+            (4, "Create", "alice", "/img/x", 3),
+            (5, "Delete", "dave", "/docs/report2", 2),
+            (6, "Delete", "frank", "/docs/report-old", 500),
+        };
+
+        public string Root { get; } = Path.Combine(Path.GetTempPath(), "rs-tests-" + Guid.NewGuid().ToString("N"));
+
+        public IHost Host { get; }
+
+        public Uri Endpoint { get; }
+
+        public ReportServiceFixture()
+        {
+            var repo = new DirectoryInfo(AppContext.BaseDirectory);
+            while (!File.Exists(Path.Combine(repo.FullName, "AuditAnalytics.slnx"))) repo = repo.Parent;
+            var config = Directory.CreateDirectory(Path.Combine(Root, "config")).FullName;
+            File.Copy(Path.Combine(repo.FullName, "003_ObnevioAuditAnalyticsImportServi", "config", "ReportService.json"), Path.Combine(config, "ReportService.json"));
+            Environment.SetEnvironmentVariable("FTS_STANDIN_ROOT", Path.Combine(Root, "fts"));
+            Directory.SetCurrentDirectory(Path.Combine(repo.FullName, "006_ObnevioAuditAnalyticsReportServi"));
+
+            var catalogId = IndexEvents();
+            using (var profiles = new LocalProfileManager(new LocalProfileConfig { ProfileFile = Path.Combine(config, "profiles.json") }))
+            {
+                profiles.SaveProfile(new DataSourceProfile
+                {
+                    DataSource = new RepositorySource(CustomerId, "Repo1") { ServerName = "localhost" },
+                    SearchCatalog = new CatalogDetails { Catalog = catalogId, CatalogName = "Repo1", Initialized = true },
+                    Retention = new RetentionOptions(),
+                }).GetAwaiter().GetResult();
+            }
+
+            Host = Program.CreateHostBuilder(new[] { "--ConfigFolder", config, "--urls", "http://127.0.0.1:0" }).Build();
+            Host.Start();
+            var address = ((IServer)Host.Services.GetService(typeof(IServer))).Features.Get<IServerAddressesFeature>().Addresses.First();
+            Endpoint = new Uri(address);
+        }
+
+        /// <summary>
+        /// Indexes the events into a new catalog through the FTS stand-in, as the import service does.
+        /// </summary>
+        private string IndexEvents()
+        {
+            using var holder = FtsClientPool.Instance.BorrowObject(new FtsClientStartInfo { Host = "localhost", Port = 5053, ApiVersion = 10 });
+            var client = holder.Instance;
+            var catalogId = client.CreateCatalog(new CatalogConfig { Name = "Repo1", Path = Path.Combine(Root, "catalogs", "Repo1") });
+            client.StartCatalog(catalogId);
+            var fields = new (string Name, UnionIndexType Type)[] { ("event_id", UnionIndexType.Int64), ("event_time", UnionIndexType.DateTime), ("event_type", UnionIndexType.String), ("user", UnionIndexType.String), ("entry", UnionIndexType.String) };
+            client.CreateHighlevelIndexingTemplate(catalogId, new HighlevelIndexingTemplateWrapperForSet
+            {
+                HighlevelIndexingTemplate = new HighlevelIndexingTemplate
+                {
+                    Name = AuditSchema.IndexingTemplateName,
+                    Type = HighlevelIndexingDocumentType.Record,
+                    DocumentRules = new HighlevelIndexingDocumentRules
+                    {
+                        KeyPath = "event_id",
+                        TimestampPath = "event_time",
+                        ContentRules = fields.Select(f => new HighlevelIndexingContentRule { XPath = "/" + f.Name, FriendlyName = f.Name, FieldOperation = HighlevelIndexingFieldOperation.Index }).ToArray(),
+                    },
+                },
+                HighlevelIndexingMetadataFields = fields.Select(f => new HighlevelIndexingFieldMetadataUpdate { Field = new HighlevelIndexingFieldMetadata { FriendlyName = f.Name, FieldType = f.Type } }).ToArray(),
+            }, true);
+            client.IndexStreamedProperties(catalogId, Events.Select(e => new PropertyRecord(new MemoryStream(Encoding.Unicode.GetBytes(Newtonsoft.Json.JsonConvert.SerializeObject(new Dictionary<string, object>
+            {
+                ["event_id"] = e.Id,
+                ["event_time"] = Now.AddDays(-e.Days).ToString("yyyy-MM-ddTHH:mm:ss.fffZ"),
+                ["event_type"] = e.Type,
+                ["user"] = e.User,
+                ["entry"] = e.Entry,
+            }))), AuditSchema.IndexingTemplateName)).ToArray(), 0, 60, true, false, null);
+            return catalogId;
+        }
+
+        public static RemotableOverallReportParams Params(string[] conditions = null, object[] values = null, string[] events = null,
+            string sort = "event_id", string dir = "ASC", string sort2 = null, string dir2 = null, string dataSource = DataSource)
+        {
+            var parameters = (values ?? Array.Empty<object>()).Select((v, i) => (v, i)).ToDictionary(p => "param" + p.i, p => p.v);
+            return new RemotableOverallReportParams(CustomerId, (conditions ?? Array.Empty<string>()).ToList(), parameters, null, null,
+                new RemotableWholeEventSelection(events?.ToList(), new List<string> { "event_id", "user", "entry" }),
+                sort, dir, sort2, dir2, dataSource, Guid.NewGuid().ToString(), false);
+        }
+
+        public IReportService ReportClient => Obnevio.AuditAnalytics.ReportService.RemoteClient.CreateNoDiInstance(Endpoint, "api/v1/report-service/", TimeSpan.FromMinutes(1));
+
+        public void Dispose()
+        {
+            Host.StopAsync().GetAwaiter().GetResult();
+            Host.Dispose();
+            try { Directory.Delete(Root, true); } catch (IOException) { }
+        }
+    }
+
+    [CollectionDefinition(Name)]
+    public sealed class ReportServiceCollection : ICollectionFixture<ReportServiceFixture>
+    {
+        public const string Name = "report service";
+    }
+}
