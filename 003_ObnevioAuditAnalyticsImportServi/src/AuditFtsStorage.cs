@@ -23,7 +23,7 @@ namespace Obnevio.AuditAnalytics.ImportService
     /// <summary>
     /// Handle saving data to FTS.
     /// </summary>
-    internal class AuditFtsStorage : IAuditStorage
+    internal class AuditFtsStorage : IAuditStorage, IDisposable
     {
         private Configuration Config { get; }
 

@@ -5,7 +5,6 @@ using Obnevio.AuditAnalytics.ImportService.Models;
 using Obnevio.AuditAnalytics.ImportService.Utilities;
 using Obnevio.AuditAnalytics.ProfileManager;
 using Obnevio.AuditAnalytics.ProfileManager.Models;
-using Obnevio.AuditAnalytics.ProfileManager.Utility;
 using Obnevio.AuditAnalytics.ReportTemplateService;
 using Obnevio.AuditAnalytics.ReportTemplateService.Impl;
 using Obnevio.AuditAnalytics.Utility;
@@ -27,7 +26,7 @@ namespace Obnevio.AuditAnalytics.ImportService
     /// <summary>
     /// Imports audit data of data sources to their index catalogs.
     /// </summary>
-    public sealed class AuditImporterService : IDisposable
+    public sealed class AuditImporterService : IDisposable, IHostedService
     {
         private ADataSource[] repos;
         private CachedProfileManager ProfileManager { get; }
@@ -97,7 +96,7 @@ namespace Obnevio.AuditAnalytics.ImportService
         private async Task<DataSourceProfile> GetAuditProfile(string key, CancellationToken cancellationToken)
         {
             await StatusReporter.AddStatus(DateTime.UtcNow, key, "start getting audit profile").ConfigureAwait(false);
-            var profile = await StatusSaver.GetProfile(key, writable: true, cancellationToken).ConfigureAwait(false);
+            var profile = await StatusSaver.GetProfile(key, requestImportStatus: true, cancellationToken).ConfigureAwait(false);
             await StatusReporter.AddStatus(DateTime.UtcNow, key, "end getting audit profile").ConfigureAwait(false);
             return profile;
         }
@@ -373,12 +372,12 @@ namespace Obnevio.AuditAnalytics.ImportService
                     // writable, and only after the import status has been reset.
                     if (await profile.TryInitDefaultReports(ReportTemplateManager, StatusReporter).ConfigureAwait(false))
                     {
-                        await StatusSaver.SaveProfile(profile, writable: false, cancellationToken).ConfigureAwait(false);
+                        await StatusSaver.SaveProfile(profile, updateImportStatus: false, cancellationToken).ConfigureAwait(false);
                     }
 
                     if (await profile.TryMigrateReports(ReportTemplateManager, StatusReporter).ConfigureAwait(false))
                     {
-                        await StatusSaver.SaveProfile(profile, writable: false, cancellationToken).ConfigureAwait(false);
+                        await StatusSaver.SaveProfile(profile, updateImportStatus: false, cancellationToken).ConfigureAwait(false);
                     }
                 }
 
@@ -393,15 +392,15 @@ namespace Obnevio.AuditAnalytics.ImportService
                         LogHelper.Log(ResourceWrapper.WarnInvestigation, profile.GetLogAttributes(), "General catalog should already be initialized.");
                         return 0L;
                     }
-                    if (await profile.TryInitIndexCatalog(Config, AuditCatalogRetriever, cancellationToken: cancellationToken).ConfigureAwait(false))
+                    if (await profile.TryInitIndexCatalog(Config, AuditCatalogRetriever, token: cancellationToken).ConfigureAwait(false))
                     {
                         profile.ResetImportStatus();
-                        await StatusSaver.SaveProfile(profile, writable: true, cancellationToken).ConfigureAwait(false);
+                        await StatusSaver.SaveProfile(profile, updateImportStatus: true, cancellationToken).ConfigureAwait(false);
                     }
                 }
                 // This is refreshed on every run from the current EffectiveFts setting, even when
                 // the catalog is already filled.
-                profile.IndexCatalog = profile.IndexCatalog.FillIndexCatalogInfo(Config.EffectiveFts, forced: true);
+                profile.IndexCatalog = profile.IndexCatalog.FillIndexCatalogInfo(Config.EffectiveFts, initDefault: true);
                 cancellationToken.ThrowIfCancellationRequested();
                 await StatusReporter.AddStatus(DateTime.UtcNow, info.Id, "start importing audit event").ConfigureAwait(false);
                 // Only non-queue repository sources are imported here. All other sources are just
@@ -496,7 +495,61 @@ namespace Obnevio.AuditAnalytics.ImportService
                 throw LogHelper.LogWhenThrow(AuditResourceHelper.CreateException(ResourceWrapper.ErrorThreadingCleanUp, ex));
             }
 
+            scheduleLoop = Task.Run(() => RunSchedule(stopping.Token));
             await Task.CompletedTask.ConfigureAwait(false);
+        }
+
+        public async Task StopAsync(CancellationToken cancellationToken)
+        {
+            stopping.Cancel();
+            RunningToken?.Cancel();
+            await (scheduleLoop ?? Task.CompletedTask).ConfigureAwait(false);
+        }
+
+        private readonly CancellationTokenSource stopping = new CancellationTokenSource();
+        private Task scheduleLoop;
+
+        /// <summary>
+        /// Runs a round whenever the schedule is started (RunningToken is set), then waits WaitTime,
+        /// at least a second, or until StartAsap is set, until the host stops.
+        /// </summary>
+        private async Task RunSchedule(CancellationToken stoppingToken)
+        {
+            while (!stoppingToken.IsCancellationRequested)
+            {
+                var running = RunningToken;
+                if (running != null && !running.IsCancellationRequested)
+                {
+                    IsRunningSchedule = true;
+                    try
+                    {
+                        using var roundToken = CancellationTokenSource.CreateLinkedTokenSource(running.Token, stoppingToken);
+                        await RunAndWait(roundToken.Token).ConfigureAwait(false);
+                    }
+                    catch (Exception e) when (ExceptionHelper.IsCancelException(e))
+                    {
+                        LogHelper.DebugLevelLog(e);
+                    }
+                    catch (Exception e)
+                    {
+                        LogHelper.Log(e);
+                    }
+                    finally
+                    {
+                        IsRunningSchedule = false;
+                    }
+                    await StatusReporter.IncRoundCount().ConfigureAwait(false);
+                }
+                try
+                {
+                    StartAsap.Wait(RunningToken == null || WaitTime < TimeSpan.FromSeconds(1) ? TimeSpan.FromSeconds(1) : WaitTime, stoppingToken);
+                }
+                catch (OperationCanceledException)
+                {
+                    break;
+                }
+                StartAsap.Reset();
+            }
         }
 
         bool firstRound = true;

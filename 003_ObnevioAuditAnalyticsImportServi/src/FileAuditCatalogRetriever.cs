@@ -50,7 +50,7 @@ namespace Obnevio.AuditAnalytics.ImportService
             Load();
         }
 
-        public async Task<(string catalogId, string ftsFormatId)> GetAuditCatalog(ADataSource repo, CatalogDetails catalog, CatalogHelper catalogHelper, CancellationToken token = default)
+        public async Task<(string catalogName, string catalogId)> GetAuditCatalog(ADataSource repo, CatalogDetails catalog, CatalogHelper catalogHelper, CancellationToken token = default)
         {
             // A stored entry is reused only if it has a catalog id and the search service still
             // reports that catalog; otherwise the code falls through to creation.
@@ -61,7 +61,7 @@ namespace Obnevio.AuditAnalytics.ImportService
                     if (await catalogHelper.IsCatalogExist(repo.Id, catalogInfo.CatalogName!, catalogInfo.Catalog!, token).ConfigureAwait(false))
                     {
                         // Catalog is already exist in catalogList and FTS.
-                        return (catalogInfo.CatalogName, catalog.Catalog);
+                        return (catalogInfo.CatalogName, catalogInfo.Catalog);
                     }
                 }
             }
@@ -115,7 +115,7 @@ namespace Obnevio.AuditAnalytics.ImportService
             catalogList[repo.Id] = catalogInfo;
             Save();
 
-            return (catalogInfo.CatalogName, catalog.Catalog);
+            return (catalogInfo.CatalogName, catalogInfo.Catalog);
         }
 
         private void Load()

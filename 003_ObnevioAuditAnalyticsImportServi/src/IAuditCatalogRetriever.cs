@@ -6,12 +6,11 @@ using System.Threading.Tasks;
 namespace Obnevio.AuditAnalytics.ImportService
 {
     /// <summary>
-    /// Returns the catalog's local file path and its URI as a pair, given a repository and its
-    /// catalog details.
+    /// Returns the catalog's name and id as a pair, given a repository and its catalog details.
     /// </summary>
     interface IAuditCatalogRetriever
     {
-        Task<(string filePath, string fileUri)> GetAuditCatalog(
+        Task<(string catalogName, string catalogId)> GetAuditCatalog(
             ADataSource repo, CatalogDetails catalog,
             CatalogHelper catalogHelper,
             CancellationToken token = default);

@@ -8,8 +8,6 @@ using Obnevio.AuditAnalytics.ImportService.Utilities;
 using Obnevio.AuditAnalytics.ProfileManager;
 using Obnevio.AuditAnalytics.ProfileManager.Models;
 using Obnevio.AuditAnalytics.Utility;
-using Obnevio.SearchUtility.FTSResultXmlSchema;
-using Obnevio.SearchUtility.FTSWrapper;
 
 namespace Obnevio.AuditAnalytics.ImportService;
 

@@ -110,7 +110,7 @@ public abstract class ServiceStartup
         {
             serviceCollection.AddSingleton<IAuditCatalogRetriever, FileAuditCatalogRetriever>();
         }
-        else if (catalogRetriever == CatalogRetrieveType.Automatic)
+        else if (catalogRetriever == CatalogRetrieveType.Auto)
         {
             serviceCollection.AddSingleton<IAuditCatalogRetriever, AutoAuditCatalogRetriever>();
         }

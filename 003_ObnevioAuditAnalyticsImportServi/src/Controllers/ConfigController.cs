@@ -354,9 +354,8 @@ namespace Obnevio.AuditAnalytics.ImportService.Controllers
             else
             {
                 var oldConfig = Configuration.AuditConfig;
-                var newFolders = (oldConfig.SourceFolders ?? new AuditLogFolder[0])
-                    .Concat(folders.Select(f => new AuditLogFolder(f)))
-                    .DistinctBy(f => f.FullPath)
+                var newFolders = LinqHelper.DistinctBy((oldConfig.SourceFolders ?? new AuditLogFolder[0])
+                    .Concat(folders.Select(f => new AuditLogFolder(f))), f => f.FullPath)
                     .ToArray();
                 Configuration.AuditConfig = new AuditConfig()
                 {

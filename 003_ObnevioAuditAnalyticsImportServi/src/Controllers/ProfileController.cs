@@ -12,7 +12,6 @@ using Obnevio.AuditAnalytics.ImportService.Utilities;
 using Obnevio.AuditAnalytics.I18n.Properties;
 using Obnevio.AuditAnalytics.ReportTemplateService;
 using Microsoft.Extensions.Logging;
-using Obnevio.AuditAnalytics.Utility.Resources;
 using Obnevio.AuditAnalytics.ImportService.Services;
 
 namespace Obnevio.AuditAnalytics.ImportService.Controllers

@@ -8,7 +8,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Obnevio.AuditAnalytics.AuditLogAccess;
-using Obnevio.RepositoryAccess.Common;
 
 namespace Obnevio.AuditAnalytics.ImportService.Models;
 

@@ -9,8 +9,6 @@ using Newtonsoft.Json;
 using Obnevio.AuditAnalytics.MessageUtil;
 using Obnevio.AuditAnalytics.Utility.Helper;
 using Obnevio.AuditAnalytics.I18n.Properties;
-using Obnevio.AuditAnalytics.ProfileManager.Impl.Exceptions;
-using Obnevio.AuditAnalytics.Utility.SchemaMigration;
 
 namespace Obnevio.AuditAnalytics.ImportService.Models
 {

@@ -45,7 +45,7 @@ namespace Obnevio.AuditAnalytics.ImportService.Models
             profile.SchemaId,
             profile.GetLogAttributes(true, false));
 
-            string catalogId = await catalogHelper.CreateCatalog(catalogName, default(SemaphoreSlim), default(ConcurrentDictionary<string, SemaphoreSlim>), cancellationToken).ConfigureAwait(false);
+            string catalogId = await catalogHelper.CreateCatalog(catalogName, default(string), default(string), cancellationToken).ConfigureAwait(false);
 
             profile.SearchCatalog = new CatalogDetails
             {
@@ -269,7 +269,7 @@ namespace Obnevio.AuditAnalytics.ImportService.Models
                     await searchCatalogHelper.StopCatalog(profile.SearchCatalog.Catalog).ConfigureAwait(false);
                     await indexCatalogHelper.StopCatalog(profile.IndexCatalog.Catalog).ConfigureAwait(false);
 
-                    await searchCatalogHelper.ReplaceCatalogIndexFile(fromCatalog: profile.SearchCatalog.Catalog, toCatalog: profile.IndexCatalog.Catalog).ConfigureAwait(false);
+                    await searchCatalogHelper.ReplaceCatalogIndexFile(originalCatalogId: profile.SearchCatalog.Catalog, shadowCatalogId: profile.IndexCatalog.Catalog).ConfigureAwait(false);
 
                     await searchCatalogHelper.StartCatalog(profile.SearchCatalog.Catalog).ConfigureAwait(false);
                 }

@@ -1,11 +1,6 @@
-using Obnevio.AuditAnalytics.ImportService.Base;
-using Obnevio.AuditAnalytics.ImportService.Exceptions;
-using Obnevio.AuditAnalytics.ImportService.Interfaces;
-using Obnevio.AuditAnalytics.ImportService.Models.LogData;
 using Obnevio.AuditAnalytics.ImportService.Utilities;
 using Obnevio.AuditAnalytics.ProfileManager.Models;
 using Obnevio.AuditAnalytics.ReportTemplateService.Impl;
-using Obnevio.AuditAnalytics.Utility.Extensions;
 using Obnevio.AuditAnalytics.Utility.Helper;
 using Newtonsoft.Json;
 using System;

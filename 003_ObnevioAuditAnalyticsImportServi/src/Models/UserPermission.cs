@@ -1,4 +1,3 @@
-using Obnevio.AuditAnalytics.MessageUtil.Extensions;
 using System;
 using System.Xml.Serialization;
 

@@ -15,6 +15,7 @@ using System.ServiceModel;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using SearchOption = Obnevio.FTSClient.SearchOption;
 
 namespace Obnevio.AuditAnalytics.ImportService.Utilities
 {

@@ -1,7 +1,7 @@
 using System.Threading.Tasks;
 using System.Web.Http;
 using Obnevio.AuditAnalytics.ImportService.Models;
-using Obnevio.AuditAnalytics.WebAuditConfig.Utilities;
+using ManualInjection = Obnevio.AuditAnalytics.WebAuditConfig.Utilities.ManualInjection;
 
 namespace Obnevio.AuditAnalytics.WebAuditConfig.ApiControllers
 {

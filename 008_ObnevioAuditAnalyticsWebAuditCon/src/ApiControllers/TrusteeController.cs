@@ -8,7 +8,7 @@ using Obnevio.AuditAnalytics.ProfileManager.Models;
 using Obnevio.AuditAnalytics.TrusteeService.Models;
 using Obnevio.AuditAnalytics.Utility.Web;
 using Obnevio.AuditAnalytics.WebAuditConfig.Properties;
-using Obnevio.AuditAnalytics.WebAuditConfig.Utilities;
+using ManualInjection = Obnevio.AuditAnalytics.WebAuditConfig.Utilities.ManualInjection;
 
 namespace Obnevio.AuditAnalytics.WebAuditConfig.ApiControllers
 {

@@ -27,7 +27,7 @@ namespace Obnevio.AuditAnalytics.WebAuditConfig.Controllers
         /// </summary>
         protected HttpContext Context
         {
-            get { return HttpContext.Current; }
+            get { return System.Web.HttpContext.Current; }
         }
 
         /// <summary>

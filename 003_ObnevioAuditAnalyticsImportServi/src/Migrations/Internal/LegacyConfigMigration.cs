@@ -90,8 +90,8 @@ namespace Obnevio.AuditAnalytics.ImportService.Migrations.Internal
                     var presentFolders = config.SourceFolders ?? Array.Empty<AuditLogFolder>();
                     // Existing folders come first, so for a duplicate FullPath the one already
                     // configured is the one kept.
-                    var updatedFolders = presentFolders.Concat(migratedFolders.Select(f => new AuditLogFolder(f)))
-                        .DistinctBy(f => f.FullPath).ToArray();
+                    var updatedFolders = LinqHelper.DistinctBy(presentFolders.Concat(migratedFolders.Select(f => new AuditLogFolder(f))), f => f.FullPath)
+                        .ToArray();
                     // The rebuilt configuration carries over only the S3 profile; the source type
                     // is always reset to File.
                     Configuration.AuditConfig = new AuditConfig

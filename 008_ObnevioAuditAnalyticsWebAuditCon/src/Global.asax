@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="Obnevio.AuditAnalytics.WebAuditConfig.Global" Language="C#" %>

@@ -1,0 +1,173 @@
+// Stand-in for IIS: hosts an ASP.NET site folder in its own app domain and serves it over HttpListener on a loopback port.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Threading;
+using System.Web;
+using System.Web.Hosting;
+
+namespace WebHost
+{
+    public static class Program
+    {
+        /// <summary>Arguments: the site folder (holding web.config and bin/) and the port.</summary>
+        public static void Main(string[] args)
+        {
+            var site = Path.GetFullPath(args[0]);
+            var port = args.Length > 1 ? int.Parse(args[1]) : 8080;
+            Serve(site, port);
+            Console.WriteLine($"Serving {site} on http://127.0.0.1:{port}/");
+            Thread.Sleep(Timeout.Infinite);
+        }
+
+        /// <summary>Starts the site in its own app domain, listening on 127.0.0.1:port.</summary>
+        public static Listener Serve(string site, int port)
+        {
+            // The site's app domain loads this assembly from the site's bin folder.
+            var self = typeof(Program).Assembly.Location;
+            File.Copy(self, Path.Combine(site, "bin", Path.GetFileName(self)), true);
+            var host = (Listener)ApplicationHost.CreateApplicationHost(typeof(Listener), "/", site);
+            host.Start(port);
+            return host;
+        }
+    }
+
+    public sealed class Listener : MarshalByRefObject
+    {
+        private readonly HttpListener listener = new HttpListener();
+
+        public override object InitializeLifetimeService() => null;
+
+        public void Start(int port)
+        {
+            listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+            listener.Start();
+            new Thread(() =>
+            {
+                while (listener.IsListening)
+                {
+                    HttpListenerContext context;
+                    try
+                    {
+                        context = listener.GetContext();
+                    }
+                    catch (Exception) when (!listener.IsListening)
+                    {
+                        return;
+                    }
+                    ThreadPool.QueueUserWorkItem(_ => HttpRuntime.ProcessRequest(new ListenerWorkerRequest(context)));
+                }
+            }) { IsBackground = true }.Start();
+        }
+
+        public void Stop() => listener.Close();
+    }
+
+    internal sealed class ListenerWorkerRequest : HttpWorkerRequest
+    {
+        private readonly HttpListenerContext context;
+        private readonly byte[] body;
+        private readonly MemoryStream output = new MemoryStream();
+
+        public ListenerWorkerRequest(HttpListenerContext context)
+        {
+            this.context = context;
+            using (var buffer = new MemoryStream())
+            {
+                context.Request.InputStream.CopyTo(buffer);
+                body = buffer.ToArray();
+            }
+        }
+
+        public override string GetUriPath() => context.Request.Url.LocalPath;
+        public override string GetQueryString() => context.Request.Url.Query.TrimStart('?');
+        public override string GetRawUrl() => context.Request.RawUrl;
+        public override string GetHttpVerbName() => context.Request.HttpMethod;
+        public override string GetHttpVersion() => "HTTP/" + context.Request.ProtocolVersion;
+        public override string GetRemoteAddress() => context.Request.RemoteEndPoint.Address.ToString();
+        public override int GetRemotePort() => context.Request.RemoteEndPoint.Port;
+        public override string GetLocalAddress() => context.Request.LocalEndPoint.Address.ToString();
+        public override int GetLocalPort() => context.Request.LocalEndPoint.Port;
+        public override string GetAppPath() => HttpRuntime.AppDomainAppVirtualPath;
+        public override string GetAppPathTranslated() => HttpRuntime.AppDomainAppPath;
+        public override string GetFilePath() => GetUriPath();
+        public override string GetFilePathTranslated() => MapPath(GetFilePath());
+        public override string GetPathInfo() => string.Empty;
+        public override string MapPath(string virtualPath) =>
+            Path.Combine(HttpRuntime.AppDomainAppPath, virtualPath.TrimStart('/').Replace('/', Path.DirectorySeparatorChar));
+
+        public override string GetKnownRequestHeader(int index) => context.Request.Headers[GetKnownRequestHeaderName(index)];
+        public override string GetUnknownRequestHeader(string name) => context.Request.Headers[name];
+        public override string[][] GetUnknownRequestHeaders()
+        {
+            var headers = new List<string[]>();
+            foreach (string name in context.Request.Headers)
+            {
+                if (GetKnownRequestHeaderIndex(name) < 0)
+                {
+                    headers.Add(new[] { name, context.Request.Headers[name] });
+                }
+            }
+            return headers.ToArray();
+        }
+
+        public override byte[] GetPreloadedEntityBody() => body;
+        public override bool IsEntireEntityBodyIsPreloaded() => true;
+        public override int GetTotalEntityBodyLength() => body.Length;
+        public override int ReadEntityBody(byte[] buffer, int size) => 0;
+
+        public override void SendStatus(int statusCode, string statusDescription)
+        {
+            context.Response.StatusCode = statusCode;
+            context.Response.StatusDescription = statusDescription;
+        }
+
+        public override void SendKnownResponseHeader(int index, string value) => SendUnknownResponseHeader(GetKnownResponseHeaderName(index), value);
+
+        public override void SendUnknownResponseHeader(string name, string value)
+        {
+            // The listener sets the length and the connection headers itself.
+            if (name == "Content-Length" || name == "Transfer-Encoding" || name == "Connection" || name == "Keep-Alive")
+            {
+                return;
+            }
+            context.Response.Headers.Add(name, value);
+        }
+
+        public override void SendResponseFromMemory(byte[] data, int length) => output.Write(data, 0, length);
+
+        public override void SendResponseFromFile(string filename, long offset, long length)
+        {
+            using (var file = File.OpenRead(filename))
+            {
+                SendResponseFromStream(file, offset, length);
+            }
+        }
+
+        public override void SendResponseFromFile(IntPtr handle, long offset, long length)
+        {
+            using (var file = new FileStream(new Microsoft.Win32.SafeHandles.SafeFileHandle(handle, false), FileAccess.Read))
+            {
+                SendResponseFromStream(file, offset, length);
+            }
+        }
+
+        private void SendResponseFromStream(Stream file, long offset, long length)
+        {
+            file.Seek(offset, SeekOrigin.Begin);
+            var buffer = new byte[length < 0 ? file.Length - offset : length];
+            var read = file.Read(buffer, 0, buffer.Length);
+            output.Write(buffer, 0, read);
+        }
+
+        public override void FlushResponse(bool finalFlush) { }
+
+        public override void EndOfRequest()
+        {
+            context.Response.ContentLength64 = output.Length;
+            output.WriteTo(context.Response.OutputStream);
+            context.Response.Close();
+        }
+    }
+}
