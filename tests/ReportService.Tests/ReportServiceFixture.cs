@@ -18,7 +18,7 @@ namespace ReportService.Tests
 {
     /// <summary>
     /// One report service per test run (its schema manager starts once per process), started as the
-    /// README starts it: from its project folder, with the shipped ReportService.json in a config
+    /// README starts it: from its output folder, with the shipped ReportService.json in a config
     /// folder whose profiles.json and FTS stand-in catalog the import service would have written.
     /// </summary>
     public sealed class ReportServiceFixture : IDisposable
@@ -47,12 +47,10 @@ namespace ReportService.Tests
 
         public ReportServiceFixture()
         {
-            var repo = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!File.Exists(Path.Combine(repo.FullName, "AuditAnalytics.slnx"))) repo = repo.Parent;
             var config = Directory.CreateDirectory(Path.Combine(Root, "config")).FullName;
-            File.Copy(Path.Combine(repo.FullName, "003_ObnevioAuditAnalyticsImportServi", "config", "ReportService.json"), Path.Combine(config, "ReportService.json"));
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "config", "ReportService.json"), Path.Combine(config, "ReportService.json"));
             Environment.SetEnvironmentVariable("FTS_STANDIN_ROOT", Path.Combine(Root, "fts"));
-            Directory.SetCurrentDirectory(Path.Combine(repo.FullName, "006_ObnevioAuditAnalyticsReportServi"));
+            Directory.SetCurrentDirectory(AppContext.BaseDirectory);
 
             var catalogId = IndexEvents();
             using (var profiles = new LocalProfileManager(new LocalProfileConfig { ProfileFile = Path.Combine(config, "profiles.json") }))
