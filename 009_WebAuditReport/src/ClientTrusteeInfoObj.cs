@@ -1,4 +1,3 @@
-using Obnevio.AuditAnalytics.ApiConnector.ServiceModels;
 using System;
 
 namespace WebAuditReport

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Obnevio.AuditAnalytics.Utility;
 using Obnevio.AuditAnalytics.ProfileManager.Models;
-using WebAuditReport.I18n;
 using WebAuditReport.Utilities;
 
 namespace WebAuditReport

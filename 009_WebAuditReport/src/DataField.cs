@@ -1,8 +1,6 @@
 using ClosedXML.Excel;
 using Obnevio.AuditAnalytics.ReportService;
-using Obnevio.AuditAnalytics.ReportService.Formatters;
 using Obnevio.AuditAnalytics.ReportService.Models;
-using Obnevio.AuditAnalytics.Utility.Custom.Attributes;
 using Obnevio.AuditAnalytics.Utility.Helper;
 using Newtonsoft.Json.Linq;
 using System;
@@ -25,7 +23,7 @@ namespace WebAuditReport
     public enum DisplayFilterType
     {
         LEGACY_EVENT_TYPE, EVENT_TYPE, EVENT_SOURCE, HEX, STRING, LSFO_ERROR, SID, SECDESC, BIN, SEC_MASK, NULL, PATH, ANNOTATION_TYPE, FIELD_TYPE, DATE, CUSTOM_DATA, AUTH_EVENT_SUBTYPE, PAGE_PART, BIG_INT, DIRECTION,
-        ACCESS_TYPE, WATERMARK, BOOLEAN, DECIMAL, TAG, Array, ENUM, ERROR_CODE, DYNAMIC
+        ACCESS_TYPE, WATERMARK, BOOLEAN, DECIMAL, TAG, Array, ENUM, ERROR_CODE, DYNAMIC, UNKNOWN
     }
 
     /// <summary>

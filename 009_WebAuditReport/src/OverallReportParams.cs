@@ -8,13 +8,10 @@ using Obnevio.AuditAnalytics.ReportService.Models;
 using Obnevio.AuditAnalytics.ReportTemplateService.Models;
 using Obnevio.AuditAnalytics.Utility;
 using Obnevio.AuditAnalytics.Utility.Helper;
-using Obnevio.AuditAnalytics.Utility.TypeExtensions;
 using WebAuditReport;
-using WebAuditReport.Exporter;
 using WebAuditReport.Models;
 using WebAuditReport.TimezoneConverter;
 using WebAuditReport.Utilities;
-using CriterionType = Obnevio.AuditAnalytics.Utility.Constants.CriterionType;
 using ConfigurationSettings = Obnevio.AuditAnalytics.AuditCommon.Settings;
 
 namespace WebAuditReport

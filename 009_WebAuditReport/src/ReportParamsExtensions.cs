@@ -8,7 +8,7 @@ using System.Linq;
 using Obnevio.AuditAnalytics.AuditCommon.Settings;
 using Obnevio.AuditAnalytics.ReportService.Models;
 using Obnevio.AuditAnalytics.TrusteeService.Models;
-using ReportInterval = Obnevio.AuditAnalytics.ReportService.Models.Interval;
+using ReportInterval = WebAuditReport.Interval;
 using Obnevio.AuditAnalytics.I18n;
 using Obnevio.AuditAnalytics.Utility.Helper;
 
@@ -36,7 +36,7 @@ namespace WebAuditReport
             return param.GetAllFormattedConstraints(isPre ? param.SelectedCriterionSets : param.PreSelectedCriterionSets);
         }
 
-        internal static void UpdateEventFilter(OverallReportParams param, DataFilterObj criteria, bool isPre = false)
+        internal static void UpdateEventFilter(this OverallReportParams param, DataFilterObj criteria, bool isPre = false)
         {
             // Both parses ignore case and throw if fieldType or predId names no enum member.
             DataFieldType dataFieldType = (DataFieldType)Enum.Parse(typeof(DataFieldType), criteria.fieldType, true);

@@ -111,7 +111,7 @@ namespace WebAuditReport
                                 {
                                     Relation = criterion.CriterionDef.Type,
                                     Value = operands.Value
-                                }, preselect: false);
+                                }, isPre: false);
                             }
                         }
                     }
@@ -133,7 +133,7 @@ namespace WebAuditReport
                                 {
                                     Relation = criterion.CriterionDef.Type,
                                     Value = operands.Value
-                                }, preselect: true);
+                                }, isPre: true);
                             }
                         }
                     }

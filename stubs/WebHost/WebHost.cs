@@ -16,9 +16,19 @@ namespace WebHost
         {
             var site = Path.GetFullPath(args[0]);
             var port = args.Length > 1 ? int.Parse(args[1]) : 8080;
-            Serve(site, port);
-            Console.WriteLine($"Serving {site} on http://127.0.0.1:{port}/");
-            Thread.Sleep(Timeout.Infinite);
+            while (true)
+            {
+                var host = Serve(site, port);
+                Console.WriteLine($"Serving {site} on http://127.0.0.1:{port}/");
+                // ASP.NET unloads the site's app domain when its bin/ or web.config change: serve it anew.
+                try
+                {
+                    while (host.IsListening) Thread.Sleep(1000);
+                }
+                catch (AppDomainUnloadedException)
+                {
+                }
+            }
         }
 
         /// <summary>Starts the site in its own app domain, listening on 127.0.0.1:port.</summary>
@@ -61,6 +71,8 @@ namespace WebHost
             }) { IsBackground = true }.Start();
         }
 
+        public bool IsListening => listener.IsListening;
+
         public void Stop() => listener.Close();
     }
 
@@ -84,7 +96,8 @@ namespace WebHost
         public override string GetQueryString() => context.Request.Url.Query.TrimStart('?');
         public override string GetRawUrl() => context.Request.RawUrl;
         public override string GetHttpVerbName() => context.Request.HttpMethod;
-        public override string GetHttpVersion() => "HTTP/" + context.Request.ProtocolVersion;
+        // As 1.0, so ASP.NET leaves the framing of unbuffered answers to the listener instead of chunking them itself.
+        public override string GetHttpVersion() => "HTTP/1.0";
         public override string GetRemoteAddress() => context.Request.RemoteEndPoint.Address.ToString();
         public override int GetRemotePort() => context.Request.RemoteEndPoint.Port;
         public override string GetLocalAddress() => context.Request.LocalEndPoint.Address.ToString();

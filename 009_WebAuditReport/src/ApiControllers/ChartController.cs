@@ -1,8 +1,6 @@
 using Obnevio.AuditAnalytics.ApiConnector;
 using Obnevio.AuditAnalytics.AuditCommon.Authentication;
-using Obnevio.AuditAnalytics.AuditCommon.Exceptions;
 using Obnevio.AuditAnalytics.AuditCommon.Settings;
-using Obnevio.AuditAnalytics.AuditReportService;
 using Obnevio.AuditAnalytics.I18n.Properties;
 using Obnevio.AuditAnalytics.ProfileManager.Models;
 using Obnevio.AuditAnalytics.TrusteeService;
@@ -27,13 +25,12 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Web.Http;
 using System.Web.Http.Filters;
-using WebAuditReport.APIController;
 using WebAuditReport.ChartControl;
 using WebAuditReport.Models;
-using WebAuditReport.Resources;
+using Resources;
 using WebAuditReport.TimezoneConverter;
 using WebAuditReport.Utilities;
-using WebAuditReport.Utilities.ManualInjection;
+using static WebAuditReport.Utilities.ManualInjection;
 using AuditConfiguration = Obnevio.AuditAnalytics.AuditCommon.Settings.Configuration;
 
 namespace WebAuditReport.ApiControllers

@@ -1,5 +1,4 @@
 using Obnevio.AuditAnalytics.ReportService.Models;
-using Obnevio.AuditAnalytics.ReportService.StandardColumns;
 using Obnevio.AuditAnalytics.AuditCommon.Authentication;
 using Obnevio.AuditAnalytics.Utility;
 using Obnevio.AuditAnalytics.Utility.Helper;

@@ -22,6 +22,7 @@ using WebAuditReport.ExportReport;
 using WebAuditReport.Models;
 using WebAuditReport.TimezoneConverter;
 using WebAuditReport.Utilities;
+using AuditConfiguration = Obnevio.AuditAnalytics.AuditCommon.Settings.Configuration;
 
 namespace WebAuditReport.ApiControllers
 {
@@ -56,7 +57,7 @@ namespace WebAuditReport.ApiControllers
                     string owner;
                     // A reserved name is shown as owned by SYSTEM whatever its stored Owner is, so
                     // the owner lookup below is skipped for it.
-                    if (ReportNameHelper.IsReservedNames(report.Name, Configuration.IsCloud))
+                    if (ReportNameHelper.IsReservedNames(report.Name, AuditConfiguration.IsCloud))
                     {
                         owner = Resources.LocalizeStrings.SYSTEM;
                     }
@@ -198,7 +199,7 @@ namespace WebAuditReport.ApiControllers
             CheckPermission(ref dataSource);
             var ds = GetDataSource(dataSource);
 
-            if (ReportNameHelper.IsReservedNames(newName, Configuration.IsCloud))
+            if (ReportNameHelper.IsReservedNames(newName, AuditConfiguration.IsCloud))
             {
                 // Rename and Save report name clashes to the client as the plain codes RESERVED
                 // and EXISTS instead of as errors.
@@ -244,7 +245,7 @@ namespace WebAuditReport.ApiControllers
             var schemaDetails = GetSchema(ref dataSource);
             var ds = GetDataSource(dataSource);
 
-            if (ReportNameHelper.IsReservedNames(reportName, Configuration.IsCloud))
+            if (ReportNameHelper.IsReservedNames(reportName, AuditConfiguration.IsCloud))
             {
                 return new { Error = "RESERVED" };
             }
@@ -321,7 +322,7 @@ namespace WebAuditReport.ApiControllers
         [Route("{dataSourceId}/{reportId}/export")]
         public async Task<IHttpActionResult> Export(string dataSourceId, string reportId, string destFile, string tz = null, [FromUri]string[] additionalSources = null, int? timeout = 36000000)
         {
-            if (Configuration.IsCloud)
+            if (AuditConfiguration.IsCloud)
                 throw new HttpException(405, "Method not allowed in current environment");
 
             CheckPermission(ref dataSourceId);
@@ -353,15 +354,15 @@ namespace WebAuditReport.ApiControllers
             }
             else
             {
-                exportPath = System.IO.Path.GetFullPath(System.IO.Path.Combine(Configuration.ExportFolder, destFile));
+                exportPath = System.IO.Path.GetFullPath(System.IO.Path.Combine(AuditConfiguration.ExportFolder, destFile));
             }
 
             System.IO.FileInfo file = new System.IO.FileInfo(exportPath);
             // GetFullPath has already collapsed "." and ".." segments. A name like "..\x.csv"
             // therefore resolves above the folder and is rejected here.
-            if (!exportPath.StartsWith(Configuration.ExportFolder))
+            if (!exportPath.StartsWith(AuditConfiguration.ExportFolder))
             {
-                throw LogHelper.LogWhenThrow(AuditResourceHelper.CreateException(ResourceWrapper.DebugValidationExportPath, destFile, Configuration.ExportFolder));
+                throw LogHelper.LogWhenThrow(AuditResourceHelper.CreateException(ResourceWrapper.DebugValidationExportPath, destFile, AuditConfiguration.ExportFolder));
             }
             try
             {
@@ -374,7 +375,7 @@ namespace WebAuditReport.ApiControllers
             }
             catch (Exception e)
             {
-                throw LogHelper.LogWhenThrow(AuditResourceHelper.CreateException(ResourceWrapper.DebugValidationExportPath, e, destFile, Configuration.ExportFolder));
+                throw LogHelper.LogWhenThrow(AuditResourceHelper.CreateException(ResourceWrapper.DebugValidationExportPath, e, destFile, AuditConfiguration.ExportFolder));
             }
 
             var ds = GetDataSource(dataSourceId);
@@ -510,7 +511,7 @@ namespace WebAuditReport.ApiControllers
         [Route("{dataSourceId}/{reportId}/raw")]
         public async Task<IHttpActionResult> Raw(string dataSourceId, string reportId, string destFile, [FromUri]string[] additionalSources = null, int? timeout = 36000000)
         {
-            if (Configuration.IsCloud)
+            if (AuditConfiguration.IsCloud)
                 throw new HttpException(405, "Method not allowed in current environment");
 
             CheckPermission(ref dataSourceId);
@@ -536,7 +537,7 @@ namespace WebAuditReport.ApiControllers
             {
                 // A relative raw file goes into a "Raw" subfolder of the export folder. The
                 // containment check is still against the export folder itself.
-                exportPath = System.IO.Path.GetFullPath(System.IO.Path.Combine(Configuration.ExportFolder, "Raw", destFile));
+                exportPath = System.IO.Path.GetFullPath(System.IO.Path.Combine(AuditConfiguration.ExportFolder, "Raw", destFile));
             }
 
             // Here the containment check sits inside the try. Its exception is therefore caught
@@ -545,9 +546,9 @@ namespace WebAuditReport.ApiControllers
             try
             {
                 System.IO.FileInfo file = new System.IO.FileInfo(exportPath);
-                if (!exportPath.StartsWith(Configuration.ExportFolder))
+                if (!exportPath.StartsWith(AuditConfiguration.ExportFolder))
                 {
-                    throw LogHelper.LogWhenThrow(AuditResourceHelper.CreateException(ResourceWrapper.DebugValidationExportPath, destFile, Configuration.ExportFolder));
+                    throw LogHelper.LogWhenThrow(AuditResourceHelper.CreateException(ResourceWrapper.DebugValidationExportPath, destFile, AuditConfiguration.ExportFolder));
                 }
                 if (!file.Directory.Exists)
                 {
@@ -556,7 +557,7 @@ namespace WebAuditReport.ApiControllers
             }
             catch (Exception e)
             {
-                throw LogHelper.LogWhenThrow(AuditResourceHelper.CreateException(ResourceWrapper.DebugValidationExportPath, e, destFile, Configuration.ExportFolder));
+                throw LogHelper.LogWhenThrow(AuditResourceHelper.CreateException(ResourceWrapper.DebugValidationExportPath, e, destFile, AuditConfiguration.ExportFolder));
             }
 
             var ds = GetDataSource(dataSourceId);
@@ -615,7 +616,7 @@ namespace WebAuditReport.ApiControllers
             // the array.
             var fields = param.SelectedColumns.Select(it => Array.Find(param.DataFieldManager.Fields, itt => itt.FieldID == it) ?? Array.Find(allCustomized, itt => itt.FieldID == it))
                 .ToArray();
-            var exporter = new Utils.Export.DataExporter(param.Schema, param.SelectedEvents, fields.ToArray());
+            var exporter = new DataExporter(param.Schema, param.SelectedEvents, fields.ToArray());
             var columns = param.SelectedColumns.Select(col => exporter.GetColumnDisplayName(col)).ToArray();
 
             var overallParam = param.getRemotableOverallReportParams(ds.CustomerId, clientOptionId);

@@ -1,8 +1,6 @@
-using Obnevio.AuditAnalytics.AuditReportService;
-using Obnevio.AuditAnalytics.AuditUtils.ExtensionMethods;
 using Newtonsoft.Json.Linq;
 using System.Web;
-using WebAuditReport.Resources;
+using Resources;
 
 namespace WebAuditReport.ChartControl
 {

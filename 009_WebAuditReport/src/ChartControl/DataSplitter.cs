@@ -1,11 +1,9 @@
-using Obnevio.AuditAnalytics.AuditReportService;
-using Obnevio.AuditAnalytics.AuditSchema;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Web;
-using WebAuditReport.Resources;
+using Resources;
 
 namespace WebAuditReport.ChartControl
 {
@@ -388,7 +386,7 @@ namespace WebAuditReport.ChartControl
                     {
                         // DisplayFilter formats raw values for display. This call gets the report
                         // params, while GetSeriesName passes null.
-                        ret.Add(m_xAxisCol.DisplayFilter.FormatForChart(param, i.Value, (XElement)null).ToString());
+                        ret.Add(m_xAxisCol.DisplayFilter.FormatForChart(param, i.Value, (string)null).ToString());
                     }
                 }
             }
@@ -427,7 +425,7 @@ namespace WebAuditReport.ChartControl
         {
             if (m_seriesCol != null && m_seriesCol.DisplayFilter != null)
             {
-                return m_seriesCol.DisplayFilter.FormatForChart(null, m_series[i], (XElement)null).ToString();
+                return m_seriesCol.DisplayFilter.FormatForChart(null, m_series[i], (string)null).ToString();
             }
             return m_series[i].ToString();
         }

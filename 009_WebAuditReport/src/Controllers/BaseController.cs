@@ -20,7 +20,6 @@ using Obnevio.AuditAnalytics.Utility.Helper;
 using Obnevio.AuditAnalytics.Utility.Web;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using Resources = WebAuditReport.Resources;
 using WebAuditReport.Utilities;
 
 namespace WebAuditReport.Controllers
@@ -39,7 +38,7 @@ namespace WebAuditReport.Controllers
         /// </summary>
         public static string ApiBase => VirtualPathUtility.ToAbsolute(Global.WebApiExecutionPath);
 
-        protected HttpContext Context => HttpContext.Current;
+        protected HttpContext Context => System.Web.HttpContext.Current;
 
         protected string ReportGuid => Request.QueryString["report"];
 

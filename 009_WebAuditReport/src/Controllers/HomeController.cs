@@ -3,7 +3,6 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using Newtonsoft.Json;
-using Resources = WebAuditReport.Resources;
 using WebAuditReport.TimezoneConverter;
 using Obnevio.AuditAnalytics.AuditCommon.Authentication;
 using Obnevio.AuditAnalytics.AuditCommon.Settings;

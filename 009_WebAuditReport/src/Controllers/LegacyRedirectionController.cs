@@ -1,7 +1,6 @@
 using Obnevio.AuditAnalytics.I18n.Properties;
 using Obnevio.AuditAnalytics.ProfileManager.Models;
 using Obnevio.AuditAnalytics.ReportService;
-using Obnevio.AuditAnalytics.ReportService.Models.Report;
 using Obnevio.AuditAnalytics.ReportTemplateService;
 using Obnevio.AuditAnalytics.ReportTemplateService.Models;
 using Obnevio.AuditAnalytics.Utility;
@@ -87,7 +86,8 @@ namespace WebAuditReport.Controllers
                 NameValueCollection queryString = Request.QueryString;
                 // A reportlink with no query keys has nothing to convert, so it falls through to
                 // not found.
-                if (queryString.HasKeys())
+                // Keys that are not null, as HasKeys, which Mono's request-validation collection does not answer.
+                if (queryString.AllKeys.Any(k => k != null))
                 {
                     // Matches the given repo by exact name or by name followed by "(". For
                     // example, repo=Main matches both "Main" and "Main(Server1)", but not

@@ -3,7 +3,6 @@ using Obnevio.AuditAnalytics.AuditCommon.Settings;
 using Obnevio.AuditAnalytics.I18n.Properties;
 using Obnevio.AuditAnalytics.ProfileManager.Models;
 using Obnevio.AuditAnalytics.ReportService;
-using Obnevio.AuditAnalytics.ReportService.Models.Report;
 using Obnevio.AuditAnalytics.ReportTemplateService;
 using Obnevio.AuditAnalytics.Utility;
 using Obnevio.AuditAnalytics.Utility.Helper;

@@ -16,7 +16,7 @@ namespace WebAuditReport.ExportReport
         /// </summary>
         private static ATDataStore<ExportEntry> DataStore { get; } = ATDataStore<ExportEntry>.GetDataStore("Exported", "ExportedDataFile");
 
-        public static ExportEntry GetExportEntry(Token token)
+        public static ExportEntry GetExportEntry(this Token token)
         {
             return GetExportEntry(token, Identity.GetUserStorageId(HttpContext.Current.User));
         }
@@ -107,7 +107,7 @@ namespace WebAuditReport.ExportReport
             return entry.UpdateStatusState(ExportState.Finished);
         }
 
-        public static bool CancelExport(Token token)
+        public static bool CancelExport(this Token token)
         {
             return CancelExport(token, Identity.GetUserStorageId(HttpContext.Current.User));
         }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using lString = Obnevio.AuditAnalytics.I18n.Properties.ResourceWrapper;
+using Obnevio.AuditAnalytics.I18n.Properties;
 using ClosedXML.Excel;
 using WebAuditReport.TimezoneConverter;
 using Obnevio.AuditAnalytics.Utility.Helper;
@@ -103,7 +103,7 @@ namespace WebAuditReport.ExportReport
                 // row written is at index MaxRowCount.
                 if (rowCount > MaxRowCount)
                 {
-                    LogHelper.Log(lString.WarnExportExceedRowLimitation, Param.GetLogAttributes());
+                    LogHelper.Log(ResourceWrapper.WarnExportExceedRowLimitation, Param.GetLogAttributes());
                     return;
                 }
             }
@@ -219,7 +219,7 @@ namespace WebAuditReport.ExportReport
                 {
                     // The inner exception will expose data information such as cell value when debug logging is enabled
                     throw LogHelper.LogWhenThrow(AuditResourceHelper.CreateException(
-                        lString.WarnExceptionInvalidContent,
+                        ResourceWrapper.WarnExceptionInvalidContent,
                         ex, new string[]
                         {
                             cell.CellValue?.ToString(),

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using System.Globalization;
-using System.Web.Security.AntiXss;
+using System.Web;
 using lString = Obnevio.AuditAnalytics.I18n.Properties.ResourceWrapper;
 using Obnevio.AuditAnalytics.AuditUtils;
 using WebAuditReport.TimezoneConverter;
@@ -36,7 +36,7 @@ namespace WebAuditReport.ExportReport
 
             // The localized ltr string holds the text direction and is also compared with "rtl"
             // below to mirror the padding and alignment.
-            outfile.WriteLine("<html dir=\"" + AntiXssEncoder.XmlAttributeEncode(Resources.LocalizeStrings.ltr) + "\">");
+            outfile.WriteLine("<html dir=\"" + HttpUtility.HtmlAttributeEncode(Resources.LocalizeStrings.ltr) + "\">");
             outfile.WriteLine("  <head><title>{0}</title>", HtmlEncode(Resources.LocalizeStrings.PRINTABLE_TITLE));
             outfile.WriteLine("    <style type=\"text/css\">");
             outfile.WriteLine("    body { font-family: Arial, Sans-Serif; }");
@@ -130,11 +130,11 @@ namespace WebAuditReport.ExportReport
                             // a start or only an end, and all other ranges show "start to end" in
                             // the display time zone.
                             Interval interval = Interval.Deserialize(operand);
-                            if (RangeType.BEGINNING.ToString() == interval.dro.rangeType)
+                            if (DateRangeTypes.BEGINNING.ToString() == interval.dro.rangeType)
                             {
                                 operand = Resources.LocalizeStrings.STARTS_FROM + " " + TimeZoneHelper.ConvertDisplayFromSource(this.Param.TimezoneSettings, this.Param.DataTimeZoneInfo, interval.GetStartTime(this.Param)).ToString();
                             }
-                            else if (RangeType.ENDING.ToString() == interval.dro.rangeType)
+                            else if (DateRangeTypes.ENDING.ToString() == interval.dro.rangeType)
                             {
                                 operand = Resources.LocalizeStrings.ENDS_BY + " " + TimeZoneHelper.ConvertDisplayFromSource(this.Param.TimezoneSettings, this.Param.DataTimeZoneInfo, interval.GetEndTime(this.Param)).ToString();
                             }
@@ -213,11 +213,11 @@ namespace WebAuditReport.ExportReport
                         {
                             // Date text that parses is reformatted in the current UI culture; text
                             // that does not parse is written unchanged.
-                            outfile.WriteLine("<td class=\"datetime\">" + AntiXssEncoder.HtmlEncode(DateTime.TryParse(res, out DateTime date) ? date.ToString(CultureInfo.CurrentUICulture) : res, true) + "</td>");
+                            outfile.WriteLine("<td class=\"datetime\">" + HttpUtility.HtmlEncode(DateTime.TryParse(res, out DateTime date) ? date.ToString(CultureInfo.CurrentUICulture) : res) + "</td>");
                         }
                         else
                         {
-                            outfile.WriteLine("<td>" + AntiXssEncoder.HtmlEncode(res, true) + "</td>");
+                            outfile.WriteLine("<td>" + HttpUtility.HtmlEncode(res) + "</td>");
                         }
                     }
                     catch (Exception ex)
@@ -242,14 +242,14 @@ namespace WebAuditReport.ExportReport
                 {
                     displayName = df.Name;
                 }
-                outfile.WriteLine("<th>" + AntiXssEncoder.HtmlEncode(displayName, true) + "</th>");
+                outfile.WriteLine("<th>" + HttpUtility.HtmlEncode(displayName) + "</th>");
             }
             outfile.WriteLine("</tr>");
         }
         private static string HtmlEncode(string content)
         {
             // Null or empty input gives an empty string instead of being passed to the encoder.
-            return string.IsNullOrEmpty(content) ? string.Empty : AntiXssEncoder.HtmlEncode(content, true);
+            return string.IsNullOrEmpty(content) ? string.Empty : HttpUtility.HtmlEncode(content);
         }
 
         protected override void Dispose(bool disposing)

@@ -3,7 +3,6 @@ using Obnevio.AuditAnalytics.AuditCommon;
 using Obnevio.AuditAnalytics.ProfileManager.Models;
 using Obnevio.AuditAnalytics.Utility;
 using Obnevio.AuditAnalytics.Utility.Helper;
-using Obnevio.AuditAnalytics.Utility.TypeExtensions;
 
 namespace WebAuditReport.Utilities
 {

@@ -8,7 +8,7 @@ namespace Obnevio.AuditAnalytics.AuditCommon.Storage
     /// Names one stored job: a Guid that is also the operation id sent to the report service.
     /// </summary>
     [Serializable]
-    public sealed class Token : IEquatable<Token>
+    public sealed class Token
     {
         private readonly Guid id;
 
@@ -26,12 +26,6 @@ namespace Obnevio.AuditAnalytics.AuditCommon.Storage
         public Guid GetOperationId() => id;
 
         public override string ToString() => id.ToString("N");
-
-        public bool Equals(Token other) => other != null && other.id == id;
-
-        public override bool Equals(object obj) => Equals(obj as Token);
-
-        public override int GetHashCode() => id.GetHashCode();
     }
 
     /// <summary>

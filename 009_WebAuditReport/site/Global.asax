@@ -1,0 +1,1 @@
+<%@ Application Inherits="WebAuditReport.Global" Language="C#" %>

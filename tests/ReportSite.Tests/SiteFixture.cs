@@ -1,0 +1,124 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Threading;
+using System.Xml.Linq;
+using Xunit;
+
+namespace ReportSite.Tests
+{
+    /// <summary>
+    /// The report site started as its README starts it, in the stand-in web host, from a copy of its
+    /// site folder whose web.config points at the report service (run by Backend over three indexed
+    /// events) and at the analytics-engine stand-in, all on free loopback ports.
+    /// </summary>
+    public sealed class SiteFixture : IDisposable
+    {
+        public const string DataSource = "Repo1(localhost)";
+
+        private readonly Process backend;
+        private readonly HttpListener engine;
+        private readonly WebHost.Listener site;
+
+        public string Root { get; } = Path.Combine(Path.GetTempPath(), "site-tests-" + Guid.NewGuid().ToString("N"));
+
+        public string ExportFolder => Path.Combine(Root, "export");
+
+        public HttpClient Client { get; }
+
+        public SiteFixture()
+        {
+            var repo = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(repo.FullName, "AuditAnalytics.slnx"))) repo = repo.Parent;
+            int servicePort = FreePort(), enginePort = FreePort(), sitePort = FreePort();
+
+            var runner = Directory.GetFiles(Path.Combine(repo.FullName, "tests", "ReportSite.Tests", "Backend", "bin"), "ReportSite.Backend.dll", SearchOption.AllDirectories)
+                .OrderByDescending(File.GetLastWriteTimeUtc).First();
+            Directory.CreateDirectory(Root);
+            backend = Process.Start(new ProcessStartInfo("dotnet", $"\"{runner}\" \"{Path.Combine(Root, "service")}\" {servicePort}")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            });
+            var log = TextWriter.Synchronized(new StreamWriter(Path.Combine(Root, "service.log")) { AutoFlush = true });
+            backend.OutputDataReceived += (s, e) => log.WriteLine(e.Data);
+            backend.ErrorDataReceived += (s, e) => log.WriteLine(e.Data);
+            backend.BeginOutputReadLine();
+            backend.BeginErrorReadLine();
+            WaitFor(new Uri($"http://127.0.0.1:{servicePort}/api/v1/profile/list"));
+
+            engine = AnalyticsEngine.Engine.Start(enginePort);
+
+            var folder = Path.Combine(Root, "site");
+            Copy(Path.Combine(repo.FullName, "009_WebAuditReport", "site"), folder);
+            var config = XDocument.Load(Path.Combine(folder, "web.config"));
+            void Set(string key, string value) => config.Descendants("add").First(a => (string)a.Attribute("key") == key).SetAttributeValue("value", value);
+            Set("ReportServiceEndpoint", $"http://127.0.0.1:{servicePort}/");
+            Set("AnalyticsEngineUri", $"http://127.0.0.1:{enginePort}/");
+            Set("ExportFolder", ExportFolder);
+            config.Save(Path.Combine(folder, "web.config"));
+            site = WebHost.Program.Serve(folder, sitePort);
+
+            Client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }) { BaseAddress = new Uri($"http://127.0.0.1:{sitePort}/"), Timeout = TimeSpan.FromMinutes(2) };
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        private static void WaitFor(Uri uri)
+        {
+            using (var client = new HttpClient())
+            {
+                for (var i = 0; i < 120; i++)
+                {
+                    try
+                    {
+                        if (client.GetAsync(uri).GetAwaiter().GetResult().IsSuccessStatusCode) return;
+                    }
+                    catch (HttpRequestException)
+                    {
+                        // Not listening yet.
+                    }
+                    Thread.Sleep(500);
+                }
+            }
+            throw new TimeoutException(uri.ToString());
+        }
+
+        private static void Copy(string from, string to)
+        {
+            foreach (var dir in Directory.GetDirectories(from, "*", SearchOption.AllDirectories))
+                Directory.CreateDirectory(dir.Replace(from, to));
+            Directory.CreateDirectory(to);
+            foreach (var file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+                File.Copy(file, file.Replace(from, to), true);
+        }
+
+        public void Dispose()
+        {
+            Client.Dispose();
+            site.Stop();
+            engine.Close();
+            backend.Kill();
+            backend.WaitForExit(10000);
+            try { Directory.Delete(Root, true); } catch (IOException) { }
+        }
+    }
+
+    [CollectionDefinition(Name)]
+    public sealed class SiteCollection : ICollectionFixture<SiteFixture>
+    {
+        public const string Name = "report site";
+    }
+}
