@@ -147,10 +147,20 @@ namespace ConfigSite.Tests
         [Fact]
         public async Task Migration_IsShownThenSkipped()
         {
+            site.ResetMigration();
             var data = await site.Call(HttpMethod.Get, "api/Migration/Get");
             Assert.Equal(1, (int)data["totalReports"]);
             Assert.Equal("Need", (string)data["state"]);
             await site.Call(HttpMethod.Post, "api/Migration/Skip");
+            Assert.False((await site.Send(HttpMethod.Get, "api/Migration/Get")).IsSuccessStatusCode);
+        }
+
+        [Fact]
+        public async Task Migration_IsStartedAndTurnsTheLegacyRepositoryIntoAProfile()
+        {
+            site.ResetMigration();
+            await site.Call(HttpMethod.Post, "api/Migration/Start");
+            Assert.NotNull(await site.GetProfile("Legacy(localhost)"));
             Assert.False((await site.Send(HttpMethod.Get, "api/Migration/Get")).IsSuccessStatusCode);
         }
     }

@@ -19,10 +19,12 @@ namespace ConfigSite.Tests
     /// <summary>
     /// The import service and the config site in the stand-in web host, started as the README starts
     /// them, on loopback ports, with their state under a temporary folder. The service's registry
-    /// holds a 10.5 installation with one saved report, to be migrated.
+    /// holds a 10.4 installation with one repository and one saved report, to be migrated.
     /// </summary>
     public sealed class SiteFixture : IDisposable
     {
+        private const string MigrationKey = @"LocalMachine\SOFTWARE\Obnevio\Audit Trail";
+
         private readonly List<Process> processes = new List<Process>();
 
         public string Root { get; } = Path.Combine(Path.GetTempPath(), "config-site-tests", Guid.NewGuid().ToString("N"));
@@ -43,12 +45,16 @@ namespace ConfigSite.Tests
 
             var config = Directory.CreateDirectory(Path.Combine(Root, "config")).FullName;
             File.Copy(Path.Combine(repo, "003_ObnevioAuditAnalyticsImportServi", "config", "ImportService.json"), Path.Combine(config, "ImportService.json"));
-            var reports = Directory.CreateDirectory(Path.Combine(Root, "legacy", "WebAuditReport", "App_Data", "reports")).FullName;
-            File.WriteAllText(Path.Combine(reports, "report.xml"), "<SavedReport />");
+            var reports = Directory.CreateDirectory(Path.Combine(Root, "legacy", "WebAuditReporter", "App_Data", "report_templates", "public")).FullName;
+            File.WriteAllText(Path.Combine(reports, "Old report.xml"), "<WebAuditReport><Version>2</Version></WebAuditReport>");
+            File.WriteAllText(Path.Combine(Root, "legacy", "Config.xml"), @"<AuditDBServiceConfiguration>
+  <RepositoryList><Repository Name=""Legacy"" Server=""localhost""><Credentials UserName=""admin"" Password=""admin"" /></Repository></RepositoryList>
+  <UserPermissions /><AuditDataLocations />
+</AuditDBServiceConfiguration>");
             Directory.CreateDirectory(Path.Combine(Root, "registry"));
             File.WriteAllText(Path.Combine(Root, "registry", "registry.json"), JsonConvert.SerializeObject(new Dictionary<string, object>
             {
-                [@"LocalMachine\SOFTWARE\Obnevio\Audit Trail"] = new { OldVersion = "10.5", Migrated = "Need", OldInstallPath = Path.Combine(Root, "legacy"), ProfileBackedUp = "NoOldProfiles" },
+                [MigrationKey] = new { OldVersion = "10.4", Migrated = "Need", OldInstallPath = Path.Combine(Root, "legacy"), ProfileBackedUp = "NoOldProfiles" },
             }));
             var servicePort = FreePort();
             Start(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet", $"\"{Path.Combine(serviceDir, "Obnevio.AuditAnalytics.ImportService.dll")}\" --ConfigFolder \"{config}\" --urls http://127.0.0.1:{servicePort}", serviceDir,
@@ -77,6 +83,15 @@ namespace ConfigSite.Tests
                 process.Dispose();
             }
             Directory.Delete(Root, true);
+        }
+
+        /// <summary>Puts the service's migration back to "Need", as an upgrade leaves it.</summary>
+        public void ResetMigration()
+        {
+            var file = Path.Combine(Root, "registry", "registry.json");
+            var registry = JObject.Parse(File.ReadAllText(file));
+            registry[MigrationKey]["Migrated"] = "Need";
+            File.WriteAllText(file, registry.ToString());
         }
 
         public async Task<HttpResponseMessage> Send(HttpMethod method, string url, object body = null)
