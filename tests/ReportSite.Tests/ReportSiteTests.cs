@@ -206,6 +206,11 @@ namespace ReportSite.Tests
             var deletions = Json(HttpMethod.Get, $"api/SavedReport/List?{Ds}").Single(r => (string)r["name"] == "Deletions");
             var response = Send(HttpMethod.Get, $"reports/predefined/deletions?{Ds}");
             Assert.Equal($"/reports/{deletions["id"]}?{Ds}", response.Headers.Location.OriginalString);
+            var token = (string)Json(HttpMethod.Post, $"api/SavedReport/{SiteFixture.DataSource}/{deletions["id"]}/export?destFile=deletions.csv");
+            Assert.Equal(1, WaitForStatus($"api/SavedReport/export/{token}/status"));
+            var file = File.ReadAllText(Path.Combine(site.ExportFolder, "deletions.csv"));
+            Assert.Contains("/img/c", file);
+            Assert.DoesNotContain("alice", file);
         }
 
         [Fact]

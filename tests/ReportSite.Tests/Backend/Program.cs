@@ -21,8 +21,8 @@ namespace ReportSite.Backend
         public static readonly (int Id, string Type, string User, string Entry, int Days)[] Events =
         {
             (1, "Login", "alice", "/docs/a", 3),
-            (2, "Delete", "bob", "/docs/b", 2),
-            (3, "Delete", "carol", "/img/c", 1),
+            (2, "AUDITEVT_DELETE_ENTRY", "bob", "/docs/b", 2),
+            (3, "AUDITEVT_DELETE_ENTRY", "carol", "/img/c", 1),
         };
 
         public static void Main(string[] args)
