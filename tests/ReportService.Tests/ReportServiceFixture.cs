@@ -52,7 +52,7 @@ namespace ReportService.Tests
             Environment.SetEnvironmentVariable("FTS_STANDIN_ROOT", Path.Combine(Root, "fts"));
             Directory.SetCurrentDirectory(AppContext.BaseDirectory);
 
-            var catalogId = IndexEvents();
+            var catalogId = CatalogSeed.IndexEvents(Root, Events, Now);
             using (var profiles = new LocalProfileManager(new LocalProfileConfig { ProfileFile = Path.Combine(config, "profiles.json") }))
             {
                 profiles.SaveProfile(new DataSourceProfile
@@ -67,42 +67,6 @@ namespace ReportService.Tests
             Host.Start();
             var address = ((IServer)Host.Services.GetService(typeof(IServer))).Features.Get<IServerAddressesFeature>().Addresses.First();
             Endpoint = new Uri(address);
-        }
-
-        /// <summary>
-        /// Indexes the events into a new catalog through the FTS stand-in, as the import service does.
-        /// </summary>
-        private string IndexEvents()
-        {
-            using var holder = FtsClientPool.Instance.BorrowObject(new FtsClientStartInfo { Host = "localhost", Port = 5053, ApiVersion = 10 });
-            var client = holder.Instance;
-            var catalogId = client.CreateCatalog(new CatalogConfig { Name = "Repo1", Path = Path.Combine(Root, "catalogs", "Repo1") });
-            client.StartCatalog(catalogId);
-            var fields = new (string Name, UnionIndexType Type)[] { ("event_id", UnionIndexType.Int64), ("event_time", UnionIndexType.DateTime), ("event_type", UnionIndexType.String), ("user", UnionIndexType.String), ("entry", UnionIndexType.String) };
-            client.CreateHighlevelIndexingTemplate(catalogId, new HighlevelIndexingTemplateWrapperForSet
-            {
-                HighlevelIndexingTemplate = new HighlevelIndexingTemplate
-                {
-                    Name = AuditSchema.IndexingTemplateName,
-                    Type = HighlevelIndexingDocumentType.Record,
-                    DocumentRules = new HighlevelIndexingDocumentRules
-                    {
-                        KeyPath = "event_id",
-                        TimestampPath = "event_time",
-                        ContentRules = fields.Select(f => new HighlevelIndexingContentRule { XPath = "/" + f.Name, FriendlyName = f.Name, FieldOperation = HighlevelIndexingFieldOperation.Index }).ToArray(),
-                    },
-                },
-                HighlevelIndexingMetadataFields = fields.Select(f => new HighlevelIndexingFieldMetadataUpdate { Field = new HighlevelIndexingFieldMetadata { FriendlyName = f.Name, FieldType = f.Type } }).ToArray(),
-            }, true);
-            client.IndexStreamedProperties(catalogId, Events.Select(e => new PropertyRecord(new MemoryStream(Encoding.Unicode.GetBytes(Newtonsoft.Json.JsonConvert.SerializeObject(new Dictionary<string, object>
-            {
-                ["event_id"] = e.Id,
-                ["event_time"] = Now.AddDays(-e.Days).ToString("yyyy-MM-ddTHH:mm:ss.fffZ"),
-                ["event_type"] = e.Type,
-                ["user"] = e.User,
-                ["entry"] = e.Entry,
-            }))), AuditSchema.IndexingTemplateName)).ToArray(), 0, 60, true, false, null);
-            return catalogId;
         }
 
         public static RemotableOverallReportParams Params(string[] conditions = null, object[] values = null, string[] events = null,

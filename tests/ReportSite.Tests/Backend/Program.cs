@@ -33,7 +33,7 @@ namespace ReportSite.Backend
             Environment.SetEnvironmentVariable("FTS_STANDIN_ROOT", Path.Combine(root, "fts"));
             Directory.SetCurrentDirectory(AppContext.BaseDirectory);
 
-            var catalogId = IndexEvents(root);
+            var catalogId = ReportService.Tests.CatalogSeed.IndexEvents(root, Events, DateTime.UtcNow);
             using (var profiles = new LocalProfileManager(new LocalProfileConfig { ProfileFile = Path.Combine(config, "profiles.json") }))
             {
                 profiles.SaveProfile(new DataSourceProfile
@@ -53,39 +53,6 @@ namespace ReportSite.Backend
             // The import service adds the predefined reports of a new profile.
             new ReportTemplateManager(Path.Combine(config, "report_templates")).InitDefaultReports("Repo1(localhost)", "commonSchema").GetAwaiter().GetResult();
             Obnevio.AuditAnalytics.ReportService.Program.Main(new[] { "--ConfigFolder", config, "--urls", "http://127.0.0.1:" + args[1] });
-        }
-
-        private static string IndexEvents(string root)
-        {
-            using var holder = FtsClientPool.Instance.BorrowObject(new FtsClientStartInfo { Host = "localhost", Port = 5053, ApiVersion = 10 });
-            var client = holder.Instance;
-            var catalogId = client.CreateCatalog(new CatalogConfig { Name = "Repo1", Path = Path.Combine(root, "catalogs", "Repo1") });
-            client.StartCatalog(catalogId);
-            var fields = new (string Name, UnionIndexType Type)[] { ("event_id", UnionIndexType.Int64), ("event_time", UnionIndexType.DateTime), ("event_type", UnionIndexType.String), ("user", UnionIndexType.String), ("entry", UnionIndexType.String) };
-            client.CreateHighlevelIndexingTemplate(catalogId, new HighlevelIndexingTemplateWrapperForSet
-            {
-                HighlevelIndexingTemplate = new HighlevelIndexingTemplate
-                {
-                    Name = AuditSchema.IndexingTemplateName,
-                    Type = HighlevelIndexingDocumentType.Record,
-                    DocumentRules = new HighlevelIndexingDocumentRules
-                    {
-                        KeyPath = "event_id",
-                        TimestampPath = "event_time",
-                        ContentRules = fields.Select(f => new HighlevelIndexingContentRule { XPath = "/" + f.Name, FriendlyName = f.Name, FieldOperation = HighlevelIndexingFieldOperation.Index }).ToArray(),
-                    },
-                },
-                HighlevelIndexingMetadataFields = fields.Select(f => new HighlevelIndexingFieldMetadataUpdate { Field = new HighlevelIndexingFieldMetadata { FriendlyName = f.Name, FieldType = f.Type } }).ToArray(),
-            }, true);
-            client.IndexStreamedProperties(catalogId, Events.Select(e => new PropertyRecord(new MemoryStream(Encoding.Unicode.GetBytes(Newtonsoft.Json.JsonConvert.SerializeObject(new Dictionary<string, object>
-            {
-                ["event_id"] = e.Id,
-                ["event_time"] = DateTime.UtcNow.AddDays(-e.Days).ToString("yyyy-MM-ddTHH:mm:ss.fffZ"),
-                ["event_type"] = e.Type,
-                ["user"] = e.User,
-                ["entry"] = e.Entry,
-            }))), AuditSchema.IndexingTemplateName)).ToArray(), 0, 60, true, false, null);
-            return catalogId;
         }
     }
 }
