@@ -9,12 +9,12 @@ namespace Obnevio.AuditAnalytics.WebAuditConfig.Utilities
     public static class Configuration
     {
         /// <summary>When set, pages redirect to https on this host name.</summary>
-        public static string Hostname => ConfigurationManager.AppSettings[nameof(Hostname)];
+        public static string Hostname => AuditCommon.Settings.Configuration.Hostname;
 
-        public static bool AllowOldBrowsers => bool.TryParse(ConfigurationManager.AppSettings[nameof(AllowOldBrowsers)], out var allow) && allow;
+        public static bool AllowOldBrowsers => AuditCommon.Settings.Configuration.AllowOldBrowsers;
 
         /// <summary>The site's anonymous mode: every request runs as the anonymous user.</summary>
-        public static bool AllowAnonymous => bool.TryParse(ConfigurationManager.AppSettings[nameof(AllowAnonymous)], out var allow) && allow;
+        public static bool AllowAnonymous => AuditCommon.Settings.Configuration.AllowAnonymous;
 
         /// <summary>The import service, which holds the profiles, catalogs, log folders and migration.</summary>
         public static Uri ImportServiceEndpoint => new Uri(ConfigurationManager.AppSettings[nameof(ImportServiceEndpoint)]);
