@@ -34,7 +34,7 @@ namespace Obnevio.AuditAnalytics.ProfileManager.Models
         /// </summary>
         Index = 4,
         Search = 8,
-        HIDDEN = 16,
+        HIDDEN = Hidden,
         HIDE_IN_UI = 32,
         AutoSelect = 64,
         Advanced = 128,

@@ -1,11 +1,15 @@
-using Obnevio.AuditAnalytics.ProfileManager.Models;
-using Obnevio.FTSClient;
-using Obnevio.SearchUtility.Pooling;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 
 namespace ReportService.Tests
 {
@@ -13,39 +17,84 @@ namespace ReportService.Tests
     public static class CatalogSeed
     {
         /// <summary>
-        /// Indexes the events into a new catalog of the FTS stand-in under root, as the import service does.
+        /// Runs the import service as the README starts it, with the config folder and the FTS
+        /// stand-in's store under root, adds the Repo1(localhost) profile of the shipped commonSchema,
+        /// indexes the events through its log import and stops it again.
         /// </summary>
-        public static string IndexEvents(string root, IEnumerable<(int Id, string Type, string User, string Entry, int Days)> events, DateTime now)
+        public static void ImportEvents(string root, string config, IEnumerable<(int Id, string Type, string User, string Entry, int Days)> events, DateTime now)
         {
-            using var holder = FtsClientPool.Instance.BorrowObject(new FtsClientStartInfo { Host = "localhost", Port = 5053, ApiVersion = 10 });
-            var client = holder.Instance;
-            var catalogId = client.CreateCatalog(new CatalogConfig { Name = "Repo1", Path = Path.Combine(root, "catalogs", "Repo1") });
-            client.StartCatalog(catalogId);
-            var fields = new (string Name, UnionIndexType Type)[] { ("event_id", UnionIndexType.Int64), ("event_time", UnionIndexType.DateTime), ("event_type", UnionIndexType.String), ("user", UnionIndexType.String), ("entry", UnionIndexType.String) };
-            client.CreateHighlevelIndexingTemplate(catalogId, new HighlevelIndexingTemplateWrapperForSet
+            var bin = new DirectoryInfo(AppContext.BaseDirectory);
+            var repo = bin;
+            while (!File.Exists(Path.Combine(repo.FullName, "AuditAnalytics.slnx"))) repo = repo.Parent;
+            var serviceDir = Path.Combine(repo.FullName, "003_ObnevioAuditAnalyticsImportServi", "bin", bin.Parent.Name, "net10.0");
+            var settings = JObject.Parse(File.ReadAllText(Path.Combine(repo.FullName, "003_ObnevioAuditAnalyticsImportServi", "config", "ImportService.json")));
+            settings["Fts"]["CatalogFolder"] = Path.Combine(root, "catalogs");
+            File.WriteAllText(Path.Combine(config, "ImportService.json"), settings.ToString());
+
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var info = new ProcessStartInfo("dotnet", $"\"{Path.Combine(serviceDir, "Obnevio.AuditAnalytics.ImportService.dll")}\" --ConfigFolder \"{config}\" --urls http://127.0.0.1:{port}")
             {
-                HighlevelIndexingTemplate = new HighlevelIndexingTemplate
+                WorkingDirectory = serviceDir,
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            info.Environment["FTS_STANDIN_ROOT"] = Path.Combine(root, "fts");
+            info.Environment["AUDITANALYTICS_REGISTRY_DIR"] = Path.Combine(root, "registry");
+            using var service = Process.Start(info);
+            service.OutputDataReceived += (s, e) => { };
+            service.ErrorDataReceived += (s, e) => { };
+            service.BeginOutputReadLine();
+            service.BeginErrorReadLine();
+            try
+            {
+                using var http = new HttpClient { BaseAddress = new Uri($"http://127.0.0.1:{port}/api/v1/"), Timeout = TimeSpan.FromMinutes(2) };
+                string Send(HttpMethod method, string url, object body = null)
                 {
-                    Name = AuditSchema.IndexingTemplateName,
-                    Type = HighlevelIndexingDocumentType.Record,
-                    DocumentRules = new HighlevelIndexingDocumentRules
+                    var request = new HttpRequestMessage(method, url) { Content = body == null ? null : new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json") };
+                    var response = http.SendAsync(request).GetAwaiter().GetResult();
+                    var text = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
+                    if (!response.IsSuccessStatusCode) throw new InvalidOperationException($"{method} {url}: {(int)response.StatusCode} {text}");
+                    return text;
+                }
+                bool Ready(Func<bool> condition)
+                {
+                    try { return condition(); }
+                    catch (Exception ex) when (ex is HttpRequestException || ex is InvalidOperationException) { return false; }
+                }
+                void WaitFor(Func<bool> condition)
+                {
+                    for (var i = 0; !Ready(condition); i++)
                     {
-                        KeyPath = "event_id",
-                        TimestampPath = "event_time",
-                        ContentRules = fields.Select(f => new HighlevelIndexingContentRule { XPath = "/" + f.Name, FriendlyName = f.Name, FieldOperation = HighlevelIndexingFieldOperation.Index }).ToArray(),
-                    },
-                },
-                HighlevelIndexingMetadataFields = fields.Select(f => new HighlevelIndexingFieldMetadataUpdate { Field = new HighlevelIndexingFieldMetadata { FriendlyName = f.Name, FieldType = f.Type } }).ToArray(),
-            }, true);
-            client.IndexStreamedProperties(catalogId, events.Select(e => new PropertyRecord(new MemoryStream(Encoding.Unicode.GetBytes(Newtonsoft.Json.JsonConvert.SerializeObject(new Dictionary<string, object>
+                        if (i == 240 || service.HasExited) throw new TimeoutException("The import service did not get there in time.");
+                        Thread.Sleep(500);
+                    }
+                }
+
+                WaitFor(() => Send(HttpMethod.Get, "profile/list") != null);
+                Send(HttpMethod.Post, "profile", new { DataSource = new { Type = "Repo", RepositoryName = "Repo1", ServerName = "localhost", CustomerId = "123456789" }, SchemaId = "commonSchema" });
+                WaitFor(() =>
+                {
+                    Send(HttpMethod.Post, "import-service/schedule/start-asap");
+                    return (bool?)JObject.Parse(Send(HttpMethod.Get, "profile/Repo1(localhost)"))["searchCatalog"]?["initialized"] == true;
+                });
+                Send(HttpMethod.Post, "test/import-service/logimport/Repo1(localhost)", events.Select(e => new Dictionary<string, object>
+                {
+                    ["event_id"] = e.Id,
+                    ["event_time"] = now.AddDays(-e.Days).ToString("yyyy-MM-ddTHH:mm:ss.fffZ"),
+                    ["event_type"] = e.Type,
+                    ["user"] = e.User,
+                    ["entry"] = e.Entry,
+                }));
+            }
+            finally
             {
-                ["event_id"] = e.Id,
-                ["event_time"] = now.AddDays(-e.Days).ToString("yyyy-MM-ddTHH:mm:ss.fffZ"),
-                ["event_type"] = e.Type,
-                ["user"] = e.User,
-                ["entry"] = e.Entry,
-            }))), AuditSchema.IndexingTemplateName)).ToArray(), 0, 60, true, false, null);
-            return catalogId;
+                service.Kill();
+                service.WaitForExit();
+            }
         }
     }
 }

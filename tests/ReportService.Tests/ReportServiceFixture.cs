@@ -1,17 +1,12 @@
 using Microsoft.AspNetCore.Hosting.Server;
 using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.Extensions.Hosting;
-using Obnevio.AuditAnalytics.ProfileManager;
-using Obnevio.AuditAnalytics.ProfileManager.Models;
 using Obnevio.AuditAnalytics.ReportService;
 using Obnevio.AuditAnalytics.ReportService.Models;
-using Obnevio.FTSClient;
-using Obnevio.SearchUtility.Pooling;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using Xunit;
 
 namespace ReportService.Tests
@@ -19,7 +14,7 @@ namespace ReportService.Tests
     /// <summary>
     /// One report service per test run (its schema manager starts once per process), started as the
     /// README starts it: from its output folder, with the shipped ReportService.json in a config
-    /// folder whose profiles.json and FTS stand-in catalog the import service would have written.
+    /// folder whose profiles.json and FTS stand-in catalog the import service wrote.
     /// </summary>
     public sealed class ReportServiceFixture : IDisposable
     {
@@ -31,12 +26,12 @@ namespace ReportService.Tests
         /// <summary>id, type, user, entry, days back; the last one is older than the profile's retention.</summary>
         public static readonly (int Id, string Type, string User, string Entry, int Days)[] Events =
         {
-            (1, "Login", "alice", "/docs/a", 6),
-            (2, "Delete", "bob", "/docs/b", 5),
-            (3, "Login", "carol", "/docs/report", 4),
-            (4, "Create", "alice", "/img/x", 3),
-            (5, "Delete", "dave", "/docs/report2", 2),
-            (6, "Delete", "frank", "/docs/report-old", 500),
+            (1, "AUDITEVT_LOGON", "alice", "/docs/a", 6),
+            (2, "AUDITEVT_DELETE_ENTRY", "bob", "/docs/b", 5),
+            (3, "AUDITEVT_LOGON", "carol", "/docs/report", 4),
+            (4, "AUDITEVT_CREATE_DOCUMENT", "alice", "/img/x", 3),
+            (10, "AUDITEVT_DELETE_ENTRY", "dave", "/docs/report2", 2),
+            (6, "AUDITEVT_DELETE_ENTRY", "frank", "/docs/report-old", 500),
         };
 
         public string Root { get; } = Path.Combine(Path.GetTempPath(), "rs-tests-" + Guid.NewGuid().ToString("N"));
@@ -52,16 +47,7 @@ namespace ReportService.Tests
             Environment.SetEnvironmentVariable("FTS_STANDIN_ROOT", Path.Combine(Root, "fts"));
             Directory.SetCurrentDirectory(AppContext.BaseDirectory);
 
-            var catalogId = CatalogSeed.IndexEvents(Root, Events, Now);
-            using (var profiles = new LocalProfileManager(new LocalProfileConfig { ProfileFile = Path.Combine(config, "profiles.json") }))
-            {
-                profiles.SaveProfile(new DataSourceProfile
-                {
-                    DataSource = new RepositorySource(CustomerId, "Repo1") { ServerName = "localhost" },
-                    SearchCatalog = new CatalogDetails { Catalog = catalogId, CatalogName = "Repo1", Initialized = true },
-                    Retention = new RetentionOptions(),
-                }).GetAwaiter().GetResult();
-            }
+            CatalogSeed.ImportEvents(Root, config, Events, Now);
 
             Host = Program.CreateHostBuilder(new[] { "--ConfigFolder", config, "--urls", "http://127.0.0.1:0" }).Build();
             Host.Start();

@@ -57,11 +57,12 @@ namespace ReportService.Tests
         public static TheoryData<string, object[], long[]> Conditions => new()
         {
             { "user = ?", new object[] { "alice" }, new long[] { 1, 4 } },
-            { "user IN (?, ?)", new object[] { "bob", "dave" }, new long[] { 2, 5 } },
+            { "user IN (?, ?)", new object[] { "bob", "dave" }, new long[] { 2, 10 } },
             { "user NOT IN (?, ?)", new object[] { "bob", "dave" }, new long[] { 1, 3, 4 } },
-            { "entry LIKE '%' + ? + '%'", new object[] { "report" }, new long[] { 3, 5 } },
+            { "entry LIKE '%' + ? + '%'", new object[] { "report" }, new long[] { 3, 10 } },
             { "NOT (entry LIKE '%' + ? + '%')", new object[] { "report" }, new long[] { 1, 2, 4 } },
-            { "entry BEGINWITH ?", new object[] { "/docs/r" }, new long[] { 3, 5 } },
+            { "entry BEGINWITH ?", new object[] { "/docs/r" }, new long[] { 3, 10 } },
+            { "event_id > ?", new object[] { "3" }, new long[] { 4, 10 } },
             { "event_time >= ? AND event_time <= ? ", new object[] { Now.AddDays(-5.5).ToString("o"), Now.AddDays(-2.5).ToString("o") }, new long[] { 2, 3, 4 } },
         };
 
@@ -78,9 +79,9 @@ namespace ReportService.Tests
         [Fact]
         public async Task SelectedEventTypesFilterTheSearch()
         {
-            var result = await fixture.ReportClient.Search(Params(events: new[] { "Delete", "Create" }), 1, 10);
+            var result = await fixture.ReportClient.Search(Params(events: new[] { "AUDITEVT_DELETE_ENTRY", "AUDITEVT_CREATE_DOCUMENT" }), 1, 10);
 
-            Assert.Equal(new long[] { 2, 4, 5 }, Ids(result));
+            Assert.Equal(new long[] { 2, 4, 10 }, Ids(result));
         }
 
         [Fact]
@@ -88,7 +89,7 @@ namespace ReportService.Tests
         {
             var result = await fixture.ReportClient.Search(Params(new[] { "entry LIKE '%' + ? + '%'", "entry BEGINWITH ?" }, new object[] { "report", "/docs/report2" }), 1, 10);
 
-            Assert.Equal(new long[] { 5 }, Ids(result));
+            Assert.Equal(new long[] { 10 }, Ids(result));
         }
 
         [Fact]

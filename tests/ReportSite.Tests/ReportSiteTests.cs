@@ -26,11 +26,12 @@ namespace ReportSite.Tests
             this.site = site;
         }
 
-        private static object Query(string filterUser = null, string sortDir = "ASC", string name = null) => new
+        private static object Query(string filterUser = null, string sortDir = "ASC", string name = null, string[] events = null) => new
         {
             repository = SiteFixture.DataSource,
             schemaId = "commonSchema",
             reportName = name,
+            selectedEvents = events ?? new string[0],
             columnDisplayState = new { columnList = new[] { new { colName = "event_id" }, new { colName = "user" }, new { colName = "event_time" } } },
             primarySortCol = "event_id",
             primarySortDir = sortDir,
@@ -145,9 +146,17 @@ namespace ReportSite.Tests
             Assert.Equal(1, (int)bob["total"]);
             Assert.Equal("bob", (string)bob["data"][0]["user"]);
             Assert.Equal("DATETIME", (string)bob["header"][2]["fieldType"]);
+            Assert.Equal(JTokenType.Date, bob["data"][0]["event_time"].Type);
             var all = Json(HttpMethod.Post, "api/Report/Search?page=1&pageSize=2&trackId=s2", Query(sortDir: "DESC"));
             Assert.Equal(3, (int)all["total"]);
             Assert.Equal(new[] { "3", "2" }, all["data"].Select(r => (string)r["event_id"]));
+        }
+
+        [Fact]
+        public void SelectedEventTypesFilterTheSearch()
+        {
+            var deletions = Json(HttpMethod.Post, "api/Report/Search?page=1&pageSize=10&trackId=s3", Query(events: new[] { "AUDITEVT_DELETE_ENTRY" }));
+            Assert.Equal(new[] { "2", "3" }, deletions["data"].Select(r => (string)r["event_id"]));
         }
 
         [Fact]
