@@ -1,4 +1,5 @@
 using Obnevio.AuditAnalytics.ProfileManager.Models;
+using Obnevio.AuditAnalytics.ReportTemplateService.Controllers;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -7,7 +8,7 @@ namespace Obnevio.AuditAnalytics.ImportService;
 
 /// <summary>
 /// The import service's services, its controllers with Newtonsoft JSON (reading data sources by their
-/// type), and the importer run with the host.
+/// type) answering an audit fault with its resource, and the importer run with the host.
 /// </summary>
 public sealed class Startup : ServiceStartup
 {
@@ -18,7 +19,7 @@ public sealed class Startup : ServiceStartup
     public override void ConfigureServices(IServiceCollection serviceCollection)
     {
         base.ConfigureServices(serviceCollection);
-        serviceCollection.AddControllers().AddNewtonsoftJson(options => options.SerializerSettings.Converters.Add(new DataSourceConverter()));
+        serviceCollection.AddControllers(options => options.Filters.Add(new AuditFaultAttribute())).AddNewtonsoftJson(options => options.SerializerSettings.Converters.Add(new DataSourceConverter()));
         serviceCollection.AddHostedService(provider => provider.GetRequiredService<AuditImporterService>());
     }
 }

@@ -8,7 +8,8 @@ namespace Obnevio.AuditAnalytics.ReportService
 {
     /// <summary>
     /// The report service's own endpoints plus the report-template and trustee endpoints of the
-    /// shared libraries; trustees come from the user directory.
+    /// shared libraries, all answering an audit fault with its resource; trustees come from the user
+    /// directory.
     /// </summary>
     public class Startup : ServiceStartup
     {
@@ -20,7 +21,7 @@ namespace Obnevio.AuditAnalytics.ReportService
             var directory = new FileUserDirectory();
             services.AddSingleton<ITrusteeService>(directory);
             services.AddSingleton<ITrusteeAutoComplete>(directory);
-            services.AddControllers()
+            services.AddControllers(options => options.Filters.Add(new ReportTemplateService.Controllers.AuditFaultAttribute()))
                 .AddNewtonsoftJson()
                 .AddApplicationPart(typeof(ReportTemplateService.Controllers.ReportTemplateController).Assembly)
                 .AddApplicationPart(typeof(TrusteeService.Controllers.TrusteeController).Assembly);

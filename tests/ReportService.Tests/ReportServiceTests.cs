@@ -3,11 +3,13 @@ using Obnevio.AuditAnalytics.ReportService.Models;
 using Obnevio.AuditAnalytics.ReportTemplateService.Models;
 using Obnevio.AuditAnalytics.TrusteeService;
 using Obnevio.AuditAnalytics.TrusteeService.Trustee;
+using Obnevio.AuditAnalytics.Utility;
 using System;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.ServiceModel;
 using System.Threading.Tasks;
 using Xunit;
 using static ReportService.Tests.ReportServiceFixture;
@@ -149,6 +151,17 @@ namespace ReportService.Tests
 
             Assert.Contains("Repo1", list);
             Assert.Equal(HttpStatusCode.BadRequest, save.StatusCode);
+        }
+
+        [Fact]
+        public async Task ACheckedFaultReachesTheClientWithItsMessage()
+        {
+            var client = Obnevio.AuditAnalytics.ProfileManager.RemoteClient.CreateNoDiInstance(fixture.Endpoint, "api/v1/");
+
+            var fault = await Assert.ThrowsAsync<FaultException<AuditResource>>(() => client.GetAuditSchemaById("nosuch"));
+
+            Assert.Equal("STR_ERROR_SCHEMA_NOT_AVAILABLE", fault.Detail.EventName);
+            Assert.StartsWith("Schema not available: nosuch", fault.Message);
         }
 
         [Fact]

@@ -58,7 +58,7 @@ namespace Obnevio.AuditAnalytics.ReportTemplateService.Controllers
             => Accessor.DeleteReport(dataSource, reportId, cancellationToken);
     }
 
-    internal sealed class AuditFaultAttribute : ExceptionFilterAttribute
+    public sealed class AuditFaultAttribute : ExceptionFilterAttribute
     {
         public override void OnException(ExceptionContext context)
         {
