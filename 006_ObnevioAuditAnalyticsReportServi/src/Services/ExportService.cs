@@ -37,7 +37,11 @@ namespace Obnevio.AuditAnalytics.ReportService.Services
 
         public async Task<Guid> Raw(RemotableOverallReportParams param, string[] dataSources, string[] headers, string exportFile, CancellationToken cancellationToken = default)
         {
-            var trackId = new Guid(param.OperationId);
+            // The operation id is the track id, so it must be a GUID.
+            if (!Guid.TryParse(param.OperationId, out var trackId))
+            {
+                throw LogHelper.LogWhenThrow(AuditResourceHelper.CreateException(Obnevio.AuditAnalytics.I18n.Properties.ResourceWrapper.WarnMalformedId, param.OperationId));
+            }
             var Status = new ExportStatus
             {
                 StartTime = DateTime.Now
