@@ -31,9 +31,12 @@ namespace Obnevio.AuditAnalytics.WebAuditConfig.Utilities.ManualInjection
             return JsonSerializer.CreateDefault(DataSourceProfile.CoreReaderSettings);
         }
 
-        private static async Task<T> Send<T>(HttpMethod method, string path, object body, string operation, CancellationToken cancellationToken, T fallback = default)
+        /// <summary>
+        /// A null body is sent as no content, unless the endpoint takes one (withBody): then it is sent as JSON null.
+        /// </summary>
+        private static async Task<T> Send<T>(HttpMethod method, string path, object body, string operation, CancellationToken cancellationToken, T fallback = default, bool withBody = false)
         {
-            using var content = body == null ? null : Client.Value.CreateHttpContent(body);
+            using var content = body == null && !withBody ? null : Client.Value.CreateHttpContent(body);
             using var request = Client.Value.BuildRequest(method, path, content);
             return await Client.Value.GetResult(request, operation, cancellationToken, fallback).ConfigureAwait(false);
         }
@@ -72,7 +75,7 @@ namespace Obnevio.AuditAnalytics.WebAuditConfig.Utilities.ManualInjection
             Send(HttpMethod.Get, "config/log-folders", null, nameof(GetAuditLogFolders), cancellationToken, new AuditLogFolder[0]);
 
         public static Task<AuditLogFolderDetails> GetFolderInfo(AuditLogFolder folder, CancellationToken cancellationToken = default) =>
-            Send<AuditLogFolderDetails>(HttpMethod.Post, "config/log-folders/details", folder, nameof(GetFolderInfo), cancellationToken);
+            Send<AuditLogFolderDetails>(HttpMethod.Post, "config/log-folders/details", folder, nameof(GetFolderInfo), cancellationToken, withBody: true);
 
         public static Task<AuditLogFolder[]> AddAuditLogFolders(AuditLogFolderDetails[] folders, CancellationToken cancellationToken = default) =>
             Send(HttpMethod.Post, "config/log-folders", folders, nameof(AddAuditLogFolders), cancellationToken, new AuditLogFolder[0]);
