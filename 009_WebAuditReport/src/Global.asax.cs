@@ -177,7 +177,7 @@ namespace WebAuditReport
                 }
                 Server.ClearError();
             }
-            catch (Exception innerEx)
+            catch (Exception innerEx) when (!(innerEx is ThreadAbortException))
             {
                 LogHelper.Log(AuditResourceHelper.CreateException(ResourceWrapper.WarnErrorpageTransform, innerEx));
                 Response.Redirect($"~/Error");

@@ -100,6 +100,14 @@ namespace ReportSite.Tests
         }
 
         [Fact]
+        public void AThrowingPageShowsTheExceptionPage()
+        {
+            var page = Text(HttpMethod.Get, "reports/predefined/deletions?dataSource=Nowhere(localhost)", status: HttpStatusCode.InternalServerError);
+            Assert.Contains("<h1>Error</h1>", page);
+            Assert.Contains("no permissions", page);
+        }
+
+        [Fact]
         public void ResourcesServeTheUiStrings()
         {
             Assert.Equal("Untitled", (string)Json(HttpMethod.Get, "Resources")["strings"]["UNTITLED"]);
