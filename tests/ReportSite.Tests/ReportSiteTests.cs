@@ -244,6 +244,7 @@ namespace ReportSite.Tests
             {
                 var token = (string)Json(HttpMethod.Post, $"api/Report/Export?type={type}&trackId=e1", Query(name: "Out"));
                 Assert.Equal(1, WaitForStatus($"api/Report/Export?{Ds}&token={token}"));
+                Assert.True(TimeSpan.Parse((string)Json(HttpMethod.Get, $"api/Report/Export?{Ds}&token={token}")["elapsed"]) < TimeSpan.FromMinutes(5));
                 var file = Send(HttpMethod.Get, $"AuditReport/Export?token={token}").Content.ReadAsByteArrayAsync().Result;
                 Assert.True(check(file), type + ": " + Encoding.UTF8.GetString(file.Take(300).ToArray()));
                 Assert.Equal(5, (int)Json(HttpMethod.Get, $"api/Report/Export?{Ds}&token={token}")["state"]);

@@ -40,6 +40,7 @@ namespace WebAuditReport.ExportReport
 
         public override async Task StartExportFunc(ExportEntryArgs arguments)
         {
+            Status.StartTime = System.DateTime.Now;
             var logAttrs = HttpExtensions.GetLogAttributes()
                 .Append("operation_id", Token.GetOperationId().ToString())
                 .Append("at_track_id", arguments.trackId)
