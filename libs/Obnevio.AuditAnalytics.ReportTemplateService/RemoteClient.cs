@@ -68,7 +68,7 @@ namespace Obnevio.AuditAnalytics.ReportTemplateService
 
         public async Task<string> RenameReport(string dataSource, string reportId, string newName, bool force = false, CancellationToken cancellationToken = default)
         {
-            using var request = Request(HttpMethod.Put, dataSource, Segment(reportId) + "/name?newName=" + Uri.EscapeDataString(newName) + $"&force={force}");
+            using var request = Request(HttpMethod.Put, dataSource, Segment(reportId) + "/name?newName=" + Uri.EscapeDataString(newName ?? string.Empty) + $"&force={force}");
             return await GetStringResult(request, nameof(RenameReport), cancellationToken).ConfigureAwait(false);
         }
 

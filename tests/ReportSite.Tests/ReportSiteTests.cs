@@ -209,6 +209,14 @@ namespace ReportSite.Tests
         }
 
         [Fact]
+        public void ABlankReportNameIsRefused()
+        {
+            Assert.Contains("Validation report name invalid", Text(HttpMethod.Post, $"api/SavedReport/Post?reportName=%20&shared=false&{Ds}", Query(), HttpStatusCode.BadRequest));
+            var id = SaveReport("Named");
+            Assert.Contains("Validation report name invalid", Text(HttpMethod.Post, $"api/SavedReport/Rename?reportId={id}&newName=&{Ds}", status: HttpStatusCode.BadRequest));
+        }
+
+        [Fact]
         public void PredefinedReportOpensItsSavedReport()
         {
             var deletions = Json(HttpMethod.Get, $"api/SavedReport/List?{Ds}").Single(r => (string)r["name"] == "Deletions");

@@ -46,11 +46,15 @@ namespace Obnevio.AuditAnalytics.ReportTemplateService.Impl
         }
 
         /// <summary>
-        /// Throws when name is reserved, or when another report of the data source that the user
-        /// sees has it and force may not replace that report; a replaced report is deleted.
+        /// Throws when name is blank or reserved, or when another report of the data source that
+        /// the user sees has it and force may not replace that report; a replaced report is deleted.
         /// </summary>
         private void ClaimName(List<ReportMetadata> list, string dataSource, string reportId, string name, bool force)
         {
+            if (string.IsNullOrWhiteSpace(name))
+            {
+                throw LogHelper.LogWhenThrow(AuditResourceHelper.CreateException(ResourceWrapper.WarnValidationReportNameInvalid, name));
+            }
             if (ReportNameHelper.IsReservedNames(name))
             {
                 throw LogHelper.LogWhenThrow(AuditResourceHelper.CreateException(ResourceWrapper.WarnValidationReportNameReserved, name));
