@@ -101,6 +101,14 @@ namespace ReportSite.Tests
         }
 
         [Fact]
+        public void AThrowingPageShowsTheExceptionPage()
+        {
+            var page = Text(HttpMethod.Get, "reports/predefined/deletions?dataSource=Nowhere(localhost)", status: HttpStatusCode.InternalServerError);
+            Assert.Contains("<h1>Error</h1>", page);
+            Assert.Contains("no permissions", page);
+        }
+
+        [Fact]
         public void ResourcesServeTheUiStrings()
         {
             Assert.Equal("Untitled", (string)Json(HttpMethod.Get, "Resources")["strings"]["UNTITLED"]);
@@ -210,6 +218,14 @@ namespace ReportSite.Tests
         }
 
         [Fact]
+        public void ABlankReportNameIsRefused()
+        {
+            Assert.Contains("Validation report name invalid", Text(HttpMethod.Post, $"api/SavedReport/Post?reportName=%20&shared=false&{Ds}", Query(), HttpStatusCode.BadRequest));
+            var id = SaveReport("Named");
+            Assert.Contains("Validation report name invalid", Text(HttpMethod.Post, $"api/SavedReport/Rename?reportId={id}&newName=&{Ds}", status: HttpStatusCode.BadRequest));
+        }
+
+        [Fact]
         public void PredefinedReportOpensItsSavedReport()
         {
             var deletions = Json(HttpMethod.Get, $"api/SavedReport/List?{Ds}").Single(r => (string)r["name"] == "Deletions");
@@ -245,6 +261,7 @@ namespace ReportSite.Tests
             {
                 var token = (string)Json(HttpMethod.Post, $"api/Report/Export?type={type}&trackId=e1", Query(name: "Out"));
                 Assert.Equal(1, WaitForStatus($"api/Report/Export?{Ds}&token={token}"));
+                Assert.True(TimeSpan.Parse((string)Json(HttpMethod.Get, $"api/Report/Export?{Ds}&token={token}")["elapsed"]) < TimeSpan.FromMinutes(5));
                 var file = Send(HttpMethod.Get, $"AuditReport/Export?token={token}").Content.ReadAsByteArrayAsync().Result;
                 Assert.True(check(file), type + ": " + Encoding.UTF8.GetString(file.Take(300).ToArray()));
                 Assert.Equal(5, (int)Json(HttpMethod.Get, $"api/Report/Export?{Ds}&token={token}")["state"]);
