@@ -64,8 +64,16 @@ namespace Obnevio.FTSClient
         public string CreateCatalog(CatalogConfig config) => Run(list =>
         {
             var id = (config.ID ?? Guid.NewGuid()).ToString("D");
-            if (list.Any(c => Same(c.ID, id) || (!c.Detached && Same(c.Name, config.Name)))) throw Fault(CatalogExists, $"Catalog '{config.Name}' ({id}) exists.");
+            if (list.Any(c => !c.Detached && (Same(c.ID, id) || Same(c.Name, config.Name)))) throw Fault(CatalogExists, $"Catalog '{config.Name}' ({id}) exists.");
+            var detached = list.FirstOrDefault(c => Same(c.ID, id));
             AddCatalog(list, new CatalogEntry { ID = id, Name = config.Name, Path = config.Path, Language = config.Language, IsAutoArchiving = config.IsAutoArchiving });
+            if (detached != null)
+            {
+                // The detached catalog of this id keeps its data under an id of its own, to be attached again from its path.
+                detached.ID = Guid.NewGuid().ToString("D");
+                Directory.Move(Store.DataDir(id), Store.DataDir(detached.ID));
+                Directory.CreateDirectory(Store.DataDir(id));
+            }
             return id;
         }, true);
 

@@ -137,6 +137,18 @@ namespace ConfigSite.Tests
         }
 
         [Fact]
+        public async Task Catalogs_AreCreatedWhenAttachedAtANewFolder()
+        {
+            var id = await site.AddRepository("NewCatalogRepo");
+            await site.Call(HttpMethod.Post, $"api/Catalog/detach?dataSource={id}");
+            var folder = Path.Combine(site.Root, "catalogs", "new");
+            var attached = await site.Call(HttpMethod.Post, $"api/Catalog/attach?dataSource={id}&catalogPath={WebUtility.UrlEncode(folder)}&createIfNotExist=true");
+            Assert.Equal(folder, (string)attached["catalogPath"]);
+            Assert.Equal("Running", (string)attached["catalogStatus"]["status"]);
+            Assert.False((bool)(await site.GetProfile(id))["isDetached"]);
+        }
+
+        [Fact]
         public async Task FirstRun_IsFinishedAndTheServiceAccountShown()
         {
             Assert.False(string.IsNullOrEmpty((string)(await site.Call(HttpMethod.Get, "api/Config/GetServiceAccount"))["displayName"]));
