@@ -3,6 +3,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Web;
 using System.Web.Hosting;
@@ -46,13 +49,40 @@ namespace WebHost
     public sealed class Listener : MarshalByRefObject
     {
         private readonly HttpListener listener = new HttpListener();
+        private TcpListener front;
 
         public override object InitializeLifetimeService() => null;
 
+        /// <summary>
+        /// Mono's listener answers 411 itself to a POST or PUT with neither Content-Length nor Transfer-Encoding (and still hands it
+        /// on), so the port is served by a relay that gives such a request "Content-Length: 0", with the listener behind it.
+        /// </summary>
         public void Start(int port)
         {
-            listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+            front = new TcpListener(IPAddress.Loopback, port);
+            front.Start();
+            var inner = new TcpListener(IPAddress.Loopback, 0);
+            inner.Start();
+            var innerPort = ((IPEndPoint)inner.LocalEndpoint).Port;
+            inner.Stop();
+            listener.Prefixes.Add($"http://127.0.0.1:{innerPort}/");
             listener.Start();
+            new Thread(() =>
+            {
+                while (listener.IsListening)
+                {
+                    TcpClient client;
+                    try
+                    {
+                        client = front.AcceptTcpClient();
+                    }
+                    catch (Exception) when (!listener.IsListening)
+                    {
+                        return;
+                    }
+                    ThreadPool.QueueUserWorkItem(_ => Relay(client, innerPort));
+                }
+            }) { IsBackground = true }.Start();
             new Thread(() =>
             {
                 while (listener.IsListening)
@@ -66,25 +96,110 @@ namespace WebHost
                     {
                         return;
                     }
-                    ThreadPool.QueueUserWorkItem(_ => HttpRuntime.ProcessRequest(new ListenerWorkerRequest(context)));
+                    ThreadPool.QueueUserWorkItem(_ =>
+                    {
+                        // A failing request (e.g. its client gone) ends only itself.
+                        try
+                        {
+                            HttpRuntime.ProcessRequest(new ListenerWorkerRequest(context, port));
+                        }
+                        catch (Exception ex)
+                        {
+                            Console.Error.WriteLine(ex);
+                        }
+                    });
                 }
             }) { IsBackground = true }.Start();
         }
 
         public bool IsListening => listener.IsListening;
 
-        public void Stop() => listener.Close();
+        public void Stop()
+        {
+            listener.Close();
+            front.Stop();
+        }
+
+        /// <summary>Passes a connection's requests to the listener, head by head, and the listener's answers back as they are.</summary>
+        private static void Relay(TcpClient client, int innerPort)
+        {
+            using (client)
+            using (var inner = new TcpClient())
+            {
+                try
+                {
+                    inner.Connect(IPAddress.Loopback, innerPort);
+                    Stream from = new BufferedStream(client.GetStream()), to = inner.GetStream(), back = client.GetStream();
+                    var answers = new Thread(() =>
+                    {
+                        // The listener's end of the connection ends the client's.
+                        try
+                        {
+                            to.CopyTo(back);
+                            client.Client.Shutdown(SocketShutdown.Both);
+                        }
+                        catch (Exception)
+                        {
+                            client.Close();
+                        }
+                    }) { IsBackground = true };
+                    answers.Start();
+                    var buffer = new byte[81920];
+                    for (var head = ReadHead(from); head != null; head = ReadHead(from))
+                    {
+                        var length = Regex.Match(head, @"\r\nContent-Length:\s*(\d+)", RegexOptions.IgnoreCase);
+                        var chunked = Regex.IsMatch(head, @"\r\nTransfer-Encoding:", RegexOptions.IgnoreCase);
+                        if (!length.Success && !chunked && Regex.IsMatch(head, @"^(POST|PUT) ", RegexOptions.IgnoreCase)) head = head.Insert(head.Length - 2, "Content-Length: 0\r\n");
+                        var bytes = Encoding.GetEncoding(28591).GetBytes(head);
+                        to.Write(bytes, 0, bytes.Length);
+                        if (chunked)
+                        {
+                            // The rest of the connection is passed as it is.
+                            from.CopyTo(to);
+                            break;
+                        }
+                        for (long left = length.Success ? long.Parse(length.Groups[1].Value) : 0, read; left > 0; left -= read)
+                        {
+                            read = from.Read(buffer, 0, (int)Math.Min(buffer.Length, left));
+                            if (read == 0) break;
+                            to.Write(buffer, 0, (int)read);
+                        }
+                    }
+                    inner.Client.Shutdown(SocketShutdown.Send);
+                    answers.Join();
+                }
+                catch (Exception)
+                {
+                    // A connection that fails ends only itself.
+                }
+            }
+        }
+
+        /// <summary>Reads a request head up to and with its empty line; null at the connection's end.</summary>
+        private static string ReadHead(Stream from)
+        {
+            var head = new StringBuilder();
+            while (head.Length < 4 || head[head.Length - 1] != '\n' || head[head.Length - 3] != '\n')
+            {
+                var b = from.ReadByte();
+                if (b < 0) return null;
+                head.Append((char)b);
+            }
+            return head.ToString();
+        }
     }
 
     internal sealed class ListenerWorkerRequest : HttpWorkerRequest
     {
         private readonly HttpListenerContext context;
+        private readonly int port;
         private readonly byte[] body;
         private readonly MemoryStream output = new MemoryStream();
 
-        public ListenerWorkerRequest(HttpListenerContext context)
+        public ListenerWorkerRequest(HttpListenerContext context, int port)
         {
             this.context = context;
+            this.port = port;
             using (var buffer = new MemoryStream())
             {
                 context.Request.InputStream.CopyTo(buffer);
@@ -101,7 +216,8 @@ namespace WebHost
         public override string GetRemoteAddress() => context.Request.RemoteEndPoint.Address.ToString();
         public override int GetRemotePort() => context.Request.RemoteEndPoint.Port;
         public override string GetLocalAddress() => context.Request.LocalEndPoint.Address.ToString();
-        public override int GetLocalPort() => context.Request.LocalEndPoint.Port;
+        // The port the relay serves, not the listener's behind it.
+        public override int GetLocalPort() => port;
         public override string GetAppPath() => HttpRuntime.AppDomainAppVirtualPath;
         public override string GetAppPathTranslated() => HttpRuntime.AppDomainAppPath;
         public override string GetFilePath() => GetUriPath();
