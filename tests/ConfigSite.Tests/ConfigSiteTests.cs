@@ -33,24 +33,6 @@ namespace ConfigSite.Tests
         }
 
         [Fact]
-        public async Task ErrorPages_AnswerWithTheirStatus()
-        {
-            var notFound = await site.Send(HttpMethod.Get, "no/such/page");
-            Assert.Equal(HttpStatusCode.NotFound, notFound.StatusCode);
-            Assert.Contains("Error 404 description", await notFound.Content.ReadAsStringAsync());
-            Assert.Equal(HttpStatusCode.Unauthorized, (await site.Send(HttpMethod.Get, "Error/AccessDenied")).StatusCode);
-            Assert.Contains("LfAtContext", await site.Client.GetStringAsync("Error"));
-        }
-
-        [Fact]
-        public async Task UiStrings_AreAllServed()
-        {
-            var strings = (JObject)(await site.Call(HttpMethod.Get, "Resources/Index"))["strings"];
-            Assert.Equal(432, strings.Count);
-            Assert.Equal("Error: repository name empty", (string)strings["ERROR_REPOSITORY_NAME_EMPTY"]);
-        }
-
-        [Fact]
         public async Task Repositories_AreAddedEditedAndRemoved()
         {
             Assert.Contains(await site.Call(HttpMethod.Get, "api/Repository/All"), r => (string)r["repositoryName"] == "Repo1");

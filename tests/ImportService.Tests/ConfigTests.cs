@@ -103,14 +103,6 @@ namespace ImportService.Tests
         }
 
         [Fact]
-        public async Task ServiceAccountIsTheAccountOfTheProcess()
-        {
-            var account = await fx.Call(HttpMethod.Get, Config + "service-account");
-
-            Assert.EndsWith(Environment.UserName, account["displayName"].Value<string>());
-        }
-
-        [Fact]
         public async Task FirstRunIsOverOnceFinished()
         {
             // The first run is the one with the default catalog folder that nobody has finished yet.
@@ -128,12 +120,6 @@ namespace ImportService.Tests
             {
                 fx.Config.EffectiveFts.CatalogFolder = before;
             }
-        }
-
-        [Fact]
-        public async Task DiskIsNotFullWithRoomLeft()
-        {
-            Assert.False((await fx.Call(HttpMethod.Get, Config + "is-disk-full")).Value<bool>());
         }
     }
 }

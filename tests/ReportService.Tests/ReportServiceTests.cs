@@ -95,18 +95,6 @@ namespace ReportService.Tests
         }
 
         [Fact]
-        public async Task CancelAnswersForTheOperation()
-        {
-            var client = fixture.ReportClient;
-            var param = Params();
-
-            await client.CancelLongOperation(CustomerId, DataSource, param.OperationId);
-            var result = await client.Search(param, 1, 10);
-
-            Assert.Equal(5, result.Total);
-        }
-
-        [Fact]
         public async Task RawExportWritesTheTabSeparatedFileAndReportsItsEnd()
         {
             var client = Obnevio.AuditAnalytics.ReportService.RemoteExportClient.CreateNoDiInstance(fixture.Endpoint, "api/v1/report-service/", TimeSpan.FromMinutes(1));

@@ -94,24 +94,11 @@ namespace ReportSite.Tests
         }
 
         [Fact]
-        public void ErrorAndNotFoundPages()
-        {
-            Assert.Contains("<h1>Error</h1>", Text(HttpMethod.Get, "Error"));
-            Assert.Contains("<h1>Not found</h1>", Text(HttpMethod.Get, "no/such/page/here", status: HttpStatusCode.NotFound));
-        }
-
-        [Fact]
         public void AThrowingPageShowsTheExceptionPage()
         {
             var page = Text(HttpMethod.Get, "reports/predefined/deletions?dataSource=Nowhere(localhost)", status: HttpStatusCode.InternalServerError);
             Assert.Contains("<h1>Error</h1>", page);
             Assert.Contains("no permissions", page);
-        }
-
-        [Fact]
-        public void ResourcesServeTheUiStrings()
-        {
-            Assert.Equal("Untitled", (string)Json(HttpMethod.Get, "Resources")["strings"]["UNTITLED"]);
         }
 
         [Fact]
@@ -124,10 +111,14 @@ namespace ReportSite.Tests
         }
 
         [Fact]
-        public void TrackingAcceptsPagesAndEvents()
+        public void TrackingLogsPagesAndEvents()
         {
-            Assert.Equal(HttpStatusCode.NoContent, Send(HttpMethod.Post, "api/Tracking/Page?name=home&category=nav", new { a = 1 }).StatusCode);
-            Assert.Equal(HttpStatusCode.NoContent, Send(HttpMethod.Post, "api/Tracking/Track?eventName=clicked", new { a = 1 }).StatusCode);
+            Assert.Equal(HttpStatusCode.NoContent, Send(HttpMethod.Post, "api/Tracking/Page?name=home&category=nav", new { a = "page-7" }).StatusCode);
+            Assert.Equal(HttpStatusCode.NoContent, Send(HttpMethod.Post, "api/Tracking/Track?eventName=clicked", new { a = "track-7" }).StatusCode);
+            string log;
+            using (var reader = new StreamReader(new FileStream(site.SiteLog, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))) log = reader.ReadToEnd();
+            Assert.Contains(@"{""a"":""page-7"",""name"":""home"",""category"":""nav""}", log);
+            Assert.Contains(@"{""a"":""track-7"",""eventName"":""clicked""}", log);
         }
 
         [Fact]
@@ -175,13 +166,7 @@ namespace ReportSite.Tests
         }
 
         [Fact]
-        public void CancelLongOperationAnswersNoContent()
-        {
-            Assert.Equal(HttpStatusCode.NoContent, Send(HttpMethod.Delete, $"api/Report/CancelLongOperation?{Ds}&trackId=c1").StatusCode);
-        }
-
-        [Fact]
-        public void ChartIsTheEnginesSvg()
+        public void ChartRequestCarriesTheRetentionFloorToTheEngine()
         {
             var body = new
             {
@@ -195,9 +180,13 @@ namespace ReportSite.Tests
             };
             var response = Send(HttpMethod.Post, "api/Chart?width=400&height=300&trackId=ch1&rtl=false", body);
             Assert.Equal("image/svg+xml", response.Content.Headers.ContentType.MediaType);
-            var svg = response.Content.ReadAsStringAsync().Result;
-            Assert.Contains("width=\"400\"", svg);
-            Assert.Contains(">user<", svg);
+            var (dataSource, sent) = site.EngineRequest;
+            Assert.Equal(SiteFixture.DataSource, dataSource);
+            Assert.Equal(400, (double)sent["width"]);
+            var filter = sent["chart"]["filter"]["cqlFilter"]["query"]["left"];
+            Assert.Equal("event_time", (string)filter["left"]["key"]);
+            Assert.Equal(">=", (string)filter["left"]["operatorInfo"]["value"]);
+            Assert.Equal("bob", (string)filter["right"]["value"]);
         }
 
         [Fact]

@@ -5,8 +5,10 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using System.Xml.Linq;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace ReportSite.Tests
@@ -14,7 +16,8 @@ namespace ReportSite.Tests
     /// <summary>
     /// The report site started as its README starts it, in the stand-in web host, from a copy of its
     /// site folder whose web.config points at the report service (run by Backend over three indexed
-    /// events) and at the analytics-engine stand-in, all on free loopback ports.
+    /// events) and at an analytics engine that keeps what the site sends it, and whose log goes to
+    /// site.log, all on free loopback ports.
     /// </summary>
     public sealed class SiteFixture : IDisposable
     {
@@ -29,6 +32,11 @@ namespace ReportSite.Tests
         public string ExportFolder => Path.Combine(Root, "export");
 
         public HttpClient Client { get; }
+
+        public string SiteLog => Path.Combine(Root, "site.log");
+
+        /// <summary>The X-DataSource header and the body of the last request the site sent the analytics engine.</summary>
+        public (string DataSource, JObject Body) EngineRequest { get; private set; }
 
         public SiteFixture()
         {
@@ -52,7 +60,27 @@ namespace ReportSite.Tests
             backend.BeginErrorReadLine();
             WaitFor(new Uri($"http://127.0.0.1:{servicePort}/api/v1/profile/list"));
 
-            engine = AnalyticsEngine.Engine.Start(enginePort);
+            engine = new HttpListener();
+            engine.Prefixes.Add($"http://127.0.0.1:{enginePort}/");
+            engine.Start();
+            new Thread(() =>
+            {
+                while (engine.IsListening)
+                {
+                    try
+                    {
+                        var context = engine.GetContext();
+                        using (var reader = new StreamReader(context.Request.InputStream))
+                            EngineRequest = (context.Request.Headers["X-DataSource"], JObject.Parse(reader.ReadToEnd()));
+                        context.Response.ContentType = "image/svg+xml";
+                        context.Response.Close(Encoding.UTF8.GetBytes("<svg xmlns=\"http://www.w3.org/2000/svg\"/>"), false);
+                    }
+                    catch (Exception) when (!engine.IsListening)
+                    {
+                        return;
+                    }
+                }
+            }) { IsBackground = true }.Start();
 
             var folder = Path.Combine(Root, "site");
             Copy(Path.Combine(repo.FullName, "009_WebAuditReport", "site"), folder);
@@ -62,6 +90,8 @@ namespace ReportSite.Tests
             Set("AnalyticsEngineUri", $"http://127.0.0.1:{enginePort}/");
             Set("ExportFolder", ExportFolder);
             config.Save(Path.Combine(folder, "web.config"));
+            var nlog = Path.Combine(folder, "NLog.config");
+            File.WriteAllText(nlog, File.ReadAllText(nlog).Replace("xsi:type=\"Console\"", $"xsi:type=\"File\" fileName=\"{SiteLog}\""));
             site = WebHost.Program.Serve(folder, sitePort);
 
             Client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }) { BaseAddress = new Uri($"http://127.0.0.1:{sitePort}/"), Timeout = TimeSpan.FromMinutes(2) };

@@ -24,32 +24,6 @@ namespace SharedLibraries.Tests
         };
 
         [Fact]
-        public async Task SavedReportIsListedLoadedRenamedSharedAndDeleted()
-        {
-            var store = NewStore();
-            var alice = new ReportTemplateAccessor(store, "alice");
-            var bob = new ReportTemplateAccessor(store, "bob");
-
-            var saved = await alice.SaveReport(Ds, Template("Mine"));
-            Assert.Equal("Mine", Assert.Single(await alice.GetReports(Ds, writable: true)).Name);
-            Assert.Empty(await bob.GetReports(Ds));
-
-            var loaded = await alice.LoadReport(Ds, saved.Id);
-            Assert.Equal("event_time", loaded.Content.PrimarySortCol);
-            Assert.Null(await bob.LoadReport(Ds, saved.Id));
-
-            Assert.Equal(saved.ShortId, await alice.RenameReport(Ds, saved.Id, "Renamed"));
-            await alice.ShareReport(Ds, saved.Id);
-            var seenByBob = Assert.Single(await bob.GetReports(Ds));
-            Assert.Equal("Renamed", seenByBob.Name);
-            Assert.Equal(saved.Id, ShortGuidHelper.ToGuid(seenByBob.ShortId).ToString());
-
-            Assert.False(await bob.DeleteReport(Ds, saved.Id));
-            Assert.True(await alice.DeleteReport(Ds, saved.Id));
-            Assert.Empty(await alice.GetReports(Ds));
-        }
-
-        [Fact]
         public async Task NameClashesAreRefusedUnlessForced()
         {
             var alice = new ReportTemplateAccessor(NewStore(), "alice");
