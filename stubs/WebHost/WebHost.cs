@@ -67,50 +67,38 @@ namespace WebHost
             inner.Stop();
             listener.Prefixes.Add($"http://127.0.0.1:{innerPort}/");
             listener.Start();
-            new Thread(() =>
+            Accept(front.AcceptTcpClient, client => Relay(client, innerPort));
+            Accept(listener.GetContext, context =>
             {
-                while (listener.IsListening)
+                // A failing request (e.g. its client gone) ends only itself.
+                try
                 {
-                    TcpClient client;
-                    try
-                    {
-                        client = front.AcceptTcpClient();
-                    }
-                    catch (Exception) when (!listener.IsListening)
-                    {
-                        return;
-                    }
-                    ThreadPool.QueueUserWorkItem(_ => Relay(client, innerPort));
+                    HttpRuntime.ProcessRequest(new ListenerWorkerRequest(context, port));
                 }
-            }) { IsBackground = true }.Start();
-            new Thread(() =>
-            {
-                while (listener.IsListening)
+                catch (Exception ex)
                 {
-                    HttpListenerContext context;
-                    try
-                    {
-                        context = listener.GetContext();
-                    }
-                    catch (Exception) when (!listener.IsListening)
-                    {
-                        return;
-                    }
-                    ThreadPool.QueueUserWorkItem(_ =>
-                    {
-                        // A failing request (e.g. its client gone) ends only itself.
-                        try
-                        {
-                            HttpRuntime.ProcessRequest(new ListenerWorkerRequest(context, port));
-                        }
-                        catch (Exception ex)
-                        {
-                            Console.Error.WriteLine(ex);
-                        }
-                    });
+                    Console.Error.WriteLine(ex);
                 }
-            }) { IsBackground = true }.Start();
+            });
         }
+
+        /// <summary>Takes what comes in until the listener is closed, each on a work item of its own.</summary>
+        private void Accept<T>(Func<T> next, Action<T> serve) => new Thread(() =>
+        {
+            while (listener.IsListening)
+            {
+                T item;
+                try
+                {
+                    item = next();
+                }
+                catch (Exception) when (!listener.IsListening)
+                {
+                    return;
+                }
+                ThreadPool.QueueUserWorkItem(_ => serve(item));
+            }
+        }) { IsBackground = true }.Start();
 
         public bool IsListening => listener.IsListening;
 
