@@ -11,10 +11,10 @@ namespace Obnevio.AuditAnalytics.ProfileManager.Models
         Pending = 0,
         Calculating = 1,
         Finished = 2,
-        OK = 3,
-        Init = 4,
-        InProgress = 5,
-        Running = 6,
         Paused = 7,
+        Init = Pending,
+        InProgress = Calculating,
+        Running = Calculating,
+        OK = Finished,
     }
 }

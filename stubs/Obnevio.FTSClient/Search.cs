@@ -114,8 +114,9 @@ namespace Obnevio.FTSClient
     /// <summary>
     /// Evaluates a CQL tree over records. A clause without simple or complex part matches all; "not" is "left and not right".
     /// A clause matches when one of the field's values satisfies the relation. The negated relations (&lt;&gt;, !=, not-in,
-    /// not-like, not-begin-with, not-end-with) match when a value fails the positive one, or with the "document-based" modifier
-    /// when no value satisfies it (also when the field is missing). Comparisons follow the field's indexed type.
+    /// not-like, not-begin-with, not-end-with) match when a value fails the positive one or the field has no value, as with
+    /// the engine option "Assume SearchNull on all searches = Yes"; with the "document-based" modifier they match when no
+    /// value satisfies it (also when the field is missing). Comparisons follow the field's indexed type.
     /// </summary>
     internal static class Search
     {
@@ -221,7 +222,7 @@ namespace Obnevio.FTSClient
             if (!Negated.TryGetValue(relation, out var positive)) return values.Any(v => Satisfies(relation, v, terms, kind, modifiers));
             return modifiers.Any(m => m.Name == "document-based")
                 ? !values.Any(v => Satisfies(positive, v, terms, kind, modifiers))
-                : values.Any(v => !Satisfies(positive, v, terms, kind, modifiers));
+                : values.Count == 0 || values.Any(v => !Satisfies(positive, v, terms, kind, modifiers));
         }
 
         private static bool Satisfies(string relation, string value, string terms, Kind kind, CqlModifier[] modifiers)

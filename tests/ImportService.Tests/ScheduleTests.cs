@@ -37,15 +37,18 @@ namespace ImportService.Tests
         {
             var folder = await AddLogFolder();
             var day = DateTime.UtcNow.ToString("yyyyMMdd");
-            ServiceFixture.WriteLog(folder, $"Rounds-{day}-3600.log", "Rounds", 1, 2);
+            ServiceFixture.WriteLog(folder, $"Rounds-{day}-3600.log", "Rounds", 1);
+            ServiceFixture.WriteLog(folder, $"Rounds-{day}-7200.log", "Rounds", 2);
             var id = await fx.AddProfile("Rounds");
             await fx.WaitFor(async () => await LastEventId(id) == 2);
+            var progress = (await fx.Call(HttpMethod.Get, $"api/v1/import-service/config/profile/{id}/catalog"))["catalogStatus"]["progress"];
+            Assert.Equal((2, 2, 2), (progress["status"].Value<int>(), progress["totalFilesCount"].Value<int>(), progress["indexedFilesCount"].Value<int>()));
 
-            ServiceFixture.WriteLog(folder, $"Rounds-{day}-7200.log", "Rounds", 3, 4);
+            ServiceFixture.WriteLog(folder, $"Rounds-{day}-10800.log", "Rounds", 3, 4);
             await fx.WaitFor(async () => await LastEventId(id) == 4);
 
             var status = await fx.Call(HttpMethod.Get, $"api/v1/profile/{id}/status");
-            Assert.Equal(2, status["files"].Count());
+            Assert.Equal(3, status["files"].Count());
             Assert.Equal(4, await fx.CountEvents(id));
         }
 

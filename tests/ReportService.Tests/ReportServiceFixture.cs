@@ -23,7 +23,7 @@ namespace ReportService.Tests
 
         public static readonly DateTime Now = DateTime.UtcNow;
 
-        /// <summary>id, type, user, entry, days back; the last one is older than the profile's retention.</summary>
+        /// <summary>id, type, user, entry, days back; one has neither user nor entry, the last one is older than the profile's retention.</summary>
         public static readonly (int Id, string Type, string User, string Entry, int Days)[] Events =
         {
             (1, "AUDITEVT_LOGON", "alice", "/docs/a", 6),
@@ -31,6 +31,7 @@ namespace ReportService.Tests
             (3, "AUDITEVT_LOGON", "carol", "/docs/report", 4),
             (4, "AUDITEVT_CREATE_DOCUMENT", "alice", "/img/x", 3),
             (10, "AUDITEVT_DELETE_ENTRY", "dave", "/docs/report2", 2),
+            (5, "AUDITEVT_LOGON", null, null, 1),
             (6, "AUDITEVT_DELETE_ENTRY", "frank", "/docs/report-old", 500),
         };
 

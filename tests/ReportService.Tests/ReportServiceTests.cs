@@ -60,11 +60,12 @@ namespace ReportService.Tests
         {
             { "user = ?", new object[] { "alice" }, new long[] { 1, 4 } },
             { "user IN (?, ?)", new object[] { "bob", "dave" }, new long[] { 2, 10 } },
-            { "user NOT IN (?, ?)", new object[] { "bob", "dave" }, new long[] { 1, 3, 4 } },
+            { "user NOT IN (?, ?)", new object[] { "bob", "dave" }, new long[] { 1, 3, 4, 5 } },
             { "entry LIKE '%' + ? + '%'", new object[] { "report" }, new long[] { 3, 10 } },
-            { "NOT (entry LIKE '%' + ? + '%')", new object[] { "report" }, new long[] { 1, 2, 4 } },
+            { "NOT (entry LIKE '%' + ? + '%')", new object[] { "report" }, new long[] { 1, 2, 4, 5 } },
+            { "user CONTAINS '%' + ? + '%'", new object[] { "alice" }, new long[] { 1, 4 } },
             { "entry BEGINWITH ?", new object[] { "/docs/r" }, new long[] { 3, 10 } },
-            { "event_id > ?", new object[] { "3" }, new long[] { 4, 10 } },
+            { "event_id > ?", new object[] { "3" }, new long[] { 4, 5, 10 } },
             { "event_time >= ? AND event_time <= ? ", new object[] { Now.AddDays(-5.5).ToString("o"), Now.AddDays(-2.5).ToString("o") }, new long[] { 2, 3, 4 } },
         };
 
