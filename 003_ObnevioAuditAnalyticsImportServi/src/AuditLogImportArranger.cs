@@ -79,9 +79,9 @@ namespace Obnevio.AuditAnalytics.ImportService
             {
                 LogHelper.LogWhenThrow(AuditResourceHelper.CreateException(ResourceWrapper.WarnFailedGetLogInfo, e.LogInfo.LocalPath), null);
             }
-            // When the info is null, the logging call above does not return early, so this
-            // dereference fails on a null result.
-            if (string.IsNullOrEmpty(a.RepositoryName))
+            // When the info is null, the logging call above does not return early, so the check
+            // below treats the file as invalid.
+            if (string.IsNullOrEmpty(a?.RepositoryName))
             {
                 throw AuditResourceHelper.CreateException(ResourceWrapper.WarnExceptionParsingInvalidEventFile, e.LogInfo.LocalPath, "Failed to parse");
             }
