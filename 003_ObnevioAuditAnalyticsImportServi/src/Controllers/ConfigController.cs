@@ -145,6 +145,10 @@ namespace Obnevio.AuditAnalytics.ImportService.Controllers
         public async Task StopCatalog(string profileId, CancellationToken cancellationToken = default)
         {
             var profile = await GetProfile(profileId, cancellationToken).ConfigureAwait(false);
+            if (profile == null)
+            {
+                return;
+            }
             await profile.GetExclusiveLock().WaitAsync().ConfigureAwait(false);
             try
             {
