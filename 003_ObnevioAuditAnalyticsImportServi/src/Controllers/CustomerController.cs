@@ -46,9 +46,9 @@ namespace Obnevio.AuditAnalytics.ImportService.Controllers
             {
                 return Ok(new { Message = $"{customerId} is not blocked." });
             }
-            // Except compares with the default comparer, so an entry differing only in case from
-            // customerId stays on the list even though the check above found it.
-            Configuration.CustomerFilter = new CustomerFilters(Configuration.CustomerFilter.IncludeList, existList.Except(new string[] { customerId }).ToArray());
+            // Except ignores case like the check above, so an entry differing only in case from
+            // customerId is removed as well.
+            Configuration.CustomerFilter = new CustomerFilters(Configuration.CustomerFilter.IncludeList, existList.Except(new string[] { customerId }, StringComparer.OrdinalIgnoreCase).ToArray());
             Configuration.Save();
             return Ok(new { Message = $"{customerId} is unblocked now." });
         }
