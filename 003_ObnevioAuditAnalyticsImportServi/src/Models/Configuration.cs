@@ -474,10 +474,9 @@ namespace Obnevio.AuditAnalytics.ImportService.Models
             // file is not replaced and makes loading throw.
             Configuration config = File.Exists(configFile) ? LoadFromFile(configFile) : TryInitDefault(configFile);
             config.ConfigFilePath = configFile;
-            // Fts is read directly rather than through EffectiveFts, so a file without an "Fts"
-            // section throws NullReferenceException here after the path has been set but before
-            // Instance is assigned.
-            config.Fts.IndexServer.InitializeAsGlobalSetting(config.EnforceGlobalFtsSettings);
+            // Read through EffectiveFts, so a file without an "Fts" section uses the default
+            // FTS options here.
+            config.EffectiveFts.IndexServer.InitializeAsGlobalSetting(config.EnforceGlobalFtsSettings);
             Instance = config;
             return config;
         }
