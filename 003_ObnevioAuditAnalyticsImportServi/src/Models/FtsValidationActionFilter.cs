@@ -1,4 +1,5 @@
 using Obnevio.AuditAnalytics.ImportService.Utilities;
+using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Filters;
 using Microsoft.Extensions.DependencyInjection;
@@ -20,7 +21,7 @@ namespace Obnevio.AuditAnalytics.ImportService.Models
 
         /// <summary>
         /// Runs before every filtered FTS action. Any exception from validation requests a host
-        /// shutdown rather than a failed response, and the action itself still proceeds.
+        /// shutdown and returns a failed response, so the action itself does not run.
         /// </summary>
         public void OnActionExecuting(ActionExecutingContext context)
         {
@@ -34,6 +35,7 @@ namespace Obnevio.AuditAnalytics.ImportService.Models
                 // IApplicationLifetime registration would throw here inside the catch.
                 var lifetime = context.HttpContext.RequestServices.GetService<IApplicationLifetime>();
                 lifetime.StopApplication();
+                context.Result = new StatusCodeResult(StatusCodes.Status500InternalServerError);
             }
         }
     }
