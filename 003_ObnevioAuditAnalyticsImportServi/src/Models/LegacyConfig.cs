@@ -169,7 +169,7 @@ namespace Obnevio.AuditAnalytics.ImportService.Models
         /// The text "true" or "false" that determines if this credential is the audit log source.
         /// </summary>
         [XmlAttribute("AuditLogSource")]
-        string isAuditLogSource { get; set; }
+        public string isAuditLogSource { get; set; }
 
         /// <summary>
         /// True if the credential is the audit log source.
