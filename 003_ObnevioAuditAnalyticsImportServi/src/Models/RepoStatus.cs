@@ -17,13 +17,13 @@ namespace Obnevio.AuditAnalytics.ImportService.Models
     public DateTime ErrorNextRunTime { get; set; }
 
     /// <summary>
-    /// The earlier of the normal and error schedules decides when the repository runs next.
+    /// The later of the normal and error schedules decides when the repository runs next.
     /// </summary>
     public DateTime NextRunTime
     {
       get
       {
-        return NormalNextRunTime < ErrorNextRunTime ? NormalNextRunTime : ErrorNextRunTime;
+        return NormalNextRunTime > ErrorNextRunTime ? NormalNextRunTime : ErrorNextRunTime;
       }
     }
 
@@ -58,7 +58,7 @@ namespace Obnevio.AuditAnalytics.ImportService.Models
       ProcessedAt = DateTime.Now;
       Failed = 0;
       NormalNextRunTime = ProcessedAt.AddMilliseconds((double)Configuration.Instance.ScheduleInterval);
-      // After a success the error schedule equals ProcessedAt, so the normal schedule no longer
+      // After a success the error schedule equals ProcessedAt, so the normal schedule
       // drives NextRunTime.
       ErrorNextRunTime = ProcessedAt.AddMilliseconds(GetNextRunTime(0));
       Skipped = 0;
