@@ -74,7 +74,7 @@ namespace Obnevio.AuditAnalytics.ImportService.Utilities
         /// <summary>
         /// Runs the action up to retry times and only retries faults whose ErrorId is one of the
         /// three transient kinds handled below. When every attempt fails with a transient fault,
-        /// the loop ends and the method returns without throwing. An illegal catalog operation is
+        /// the fault from the last attempt is thrown to the caller. An illegal catalog operation is
         /// wrapped and thrown at once. Any other exception passes straight to the caller with no
         /// retry.
         /// </summary>
@@ -89,7 +89,7 @@ namespace Obnevio.AuditAnalytics.ImportService.Utilities
                     action.Invoke();
                     return;
                 }
-                catch (FaultException<FtsFaultContract> ex) when (ex.Detail.ErrorId == Constants.InternalException)
+                catch (FaultException<FtsFaultContract> ex) when (ex.Detail.ErrorId == Constants.InternalException && retry > 0)
                 {
                     LogHelper.DebugLevelLog(ex, LogAttrs);
                     // Internal engine faults wait FtsConstants.ExceptionRetryPeriod before the
@@ -98,7 +98,7 @@ namespace Obnevio.AuditAnalytics.ImportService.Utilities
                     await Task.Delay(FtsConstants.ExceptionRetryPeriod, token);
                     continue;
                 }
-                catch (FaultException<FtsFaultContract> ex) when (ex.Detail.ErrorId == Constants.ServiceBreakers)
+                catch (FaultException<FtsFaultContract> ex) when (ex.Detail.ErrorId == Constants.ServiceBreakers && retry > 0)
                 {
                     LogHelper.DebugLevelLog(ex, LogAttrs);
                     // A tripped service breaker gets its own, separate back-off period before the
@@ -113,7 +113,7 @@ namespace Obnevio.AuditAnalytics.ImportService.Utilities
                     // It is converted to the service's warning exception and thrown after logging.
                     throw LogHelper.LogWhenThrow(AuditResourceHelper.CreateException(ResourceWrapper.WarnIllegalCatalogOperation, ex), LogAttrs);
                 }
-                catch (FaultException<FtsFaultContract> ex) when (ex.Detail.ErrorId == Constants.EngineIsNotRunning)
+                catch (FaultException<FtsFaultContract> ex) when (ex.Detail.ErrorId == Constants.EngineIsNotRunning && retry > 0)
                 {
                     LogHelper.DebugLevelLog(ex, LogAttrs);
                     // WaitCatalog pauses only in cloud mode. On premises, the next attempt follows
@@ -126,8 +126,7 @@ namespace Obnevio.AuditAnalytics.ImportService.Utilities
 
         /// <summary>
         /// Wraps a Func in the Action-based retry by capturing its result. If every attempt fails
-        /// with a retried fault, the caller gets default(T), so a null or zero can mean either
-        /// "nothing found" or "retries exhausted".
+        /// with a retried fault, the fault from the last attempt is thrown to the caller.
         /// </summary>
         private async Task<T> AutoRetry<T>(Func<T> func, int retry = AutoRetryTimes, CancellationToken token = default)
         {
@@ -476,7 +475,7 @@ namespace Obnevio.AuditAnalytics.ImportService.Utilities
                   // call is retried by AutoRetry, which re-runs the whole lambda.
                   return RunInContext(holder, client => client.IndexStreamedProperties(catalogId, records.ToArray(), 0, 0, true, false, ParseErrorAction));
               }, AutoRetryTimes, token).ConfigureAwait(false);
-            // If every attempt hits a retried fault, this returns 0 rather than throwing.
+            // If every attempt hits a retried fault, the last fault is thrown.
             return task.GetAwaiter().GetResult();
         }
 
@@ -557,9 +556,8 @@ namespace Obnevio.AuditAnalytics.ImportService.Utilities
             using var holder = IndexServer.GetConfigClient(Config, catalogId);
             try
             {
-                // If the retried call exhausts its attempts, options is null and the next line
-                // throws a NullReferenceException. This is not caught by the FaultException
-                // handler.
+                // If the retried call exhausts its attempts, the last engine fault is caught by
+                // the FaultException handler below.
                 var options = await AutoRetry(()=> {
                     return RunInContext(holder, client => client.GetAutoArchivingOption(catalogId));
                 }, AutoRetryTimes, token).ConfigureAwait(false);
@@ -718,8 +716,8 @@ namespace Obnevio.AuditAnalytics.ImportService.Utilities
         {
             using var holder = IndexServer.GetIndexClient(Config, catalogId);
             var indexStates = await AutoRetry(() => RunInContext(holder, client => client.ListAutoArchivingCatalogIndexStates(catalogId)), AutoRetryTimes, cancellationToken).ConfigureAwait(false);
-            // Sums DocumentCount across all index states. If retries are exhausted, indexStates is
-            // null and Sum throws.
+            // Sums DocumentCount across all index states. If retries are exhausted, the last
+            // engine fault is thrown.
             return indexStates.Sum(item => item.DocumentCount);
         }
 
@@ -919,8 +917,8 @@ namespace Obnevio.AuditAnalytics.ImportService.Utilities
         {
             using var holder = IndexServer.GetSupervisor(Config);
             var infoList = await AutoRetry(() => RunInContext(holder, client => client.ListCatalogs()), AutoRetryTimes, cancellationToken).ConfigureAwait(false);
-            // Status is carried as the enum's name string. If retries are exhausted, infoList is
-            // null and Select throws.
+            // Status is carried as the enum's name string. If retries are exhausted, the last
+            // engine fault is thrown.
             return infoList.Select(info => new CatalogDetails
             {
                 Catalog = info.ID,
