@@ -1,5 +1,6 @@
 using Obnevio.AuditAnalytics.Utility.Helper;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;
@@ -8,7 +9,7 @@ namespace Obnevio.AuditAnalytics.ImportService.Utilities
 {
     internal static class DiskUsageHelper
     {
-        private static readonly IDictionary<string, string> CatalogPathCache = new Dictionary<string, string>();
+        private static readonly IDictionary<string, string> CatalogPathCache = new ConcurrentDictionary<string, string>();
 
         public static bool IsOverload(string folder)
         {
