@@ -25,9 +25,9 @@ namespace Obnevio.AuditAnalytics.ProfileManager.Models
             // "ab.fts.example".
             get
             {
-                // If the host doesn't already start with the catalog name, 
+                // If a catalog name is set and the host doesn't already start with it, 
                 // prepend the catalog name + "." to form the correct cloud subdomain.
-                if(!base.Host.StartsWith(Catalog))
+                if(Catalog != null && !base.Host.StartsWith(Catalog))
                 {
                     return $"{Catalog}.{base.Host}";
                 }
