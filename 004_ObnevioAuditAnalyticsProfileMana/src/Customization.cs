@@ -195,12 +195,12 @@ namespace Obnevio.AuditAnalytics.ProfileManager.Models
                 // Returns 0 for null so that the hash agrees with Equals, which treats two nulls
                 // as equal.
                 if (obj == null) { return 0; }
-                return string.Join(
-                    separator: "|",
-                    obj.Key ?? string.Empty,
-                    obj.Type ?? string.Empty,
-                    obj.DisplayName ?? string.Empty
-                    ).GetHashCode();
+                unchecked
+                {
+                    return ((StringComparer.OrdinalIgnoreCase.GetHashCode(obj.Key ?? string.Empty) * 397)
+                        ^ StringComparer.OrdinalIgnoreCase.GetHashCode(obj.Type ?? string.Empty)) * 397
+                        ^ (obj.DisplayName ?? string.Empty).GetHashCode();
+                }
             }
         }
 
@@ -226,11 +226,10 @@ namespace Obnevio.AuditAnalytics.ProfileManager.Models
             /// </summary>
             public int GetHashCode(KeyCustomization obj)
             {
-                // The hash uses the case-sensitive string hash, while Equals ignores case. Keys
-                // differing only in case compare equal but can hash differently, so hashed sets
-                // may keep both.
+                // The hash ignores case, matching Equals, so keys differing only in case hash
+                // the same.
                 if (obj == null || string.IsNullOrEmpty(obj.Key)) { return 0; }
-                return obj.Key.GetHashCode();
+                return StringComparer.OrdinalIgnoreCase.GetHashCode(obj.Key);
             }
         }
     }
