@@ -231,7 +231,7 @@ namespace Obnevio.AuditAnalytics.ProfileManager.Models
             DateTime dateLastArchivedLogFile = DateTime.MinValue;
             if (this.ImporterStatus?.GetOldestLog() is AuditLogFile log)
             {
-                dateLastArchivedLogFile = log.EndTimestampUtc;
+                dateLastArchivedLogFile = log.EndTimestampUtc.ToLocalTime();
             }
 
             // StartFrom is parsed only once per instance. Changing StartFrom or Retention
