@@ -63,7 +63,7 @@ namespace Obnevio.AuditAnalytics.ProfileManager.Models
         /// from a generic <see cref="FtsDetails"/> object.
         /// </summary>
         /// <param name="ftsInfo">The source FTS details to copy from.</param>
-        public FtsConfigDetails(FtsDetails ftsInfo)
+        public FtsConfigDetails(FtsDetails ftsInfo) : base(ftsInfo)
         {
             // Copies every connection value from the source. Whatever the source holds, even 0 or
             // null, replaces the attribute defaults.
