@@ -97,9 +97,8 @@ namespace Obnevio.AuditAnalytics.ProfileManager.Models
         {
             if (Files != null)
             {
-                // ToDictionary uses the default case-sensitive comparer here and throws on
-                // duplicate ids, so the loaded cache differs from a new one.
-                AuditLogs = Files.ToDictionary(item => item.Id) ?? new Dictionary<string, AuditLogFile>(StringComparer.OrdinalIgnoreCase);
+                // Ids compare case-insensitively, as in a new cache; for repeated ids the last entry wins.
+                AuditLogs = Files.GroupBy(item => item.Id, StringComparer.OrdinalIgnoreCase).ToDictionary(g => g.Key, g => g.Last(), StringComparer.OrdinalIgnoreCase);
             }
         }
 
@@ -109,17 +108,16 @@ namespace Obnevio.AuditAnalytics.ProfileManager.Models
         }
 
         /// <summary>
-        /// Searches Files, not AuditLogs, so it only sees entries as of the last serialize or
-        /// deserialize.
+        /// Searches the logs currently in the AuditLogs cache.
         /// </summary>
         public bool TryGetByGuid(Guid guid, out AuditLogFile logInfo)
         {
-            if (Files == null)
+            if (AuditLogs == null)
             {
                 logInfo = null;
                 return false;
             }
-            logInfo = Array.Find(Files, f => f.Guid == guid);
+            logInfo = AuditLogs.Values.FirstOrDefault(f => f.Guid == guid);
             return logInfo != null;
         }
 
