@@ -72,8 +72,8 @@ namespace Obnevio.AuditAnalytics.ProfileManager
         private DateTime LastFired = DateTime.Now;
 
         /// <summary>
-        /// Async void because it is an event handler; an exception thrown by LoadData after the
-        /// await is not observed by any caller.
+        /// Async void because it is an event handler; no caller observes its exceptions, so a
+        /// failed reload is logged here and the previous profiles are kept.
         /// </summary>
         private async void ProfileUpdated(object sender, RenamedEventArgs e)
         {
@@ -99,7 +99,14 @@ namespace Obnevio.AuditAnalytics.ProfileManager
             await Task.Delay(100).ConfigureAwait(false);
             // Swaps in a new array, so readers that are already iterating keep the old array and
             // see no partial update.
-            LoadData();
+            try
+            {
+                LoadData();
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Log(ResourceWrapper.DebugGeneralMessage, "Reloading Profiles failed: " + ex.Message);
+            }
         }
 
         /// <summary>
