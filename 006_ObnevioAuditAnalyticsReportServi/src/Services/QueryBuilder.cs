@@ -130,9 +130,9 @@ namespace Obnevio.AuditAnalytics.ReportService.Services
 
         static string GetClauseValue(FtsFieldsHelper fieldsHelper, string index, object value)
         {
-            // The null check must come first, because ToString is called before the type switch
-            // and would throw on a null value.
-            string str = value.ToString();
+            // The null-conditional call is needed, because ToString is called before the type
+            // switch and would throw on a null value.
+            string str = value?.ToString();
             var formatInfo = CultureInfo.GetCultureInfo("en-US").DateTimeFormat;
             switch (fieldsHelper.GetIndexType(index))
             {
@@ -299,7 +299,7 @@ namespace Obnevio.AuditAnalytics.ReportService.Services
                 // The "0" success code is appended once to the not-in list, so excluding error
                 // codes never lets successful rows back in. For example, values 5 and 7 produce
                 // Terms "5|7|0".
-                if (index == "errorCode" && !clauseValues.Any(it => it.ToString() == "0"))
+                if (index == "errorCode" && !clauseValues.Any(it => it == "0"))
                 {
                     //The success condition is errorCode = 0 or succeeded = true
                     //if the filter doesn't include the success condition, add it.
