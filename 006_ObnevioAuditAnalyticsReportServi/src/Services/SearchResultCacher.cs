@@ -142,6 +142,7 @@ internal sealed class SearchResultCacher : ISearchResultCacher, IDisposable
                     //delete search result but keep the session
                     findInCache.Info?.SafelyDeleteSearchResult("Re-search");
                 }
+                OrderedList.Remove((searchInfo.Source.CustomerId, searchInfo.SearchId));
                 customerList.Remove(findInCache);
             }
             findInCache = new CachedSearchInfo
