@@ -201,8 +201,11 @@ public class ConfigurationManager : IDisposable
                 throw LogHelper.LogWhenThrow(AuditResourceHelper.CreateException(
                     ResourceWrapper.WarnConfigurationNoConfigurationFoundInConfigurationKey, configKey));
             }
-            // This write happens outside the lock.
-            firstTimeMatchNamespaceConfig.SetConfig(ns, jToken);
+            // This write happens under the write lock.
+            using (locker.EnterWriteLockHolder())
+            {
+                firstTimeMatchNamespaceConfig.SetConfig(ns, jToken);
+            }
         }
     }
 
