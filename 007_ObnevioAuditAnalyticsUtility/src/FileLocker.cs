@@ -57,14 +57,20 @@ public class FileLocker : IDisposable
             return;
         }
 
-        // LockReadyEvent is only set by a successful Lock of this instance, so unless that
-        // instance is already locked the wait times out and no retry happens.
-        while (LockReadyEvent.WaitOne(milliseconds))
+        // Retries until the lock is obtained or the timeout elapses; failures are logged by TryLock.
+        var deadline = DateTime.UtcNow.AddMilliseconds(milliseconds);
+        while (true)
         {
             if (TryLock())
             {
                 return;
             }
+            var remaining = deadline - DateTime.UtcNow;
+            if (remaining <= TimeSpan.Zero)
+            {
+                break;
+            }
+            Thread.Sleep(Math.Min((int)remaining.TotalMilliseconds + 1, new Random().Next(200, 600)));
         }
         // Throws unless this instance already holds the lock.
         if (!LockReadyEvent.WaitOne(0))
