@@ -145,11 +145,11 @@ namespace Obnevio.AuditAnalytics.Utility.Helper
                     return null;
                 }
 
-                // Returns the direct InnerException rather than the flattened one, so nested
-                // aggregates holding one exception can still come back as an AggregateException.
+                // Returns the flattened inner exception, so nested aggregates holding one exception
+                // come back as that exception.
                 if (flattenedInnerExceptions.Count == 1)
                 {
-                    return aggregateException.InnerException;
+                    return flattenedInnerExceptions.First();
                 }
 
                 // If all the inner exceptions are exactly the same then they're likely from a single source.
