@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace Obnevio.AuditAnalytics.Utility.Helper
 {
@@ -82,11 +83,10 @@ namespace Obnevio.AuditAnalytics.Utility.Helper
             {
                 augmentedField = augmentedField.Substring(1, augmentedField.Length - 2).Replace("\"\"", "\"");
             }
-            // Undoes the escapes in the reverse order of WrapField. A literal "\\n" in the data
-            // can still decode into a newline because \n is replaced before \\.
-            augmentedField = augmentedField.Replace("\\n", "\n");
-            augmentedField = augmentedField.Replace("\\r", "\r");
-            augmentedField = augmentedField.Replace("\\\\", "\\");
+            // Undoes the escapes of WrapField in a single pass, so a literal "\\n" in the data
+            // decodes back to a backslash followed by n.
+            augmentedField = Regex.Replace(augmentedField, @"\\([\\nr])",
+                m => m.Groups[1].Value == "n" ? "\n" : m.Groups[1].Value == "r" ? "\r" : "\\");
             return augmentedField;
         }
     }
