@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -14,10 +15,9 @@ namespace Obnevio.AuditAnalytics.Utility.Helper
         public static readonly string[] SupportedLanguages = new string[] { "en", "ar", "es", "fr", "pt-BR", "it", "zh-Hans", "zh-Hant" };
         public static readonly string[] ChtAlias = new string[] { "zh-cht", "zh-hk", "zh-tw", "zh-mo", "zh-hant-cn" };
         /// <summary>
-        /// The cache is keyed by culture name and is not synchronised, so it assumes calls are not
-        /// concurrent.
+        /// The cache is keyed by culture name and is safe for concurrent calls.
         /// </summary>
-        private static readonly IDictionary<string, string> Cache = new Dictionary<string, string>();
+        private static readonly IDictionary<string, string> Cache = new ConcurrentDictionary<string, string>();
 
         public static string GetLfLang(this CultureInfo culture)
         {
@@ -61,8 +61,8 @@ namespace Obnevio.AuditAnalytics.Utility.Helper
                 lang = culture.TwoLetterISOLanguageName;
             }
 
-            // Add rather than an indexer: a concurrent miss on the same name would throw here.
-            Cache.Add(culture.Name, lang);
+            // An indexer rather than Add: a concurrent miss on the same name stores the same value.
+            Cache[culture.Name] = lang;
 
             return lang;
         }
