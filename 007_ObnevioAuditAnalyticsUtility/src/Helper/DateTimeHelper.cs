@@ -38,9 +38,9 @@ namespace Obnevio.AuditAnalytics.Utility.Helper
                 try
                 {
                     var tz = TimeZoneInfo.FindSystemTimeZoneById(timeZone);
-                    // BaseUtcOffset ignores daylight saving time. For example, a summer date in a
-                    // +1 zone with DST gets +01:00, not +02:00.
-                    return new DateTimeOffset(dateTime, tz.BaseUtcOffset);
+                    // GetUtcOffset accounts for daylight saving time. For example, a summer date in a
+                    // +1 zone with DST gets +02:00.
+                    return new DateTimeOffset(dateTime, tz.GetUtcOffset(dateTime));
                 }
                 catch (Exception ex) when (ex is ArgumentNullException || ex is TimeZoneNotFoundException || ex is InvalidTimeZoneException)
                 {
@@ -60,7 +60,7 @@ namespace Obnevio.AuditAnalytics.Utility.Helper
                 try
                 {
                     var tz = TimeZoneInfo.FindSystemTimeZoneById(timeZone);
-                    return new DateTimeOffset(dateTime, tz.BaseUtcOffset);
+                    return new DateTimeOffset(dateTime, tz.GetUtcOffset(dateTime));
                 }
                 catch (Exception ex) when (ex is ArgumentNullException || ex is TimeZoneNotFoundException || ex is InvalidTimeZoneException)
                 {
@@ -99,7 +99,7 @@ namespace Obnevio.AuditAnalytics.Utility.Helper
             }
 
             // Remove the semicolon suffix that informs client to show full time.
-            timeString = timeString.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries)[0].Trim();
+            timeString = (timeString.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries).FirstOrDefault() ?? string.Empty).Trim();
 
             if (!string.IsNullOrEmpty(timeString) && timeString.EndsWith("ago", StringComparison.OrdinalIgnoreCase))
             {
