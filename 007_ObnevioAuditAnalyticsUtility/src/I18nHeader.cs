@@ -86,23 +86,23 @@ namespace Obnevio.AuditAnalytics.Utility
                 Thread.CurrentThread.CurrentCulture = new CultureInfo(lang);
                 Thread.CurrentThread.CurrentUICulture = new CultureInfo(lang);
 
-                I18n.Properties.LogResource.Culture = new CultureInfo(lang);
-                I18n.Properties.UIResource.Culture = new CultureInfo(lang);
+                I18n.Properties.LogResource.Culture = null;
+                I18n.Properties.UIResource.Culture = null;
             }
         }
 
 
         /// <summary>
-        /// Sets the thread culture and both resource cultures, so logged and UI messages follow the
-        /// caller's locale.
+        /// Sets the thread culture and lets both resources use the thread UI culture, so logged and
+        /// UI messages follow the caller's locale.
         /// </summary>
         void SetupLocale()
         {
             Thread.CurrentThread.CurrentCulture = new CultureInfo(Locale);
             Thread.CurrentThread.CurrentUICulture = new CultureInfo(Locale);
 
-            I18n.Properties.LogResource.Culture = new CultureInfo(Locale);
-            I18n.Properties.UIResource.Culture = new CultureInfo(Locale);
+            I18n.Properties.LogResource.Culture = null;
+            I18n.Properties.UIResource.Culture = null;
         }
 
         class AcceptLanguage
