@@ -133,6 +133,10 @@ namespace Obnevio.AuditAnalytics.Utility
                         {
                             this.tail.Next = null;
                         }
+                        else
+                        {
+                            this.head = null;
+                        }
                     }
                     this.caches.Add(key, cache);
                 }
