@@ -27,7 +27,7 @@ namespace Obnevio.AuditAnalytics.Utility
         /// The contract assembly is loaded from BaseDirectory on first access only; a null
         /// AssemblyName or ServiceName fails at that point, not during construction.
         /// </summary>
-        Lazy<Type> LazyServiceContractType { get; }
+        Lazy<Type> LazyServiceContractType { get; set; }
         public Type ServiceContractType => LazyServiceContractType.Value;
         [DataMember]
         [JsonProperty]
@@ -37,6 +37,11 @@ namespace Obnevio.AuditAnalytics.Utility
         public string EndpointConfigurationName { get; set; } = "search";
         public object ServiceInstance { get; set; }
         public ManagedEndpoint()
+        {
+            this.LazyServiceContractType = new Lazy<Type>(() => Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, this.AssemblyName)).GetType(this.ServiceName));
+        }
+        [OnDeserializing]
+        private void OnDeserializing(StreamingContext context)
         {
             this.LazyServiceContractType = new Lazy<Type>(() => Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, this.AssemblyName)).GetType(this.ServiceName));
         }
