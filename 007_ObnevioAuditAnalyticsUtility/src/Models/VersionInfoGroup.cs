@@ -108,11 +108,14 @@ namespace Obnevio.AuditAnalytics.Utility.Models
 
         public object Clone()
         {
-            // The dictionary is copied without taking the lock that Add uses.
-            return new VersionInfoGroup()
+            // The dictionary is copied under the lock that Add uses.
+            lock (VersionInfos)
             {
-                VersionInfos = this.VersionInfos.ToDictionary(versionInfo => versionInfo.Key, versionInfo => versionInfo.Value.SafeClone())
-            };
+                return new VersionInfoGroup()
+                {
+                    VersionInfos = this.VersionInfos.ToDictionary(versionInfo => versionInfo.Key, versionInfo => versionInfo.Value.SafeClone())
+                };
+            }
         }
 
         public bool IsEmpty => VersionInfos == null || VersionInfos.Count == 0;
