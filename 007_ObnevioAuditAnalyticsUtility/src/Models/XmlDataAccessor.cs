@@ -45,8 +45,8 @@ namespace Obnevio.AuditAnalytics.Utility.Models
 
             try
             {
-                // The stream is not disposed here, so the stream returned by GetTempWriteStream
-                // stays open after writing.
+                // The stream is not disposed here; the caller disposes the stream returned by
+                // GetTempWriteStream after writing.
                 serializer.Serialize(stream, inputObject);
                 return true;
             }
@@ -59,7 +59,10 @@ namespace Obnevio.AuditAnalytics.Utility.Models
 
         public bool Serialize(T inputObject)
         {
-            return Serialize(inputObject, GetTempWriteStream());
+            using (Stream stream = GetTempWriteStream())
+            {
+                return Serialize(inputObject, stream);
+            }
         }
 
         protected abstract Stream GetReadStream();
