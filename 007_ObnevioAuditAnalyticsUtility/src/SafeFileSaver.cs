@@ -107,7 +107,7 @@ namespace Obnevio.AuditAnalytics.Utility
                     LogHelper.Log(ResourceWrapper.WarnUtilityFailedToWriteFile, OriginalFile.FullName);
                 }
 
-                if (!FrameworkHelper.IsExist(OldFile))
+                if (!FrameworkHelper.IsExist(OldFile) && !FrameworkHelper.IsExist(NewFile))
                 {
                     return;
                 }
