@@ -54,7 +54,7 @@ namespace Obnevio.AuditAnalytics.WebAuditConfig.ApiControllers
       // Trustees whose Sid is already allowed or denied are dropped, so a deny is never overridden
       // here and the allowed list gains no duplicate Sids.
       TrusteeInfo[] toApply = trusteeInfos
-        .Where(t => permissions.Denied?.Any(d => d.Sid == t.Sid) == false && permissions.Allowed?.Any(a => a.Sid == t.Sid) == false)
+        .Where(t => permissions.Denied?.Any(d => d.Sid == t.Sid) != true && permissions.Allowed?.Any(a => a.Sid == t.Sid) != true)
         .ToArray();
       permissions.Allowed = (permissions.Allowed ?? new TrusteeInfo[0]).Concat(toApply).ToArray();
       // Only the merged Permissions object is written back; the rest of the profile is not sent.
@@ -115,7 +115,7 @@ namespace Obnevio.AuditAnalytics.WebAuditConfig.ApiControllers
       DataSourceProfile profile = await ManualInjection.ProfileManager.GetProfile(profileId, false, cancellationToken).ConfigureAwait(false);
       Permissions permissions = profile.Permissions ?? new Permissions() { Allowed = new TrusteeInfo[0], Denied = new TrusteeInfo[0] };
       // Deny mirrors allow: the Sid leaves the allowed list before it is added to the denied list.
-      if (permissions.Allowed.Any(t => t.Sid == trusteeInfo.Sid))
+      if (permissions.Allowed?.Any(t => t.Sid == trusteeInfo.Sid) == true)
         permissions.Allowed = permissions.Allowed.Where(t => t.Sid != trusteeInfo.Sid).ToArray();
       // A Sid already denied is not added again, so repeated deny calls leave the list unchanged.
       if (permissions.Denied == null)
