@@ -27,12 +27,11 @@ namespace WebAuditReport
         }
 
         /// <summary>
-        /// data must not be null here; the instance FormatForCSV passes null straight through and
-        /// ToString would throw.
+        /// Null data gives an empty string; the instance FormatForCSV passes null straight through.
         /// </summary>
         private static string ConvertToString(OverallReportParams param, object data)
         {
-            return data.ToString();
+            return data == null ? string.Empty : data.ToString();
         }
         /// <summary>
         /// Resolves a numeric sub-type to localized text for a known event type. Unknown pairs or a
