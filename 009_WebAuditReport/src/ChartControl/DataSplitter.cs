@@ -63,11 +63,9 @@ namespace WebAuditReport.ChartControl
                         }
                     }
 
-                    // This skips one separator ';' and then advances one more character. After a
-                    // prefixed value, a ';' at the very end of the string is not skipped and the
-                    // loop ends.
-                    if (start < s.Length - 1 && s[start] == ';') start++;
-                    start++;
+                    // This skips one separator ';', so the next item starts right after it. A ';'
+                    // at the very end of the string is skipped and the loop ends.
+                    if (start < s.Length && s[start] == ';') start++;
                 }
             }
         }
@@ -85,9 +83,8 @@ namespace WebAuditReport.ChartControl
         {
             stringLength = 0;
             int i;
-            // The loop reads past the end of the string when s is all digits from offset onward,
-            // and indexing then throws.
-            for (i = 0; char.IsDigit(s[offset + i]); ++i)
+            // The loop stops at the end of the string when s is all digits from offset onward.
+            for (i = 0; offset + i < s.Length && char.IsDigit(s[offset + i]); ++i)
             {
                 stringLength *= 10;
                 stringLength += (s[offset + i] - '0');
@@ -95,7 +92,7 @@ namespace WebAuditReport.ChartControl
 
             // A prefix only counts when its length is non-zero and it ends in ':'. Otherwise
             // offset stays where it was, so the caller can read the item as a ';'-delimited value.
-            if (stringLength > 0 && s[offset + i] == ':')
+            if (stringLength > 0 && offset + i < s.Length && s[offset + i] == ':')
             {
                 ++i;
                 offset += i;
