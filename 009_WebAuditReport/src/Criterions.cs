@@ -441,7 +441,7 @@ namespace WebAuditReport
             {
                 // Unlike RenderImpl, the negated SID form has no IS NULL branch, so rows with a
                 // NULL SID are excluded.
-                return !negate
+                return !negate || type == CriterionType.NOT_IN
                     ? $"{string.Format(op, field, "?")}"
                     : $"{"NOT ("}{string.Format(op, field, "?")}{")"}";
             }
@@ -459,7 +459,7 @@ namespace WebAuditReport
                     first = false;
                 }
 
-                var sqlPart = this.negate
+                var sqlPart = this.negate && type != CriterionType.NOT_IN
                     ? $"{"NOT ("}{string.Format(op, field, "?")}{")"}"
                     : $"{string.Format(op, field, "?")}";
                 sb.Append(sqlPart);
