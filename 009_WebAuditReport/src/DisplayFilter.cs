@@ -178,7 +178,14 @@ namespace WebAuditReport
             // CA1305: Specify IFormatProvider
             // Analyzer conclusion is that decimal parsing is locale-agnostic, as JSON requires 
             // decimal, such that is how the audit dbacces outputs the number.
-            return Convert.ToDecimal(data).ToString("0.##");
+            try
+            {
+                return Convert.ToDecimal(data).ToString("0.##");
+            }
+            catch (FormatException)
+            {
+                return base.FormatForCSV(param, data);
+            }
         }
     }
 
