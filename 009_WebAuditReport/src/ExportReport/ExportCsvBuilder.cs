@@ -121,6 +121,11 @@ namespace WebAuditReport.ExportReport
                     if (exportedCell.CellValue == null)
                     {
                         WriteCellValue(string.Empty, columnIndex);
+                        if (exportedCell.CellId == firstDateTimeColumn)
+                        {
+                            columnIndex++;
+                            WriteCellValue(tzString, columnIndex);
+                        }
                     }
                     else if (exportedCell.CellId == "eventSource")
                     {
@@ -161,7 +166,7 @@ namespace WebAuditReport.ExportReport
                             WriteCellValue(tzString, columnIndex);
                         }
                     }
-                    else if (col != null)
+                    else if (col != null && exportedCell.CellId != "auth_type")
                     {
                         // if the celltype is not datatime
                         string filteredValue = col.DisplayFilter.FormatForCSV(Param, exportedCell.CellValue, col.FieldID);
