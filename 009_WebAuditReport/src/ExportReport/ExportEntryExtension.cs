@@ -42,7 +42,7 @@ namespace WebAuditReport.ExportReport
         }
 
         /// <summary>
-        /// An entry that has left the store counts as not canceled; CancelExport deletes the entry
+        /// An entry that has left the store counts as canceled; CancelExport deletes the entry
         /// right after marking it canceled.
         /// </summary>
         public static bool IsCanceled(this ExportEntry entry)
@@ -50,7 +50,7 @@ namespace WebAuditReport.ExportReport
             var status = entry.GetNewestStatus();
             if (status == null)
             {
-                return false;
+                return true;
             }
             return status.State == ExportState.CANCELED;
         }
