@@ -130,6 +130,11 @@ namespace WebAuditReport.ExportReport
                     if (cell.CellValue == null)
                     {
                         worksheet.Cell(rowCount, col).Value = "";
+                        if (cell.CellId == firstDateTimeColumn)
+                        {
+                            col++;
+                            worksheet.Cell(rowCount, col).Value = tzString;
+                        }
                     }
                     else if (cell.CellId == "eventSource")
                     {
@@ -176,7 +181,7 @@ namespace WebAuditReport.ExportReport
                             worksheet.Cell(rowCount, col).Value = tzString;
                         }
                     }
-                    else if (df != null)
+                    else if (df != null && cell.CellId != "auth_type")
                     {
                         string formattedValue = CutoffCellValue(df.DisplayFilter.FormatForCSV(Param, cell.CellValue, df.FieldID));
 
