@@ -197,7 +197,7 @@ namespace WebAuditReport.ExportReport
                                 {
                                     // The auth subtype is formatted using the row's index type
                                     // cell.
-                                    res = AuthenticationEventSubTypeFilter.FormatForCSVForAuthSubType(this.Param, cell.CellValue, row.FirstOrDefault(it => it.CellId == Param.IndexTypeName).ToString());
+                                    res = AuthenticationEventSubTypeFilter.FormatForCSVForAuthSubType(this.Param, cell.CellValue, row.FirstOrDefault(it => it.CellId == Param.IndexTypeName).CellValue?.ToString());
                                 }
                                 else
                                 {
