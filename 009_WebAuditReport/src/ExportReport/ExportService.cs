@@ -25,6 +25,9 @@ namespace WebAuditReport.ExportReport
     {
         private System.Globalization.CultureInfo ExportingCulture { get; }
 
+        [NonSerialized]
+        private bool sourceWritten;
+
         public ExportReportService(string storageId, string customerId, Token token, string reportName = null)
             : base(storageId, customerId, token)
         {
@@ -89,6 +92,7 @@ namespace WebAuditReport.ExportReport
 
                 var sw = Stopwatch.StartNew();
                 long totalRow = 0;
+                sourceWritten = false;
                 var totalSources = dataSources.Length;
                 // Each source gets an equal share of the progress; with 4 sources each call adds
                 // up to 25 points to the completion so far.
@@ -245,9 +249,9 @@ namespace WebAuditReport.ExportReport
             Status.Completion = (int)(5 * progressWeight + overallProgress);
             this.UpdateState();
 
-            // Only the first source writes a header row; later sources are appended to the same
-            // file without one.
-            using (var exportFileBuilder = GetExportBuilder(arguments, param, exporter, overallProgress == 0))
+            // Only the first source with rows writes a header row; later sources are appended to
+            // the same file without one.
+            using (var exportFileBuilder = GetExportBuilder(arguments, param, exporter, !sourceWritten))
             {
                 while (true)
                 {
@@ -280,6 +284,7 @@ namespace WebAuditReport.ExportReport
                         .Search(para, ++pageNum, pageSize)
                         .ConfigureAwait(false);
                     Thread.CurrentThread.CurrentUICulture = ExportingCulture;
+                    Thread.CurrentThread.CurrentCulture = ExportingCulture;
                 }
             }
 
@@ -289,9 +294,9 @@ namespace WebAuditReport.ExportReport
             {
                 string localFile = this.GetLocalFile();
 
-                // The first source replaces any existing destination file; each later source
-                // appends its file to it, so the sources must run in order.
-                if (overallProgress == 0)
+                // The first source with rows replaces any existing destination file; each later
+                // source appends its file to it, so the sources must run in order.
+                if (!sourceWritten)
                 {
                     try
                     {
@@ -335,6 +340,7 @@ namespace WebAuditReport.ExportReport
                 }
             }
 
+            sourceWritten = true;
             // Sets this source's progress to the end of its share. UpdateState throws if the job
             // was canceled meanwhile.
             Status.Completion = (int)(100 * progressWeight + overallProgress);
