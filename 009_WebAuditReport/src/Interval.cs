@@ -37,7 +37,7 @@ namespace WebAuditReport
         public Interval()
         {
             dro = new ClientDateRangeObj();
-            uid = new Random().Next();
+            uid = Guid.NewGuid().GetHashCode();
             m_columnName = "event_time";
         }
 
