@@ -221,6 +221,7 @@ namespace WebAuditReport
             {
                 found.Criterias = LinqHelper.Concat(found.Criterias, criteria).ToArray();
             }
+            preSelectedCriterionSets = null;
             return found;
         }
 
@@ -262,15 +263,15 @@ namespace WebAuditReport
 
         /// <summary>
         /// A dotted id counts as available only when its root column is DYNAMIC, OBJECT or CHANGES.
-        /// The root must be in the list, or First throws.
+        /// A dotted id whose root is not in the list is not available.
         /// </summary>
         private static bool IsColAvailable(IEnumerable<DataField> listAvailCols, string fieldId)
         {
             if (fieldId.Contains('.')) // for nested type
             {
                 string rootId = fieldId.Split('.')[0];
-                DataField schemaRoot = listAvailCols.First(f => f.FieldID == rootId);
-                return schemaRoot.type == DataFieldType.DYNAMIC || schemaRoot.type == DataFieldType.OBJECT || schemaRoot.type == DataFieldType.CHANGES;
+                DataField schemaRoot = listAvailCols.FirstOrDefault(f => f.FieldID == rootId);
+                return schemaRoot != null && (schemaRoot.type == DataFieldType.DYNAMIC || schemaRoot.type == DataFieldType.OBJECT || schemaRoot.type == DataFieldType.CHANGES);
             }
 
             return listAvailCols.Any(f => f.FieldID == fieldId);
