@@ -57,10 +57,26 @@ namespace WebAuditReport.Utilities
                 throw new ArgumentNullException(nameof(schemaId));
             }
 
-            if (!Schemas.TryGetValue(schemaId, out var schemaDetails))
+            SchemaDetails schemaDetails;
+            lock (Schemas)
             {
-                schemaDetails = new SchemaDetails(await ManualInjection.ProfileManager.GetAuditSchemaById(schemaId).ConfigureAwait(false));
-                Schemas.Add(schemaId, schemaDetails);
+                if (Schemas.TryGetValue(schemaId, out schemaDetails))
+                {
+                    return schemaDetails;
+                }
+            }
+
+            schemaDetails = new SchemaDetails(await ManualInjection.ProfileManager.GetAuditSchemaById(schemaId).ConfigureAwait(false));
+            lock (Schemas)
+            {
+                if (Schemas.TryGetValue(schemaId, out var existing))
+                {
+                    schemaDetails = existing;
+                }
+                else
+                {
+                    Schemas.Add(schemaId, schemaDetails);
+                }
             }
 
             return schemaDetails;
