@@ -606,7 +606,7 @@ namespace Obnevio.AuditAnalytics.ProfileManager.Models
 
                 // Must agree with Equals, which ignores case; an Id that differs only by case has
                 // to give the same hash.
-                return obj.Id.SafeGetHashCode();
+                return obj.Id.SafeGetHashCode(StringComparer.OrdinalIgnoreCase);
             }
         }
     }

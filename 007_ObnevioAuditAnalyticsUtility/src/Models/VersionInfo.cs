@@ -37,9 +37,9 @@ namespace Obnevio.AuditAnalytics.Utility.Models
                 {
                     return 0;
                 }
-                // The hash must agree with Equals, but it is built by SafeGetHashCode, which is
-                // not shown to ignore case; names differing only in case could hash differently.
-                return obj.Name.SafeGetHashCode() ^ obj.Version.SafeGetHashCode();
+                // The hash ignores case like Equals, so names differing only in case hash the
+                // same.
+                return obj.Name.SafeGetHashCode(StringComparer.OrdinalIgnoreCase) ^ obj.Version.SafeGetHashCode(StringComparer.OrdinalIgnoreCase);
             }
         }
 
