@@ -60,6 +60,20 @@ namespace ProfileManager.Tests
         }
 
         [Fact]
+        public async Task Profiles_AMalformedFileRenamedIntoPlaceKeepsTheLoadedOnes()
+        {
+            var config = Config;
+            config.FileSystemWatcher = true;
+            using var manager = new LocalProfileManager(config);
+            await manager.AddProfile(Repo("A"));
+            File.WriteAllText(config.ProfileFile + ".edit", "[{ broken");
+            File.Move(config.ProfileFile + ".edit", config.ProfileFile, true);
+            await Task.Delay(1000);
+
+            Assert.Equal("A(SRV)", (await manager.GetProfile("A(SRV)")).Id);
+        }
+
+        [Fact]
         public async Task RepositoryPassword_IsStoredEncryptedAndReadBack()
         {
             var profile = Repo("A");
