@@ -249,7 +249,7 @@ namespace Obnevio.AuditAnalytics.ProfileManager.Models
                         // Example: 7776000 gives 3, so the start is 3 months back. Anything under
                         // 2592000 gives 0, which is now.
                         start = DateTime.Now
-                            .AddMonths(-(Retention.LimitationForIndex / 2592000))
+                            .AddMonths(-(Retention.LimitationForIndex / RetentionOptions.SecondInAMonth))
                             .ToUniversalTime()
                             .ToString("yyyy-MM-ddTHH:mm:ssZ");
                     }

@@ -532,8 +532,8 @@ namespace Obnevio.AuditAnalytics.ImportService.Utilities
                 {
                     // Fallback values used when option or the field is null. They are passed to
                     // the engine unchanged as AgeLimit and Postponement.
-                    var ageLimit = option?.LimitationForIndex?? 1557792000;
-                    var postponement = option?.DeletionDelay ?? 345600;
+                    var ageLimit = option?.LimitationForIndex ?? RetentionOptions.MaxLimitationForIndex;
+                    var postponement = option?.DeletionDelay ?? RetentionOptions.DefaultDeletionDelay;
                     LogHelper.Log(ResourceWrapper.DebugGeneralMessage, LogAttrs.Append("catalog_id", catalogId), $"Setting retention of catalog {catalogId}. AgeLimit: {ageLimit}, Postponement: {postponement}");
                     RunInContext(holder, client => client.SetAutoArchivingOption(catalogId, new AutoArchivingOption { AgeLimit = ageLimit, Postponement= postponement }));
                 }

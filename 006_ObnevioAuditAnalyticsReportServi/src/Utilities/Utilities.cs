@@ -310,7 +310,7 @@ namespace Obnevio.AuditAnalytics.ReportService.Utilities
             // A month is taken as 2592000 seconds (30 days) and integer division drops the
             // remainder, so 7776000 gives 3 months back while anything under 2592000 gives the
             // current time.
-            var date = DateTime.UtcNow.AddMonths(-(ageInSecond / 2592000));
+            var date = DateTime.UtcNow.AddMonths(-(ageInSecond / RetentionOptions.SecondInAMonth));
             // The existing query becomes the right operand of an "and", so every result must also
             // have the event time key later than the computed date.
             query.CqlQuery.Query = new()
