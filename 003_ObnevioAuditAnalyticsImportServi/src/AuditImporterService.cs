@@ -132,12 +132,12 @@ namespace Obnevio.AuditAnalytics.ImportService
             }
             PerfPayloads.Clear();
 
-            await SummerySchedule().ConfigureAwait(false);
+            await SummarySchedule().ConfigureAwait(false);
             // From here on, a failed repository refresh keeps the last known list.
             firstRound = false;
         }
 
-        private async Task SummerySchedule()
+        private async Task SummarySchedule()
         {
             // A status is dropped only when its repository is absent from the refreshed list. In
             // cloud mode it must also not be the general data source name of any known customer.

@@ -166,14 +166,14 @@ namespace Obnevio.AuditAnalytics.ProfileManager.Models
         /// <summary>
         /// Comprehensive comparison (finding if keys have been modified from default).
         /// </summary>
-        public static readonly IEqualityComparer<KeyCustomization> CompleteComparer = new CompleteEquityComparer();
+        public static readonly IEqualityComparer<KeyCustomization> CompleteComparer = new CompleteEqualityComparer();
 
         /// <summary>
         /// Key and Type are matched ignoring case, but DisplayName is matched exactly. A change of
         /// display-name casing alone therefore counts as a modification. A null field hashes the
         /// same as an empty string.
         /// </summary>
-        private class CompleteEquityComparer : IEqualityComparer<KeyCustomization> {
+        private class CompleteEqualityComparer : IEqualityComparer<KeyCustomization> {
 
             /// <summary>
             /// Compares the <see cref="Key"/>,<see cref="Type"/>, and <see cref="DisplayName"/> of two objects.

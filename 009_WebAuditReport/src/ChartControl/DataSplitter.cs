@@ -40,17 +40,17 @@ namespace WebAuditReport.ChartControl
                     else
                     {
                         // For properties that don't have a length prefix.
-                        var nextColonIndex = s.IndexOf(';', start);
+                        var nextSemicolonIndex = s.IndexOf(';', start);
 
                         // If this is not the first character, and there is a semi colon after the first character.
-                        if (nextColonIndex > 0)
+                        if (nextSemicolonIndex > 0)
                         {
                             // Value without a prefix: it runs up to the next ';', and that ';' is
                             // left at start for the separator step below.
-                            val = s.Substring(start, nextColonIndex - start);
+                            val = s.Substring(start, nextSemicolonIndex - start);
                             yield return val;
 
-                            start = nextColonIndex;
+                            start = nextSemicolonIndex;
                         }
                         else
                         {
