@@ -3,7 +3,7 @@ namespace Obnevio.AuditAnalytics.I18n
     public sealed partial class AuditEventSource
     {
         /// <summary>
-        /// Event ids of the events in AuditEventSource.2.cs, the same numbers ResourceWrapper.TryGetResource maps.
+        /// Event ids of the events in AuditEventSource.Events030To058.cs, the same numbers ResourceWrapper.TryGetResource maps.
         /// </summary>
         private static class EventIds
         {
