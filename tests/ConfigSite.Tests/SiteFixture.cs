@@ -41,10 +41,10 @@ namespace ConfigSite.Tests
                 repo = Path.GetDirectoryName(repo.TrimEnd(Path.DirectorySeparatorChar));
             }
             var buildConfiguration = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Parent.Name;
-            var serviceDir = Path.Combine(repo, "003_ObnevioAuditAnalyticsImportServi", "bin", buildConfiguration, "net10.0");
+            var serviceDir = Path.Combine(repo, "Obnevio.AuditAnalytics.ImportService", "bin", buildConfiguration, "net10.0");
 
             var config = Directory.CreateDirectory(Path.Combine(Root, "config")).FullName;
-            File.Copy(Path.Combine(repo, "003_ObnevioAuditAnalyticsImportServi", "config", "ImportService.json"), Path.Combine(config, "ImportService.json"));
+            File.Copy(Path.Combine(repo, "Obnevio.AuditAnalytics.ImportService", "config", "ImportService.json"), Path.Combine(config, "ImportService.json"));
             var reports = Directory.CreateDirectory(Path.Combine(Root, "legacy", "WebAuditReporter", "App_Data", "report_templates", "public")).FullName;
             File.WriteAllText(Path.Combine(reports, "Old report.xml"), "<WebAuditReport><Version>2</Version></WebAuditReport>");
             File.WriteAllText(Path.Combine(Root, "legacy", "Config.xml"), @"<AuditDBServiceConfiguration>
@@ -61,12 +61,12 @@ namespace ConfigSite.Tests
                 ("FTS_STANDIN_ROOT", Path.Combine(Root, "fts")), ("AUDITANALYTICS_REGISTRY_DIR", Path.Combine(Root, "registry")));
 
             var site = Path.Combine(Root, "site");
-            Copy(Path.Combine(repo, "008_ObnevioAuditAnalyticsWebAuditCon", "src"), site);
+            Copy(Path.Combine(repo, "Obnevio.AuditAnalytics.WebAuditConfig", "src"), site);
             var webConfig = Path.Combine(site, "web.config");
             File.WriteAllText(webConfig, Regex.Replace(File.ReadAllText(webConfig), "(key=\"ImportServiceEndpoint\" value=\")[^\"]*", $"${{1}}http://127.0.0.1:{servicePort}/"));
             var sitePort = FreePort();
             Start("mono", $"\"{Path.Combine(repo, "stubs", "WebHost", "bin", buildConfiguration, "net48", "WebHost.exe")}\" \"{site}\" {sitePort}", repo,
-                ("OBNEVIO_REPOSITORIES", Path.Combine(repo, "003_ObnevioAuditAnalyticsImportServi", "config", "repositories.json")));
+                ("OBNEVIO_REPOSITORIES", Path.Combine(repo, "Obnevio.AuditAnalytics.ImportService", "config", "repositories.json")));
 
             Service = new HttpClient { BaseAddress = new Uri($"http://127.0.0.1:{servicePort}/api/v1/import-service/"), Timeout = TimeSpan.FromMinutes(2) };
             Client = new HttpClient { BaseAddress = new Uri($"http://127.0.0.1:{sitePort}/"), Timeout = TimeSpan.FromMinutes(2) };

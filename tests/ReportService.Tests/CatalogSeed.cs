@@ -26,8 +26,8 @@ namespace ReportService.Tests
             var bin = new DirectoryInfo(AppContext.BaseDirectory);
             var repo = bin;
             while (!File.Exists(Path.Combine(repo.FullName, "AuditAnalytics.slnx"))) repo = repo.Parent;
-            var serviceDir = Path.Combine(repo.FullName, "003_ObnevioAuditAnalyticsImportServi", "bin", bin.Parent.Name, "net10.0");
-            var settings = JObject.Parse(File.ReadAllText(Path.Combine(repo.FullName, "003_ObnevioAuditAnalyticsImportServi", "config", "ImportService.json")));
+            var serviceDir = Path.Combine(repo.FullName, "Obnevio.AuditAnalytics.ImportService", "bin", bin.Parent.Name, "net10.0");
+            var settings = JObject.Parse(File.ReadAllText(Path.Combine(repo.FullName, "Obnevio.AuditAnalytics.ImportService", "config", "ImportService.json")));
             settings["Fts"]["CatalogFolder"] = Path.Combine(root, "catalogs");
             File.WriteAllText(Path.Combine(config, "ImportService.json"), settings.ToString());
 

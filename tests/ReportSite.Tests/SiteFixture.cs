@@ -83,7 +83,7 @@ namespace ReportSite.Tests
             }) { IsBackground = true }.Start();
 
             var folder = Path.Combine(Root, "site");
-            Copy(Path.Combine(repo.FullName, "009_WebAuditReport", "site"), folder);
+            Copy(Path.Combine(repo.FullName, "WebAuditReport", "site"), folder);
             var config = XDocument.Load(Path.Combine(folder, "web.config"));
             void Set(string key, string value) => config.Descendants("add").First(a => (string)a.Attribute("key") == key).SetAttributeValue("value", value);
             Set("ReportServiceEndpoint", $"http://127.0.0.1:{servicePort}/");
