@@ -57,7 +57,7 @@ namespace Obnevio.AuditAnalytics.ImportService.Models
       LastSucceed = DateTime.Now;
       ProcessedAt = DateTime.Now;
       Failed = 0;
-      NormalNextRunTime = ProcessedAt.AddMilliseconds((double)Configuration.Instance.ScheduleInterval);
+      NormalNextRunTime = ProcessedAt.AddMilliseconds(Configuration.Instance.ScheduleInterval);
       // After a success the error schedule equals ProcessedAt, so the normal schedule
       // drives NextRunTime.
       ErrorNextRunTime = ProcessedAt.AddMilliseconds(GetNextRunTime(0));
@@ -70,7 +70,7 @@ namespace Obnevio.AuditAnalytics.ImportService.Models
       ++Failed;
       // Backoff doubles per failure and is capped at four intervals: 2, then 4, then 4 times
       // ScheduleInterval.
-      ErrorNextRunTime = ProcessedAt.AddMilliseconds(GetNextRunTime((double)Configuration.Instance.ScheduleInterval * Math.Pow(2, (double)Math.Min(Failed, 2))));
+      ErrorNextRunTime = ProcessedAt.AddMilliseconds(GetNextRunTime(Configuration.Instance.ScheduleInterval * Math.Pow(2, Math.Min(Failed, 2))));
       Skipped = 0;
     }
 

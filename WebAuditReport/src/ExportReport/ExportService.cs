@@ -208,7 +208,7 @@ namespace WebAuditReport.ExportReport
                 .Select(it => Array.Find(param.DataFieldManager.Fields, itt => itt.FieldID == it) ?? Array.Find(allCustomizedFields, itt => itt.FieldID == it))
                 .ToArray();
 
-            DataExporter exporter = new DataExporter(param.Schema, param.SelectedEvents, columns.ToArray());
+            DataExporter exporter = new DataExporter(param.Schema, param.SelectedEvents, columns);
             var para = param.getRemotableOverallReportParams(CustomerId, Token.GetOperationId().ToString());
 
             para.Timeout = arguments.timeout;
