@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Runtime.Caching;
 using System.Threading.Tasks;
@@ -15,7 +16,7 @@ namespace WebAuditReport.Utilities
         /// Keyed by schema id. Entries are never removed, so each schema is fetched once per
         /// process.
         /// </summary>
-        private static readonly Dictionary<string, SchemaDetails> Schemas = new Dictionary<string, SchemaDetails>();
+        private static readonly ConcurrentDictionary<string, SchemaDetails> Schemas = new ConcurrentDictionary<string, SchemaDetails>();
         /// <summary>
         /// Lazy, so the lifetime setting is read on first use. The sliding expiry restarts on each
         /// access.
@@ -57,26 +58,10 @@ namespace WebAuditReport.Utilities
                 throw new ArgumentNullException(nameof(schemaId));
             }
 
-            SchemaDetails schemaDetails;
-            lock (Schemas)
+            if (!Schemas.TryGetValue(schemaId, out var schemaDetails))
             {
-                if (Schemas.TryGetValue(schemaId, out schemaDetails))
-                {
-                    return schemaDetails;
-                }
-            }
-
-            schemaDetails = new SchemaDetails(await ManualInjection.ProfileManager.GetAuditSchemaById(schemaId).ConfigureAwait(false));
-            lock (Schemas)
-            {
-                if (Schemas.TryGetValue(schemaId, out var existing))
-                {
-                    schemaDetails = existing;
-                }
-                else
-                {
-                    Schemas.Add(schemaId, schemaDetails);
-                }
+                schemaDetails = new SchemaDetails(await ManualInjection.ProfileManager.GetAuditSchemaById(schemaId).ConfigureAwait(false));
+                schemaDetails = Schemas.GetOrAdd(schemaId, schemaDetails);
             }
 
             return schemaDetails;
