@@ -25,9 +25,6 @@ namespace WebAuditReport.ExportReport
     {
         private System.Globalization.CultureInfo ExportingCulture { get; }
 
-        [NonSerialized]
-        private bool sourceWritten;
-
         public ExportReportService(string storageId, string customerId, Token token, string reportName = null)
             : base(storageId, customerId, token)
         {
@@ -92,7 +89,6 @@ namespace WebAuditReport.ExportReport
 
                 var sw = Stopwatch.StartNew();
                 long totalRow = 0;
-                sourceWritten = false;
                 var totalSources = dataSources.Length;
                 // Each source gets an equal share of the progress; with 4 sources each call adds
                 // up to 25 points to the completion so far.
@@ -104,7 +100,7 @@ namespace WebAuditReport.ExportReport
                         return;
                     }
 
-                    totalRow += await ExportSingleSource(arguments, dataSources[i], logAttrs, Status.Completion, 1.0 / totalSources).ConfigureAwait(false);
+                    totalRow += await ExportSingleSource(arguments, dataSources[i], logAttrs, Status.Completion, 1.0 / totalSources, totalRow == 0).ConfigureAwait(false);
                     // A source that was canceled or failed to write its file leaves the state
                     // changed, which stops the remaining sources.
                     if (Status.State != ExportState.Landed)
@@ -182,11 +178,12 @@ namespace WebAuditReport.ExportReport
         /// <summary>
         /// Exports one source page by page and returns its row count, or 0 when it is empty,
         /// canceled or its file could not be written. Progress is reported as overallProgress plus
-        /// a share scaled by progressWeight.
+        /// a share scaled by progressWeight. isFirstWithRows is true while no earlier source had
+        /// rows.
         /// </summary>
         private async Task<long> ExportSingleSource(
             ExportEntryArgs arguments, string dataSource,
-            IDictionary<string, object> attrs, float overallProgress, double progressWeight)
+            IDictionary<string, object> attrs, float overallProgress, double progressWeight, bool isFirstWithRows)
         {
             var param = arguments.query;
             // The shared query object is changed in place, so each source overwrites the
@@ -251,7 +248,7 @@ namespace WebAuditReport.ExportReport
 
             // Only the first source with rows writes a header row; later sources are appended to
             // the same file without one.
-            using (var exportFileBuilder = GetExportBuilder(arguments, param, exporter, !sourceWritten))
+            using (var exportFileBuilder = GetExportBuilder(arguments, param, exporter, isFirstWithRows))
             {
                 while (true)
                 {
@@ -296,7 +293,7 @@ namespace WebAuditReport.ExportReport
 
                 // The first source with rows replaces any existing destination file; each later
                 // source appends its file to it, so the sources must run in order.
-                if (!sourceWritten)
+                if (isFirstWithRows)
                 {
                     try
                     {
@@ -340,7 +337,6 @@ namespace WebAuditReport.ExportReport
                 }
             }
 
-            sourceWritten = true;
             // Sets this source's progress to the end of its share. UpdateState throws if the job
             // was canceled meanwhile.
             Status.Completion = (int)(100 * progressWeight + overallProgress);
