@@ -266,6 +266,7 @@ namespace ReportSite.Tests
             Assert.Contains("carol", File.ReadAllText(Path.Combine(site.ExportFolder, "sub", "out.csv")));
             Assert.Equal(HttpStatusCode.NoContent, Send(HttpMethod.Delete, $"api/SavedReport/export/{token}/cancel").StatusCode);
             Assert.Contains("export path", Text(HttpMethod.Post, $"api/SavedReport/{SiteFixture.DataSource}/{id}/export?destFile=../out.csv", status: HttpStatusCode.BadRequest));
+            Assert.Contains("export path", Text(HttpMethod.Post, $"api/SavedReport/{SiteFixture.DataSource}/{id}/export?destFile={site.ExportFolder}2/out.csv", status: HttpStatusCode.BadRequest));
         }
 
         [Fact]
@@ -275,6 +276,7 @@ namespace ReportSite.Tests
             var track = (string)Json(HttpMethod.Post, $"api/SavedReport/{SiteFixture.DataSource}/{id}/raw?destFile=raw.csv");
             Assert.Equal(7, WaitForStatus($"api/SavedReport/raw/{track}/status"));
             Assert.Contains("alice", File.ReadAllText(Path.Combine(site.ExportFolder, "Raw", "raw.csv")));
+            Assert.Contains("export path", Text(HttpMethod.Post, $"api/SavedReport/{SiteFixture.DataSource}/{id}/raw?destFile={site.ExportFolder}2/raw.csv", status: HttpStatusCode.BadRequest));
             Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Get, "api/SavedReport/raw/not-a-guid/status").StatusCode);
         }
 

@@ -359,8 +359,9 @@ namespace WebAuditReport.ApiControllers
 
             System.IO.FileInfo file = new System.IO.FileInfo(exportPath);
             // GetFullPath has already collapsed "." and ".." segments. A name like "..\x.csv"
-            // therefore resolves above the folder and is rejected here.
-            if (!exportPath.StartsWith(AuditConfiguration.ExportFolder))
+            // therefore resolves above the folder and is rejected here, as is a sibling folder
+            // whose name only begins with the export folder's.
+            if (!exportPath.StartsWith(AuditConfiguration.ExportFolder.TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar))
             {
                 throw LogHelper.LogWhenThrow(AuditResourceHelper.CreateException(ResourceWrapper.DebugValidationExportPath, destFile, AuditConfiguration.ExportFolder));
             }
@@ -546,7 +547,7 @@ namespace WebAuditReport.ApiControllers
             try
             {
                 System.IO.FileInfo file = new System.IO.FileInfo(exportPath);
-                if (!exportPath.StartsWith(AuditConfiguration.ExportFolder))
+                if (!exportPath.StartsWith(AuditConfiguration.ExportFolder.TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar))
                 {
                     throw LogHelper.LogWhenThrow(AuditResourceHelper.CreateException(ResourceWrapper.DebugValidationExportPath, destFile, AuditConfiguration.ExportFolder));
                 }
