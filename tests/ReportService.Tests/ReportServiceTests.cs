@@ -111,7 +111,7 @@ namespace ReportService.Tests
         }
 
         [Fact]
-        public async Task RawExportOfNoRowsFails()
+        public async Task RawExportOfNoRowsOrIntoAMissingFolderFails()
         {
             var client = Obnevio.AuditAnalytics.ReportService.RemoteExportClient.CreateNoDiInstance(fixture.Endpoint, "api/v1/report-service/", TimeSpan.FromMinutes(1));
 
@@ -119,6 +119,8 @@ namespace ReportService.Tests
             var status = await WaitForEnd(client, trackId);
 
             Assert.Equal(ExportState.ExportFailed, status.State);
+            trackId = await client.Raw(Params(), new[] { DataSource }, new[] { "Id" }, Path.Combine(fixture.Root, "missing", "x.tsv"));
+            Assert.Equal(ExportState.ExportFailed, (await WaitForEnd(client, trackId)).State);
         }
 
         [Fact]

@@ -69,12 +69,11 @@ namespace Obnevio.AuditAnalytics.ReportService.Services
                 finalExportFile = finalExportFile.Substring(0, idx) + "_" + DateTime.Now.ToString("yyyyMMddHHmmss") + exportFile.Substring(idx);
             }
             var logAttrs = LogHelper.BuildAttributes("operation_id", param.OperationId);
-            // A file that cannot be opened throws here, outside the try. The status then stays at
-            // its initial state.
-            using var output = File.OpenWrite(finalExportFile);
-            using var stream = new StreamWriter(output, Encoding.UTF8);
             try
             {
+                // A file that cannot be opened marks the export failed below.
+                using var output = File.OpenWrite(finalExportFile);
+                using var stream = new StreamWriter(output, Encoding.UTF8);
                 Status.State = ExportState.ExportInProgress;
                 Status.StartTime = DateTime.Now;
                 Status.LastUpdate = DateTime.Now;
