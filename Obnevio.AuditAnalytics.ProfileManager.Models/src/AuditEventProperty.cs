@@ -523,13 +523,12 @@ namespace Obnevio.AuditAnalytics.ProfileManager.Models
                 SubTypes = null;
             }
 
-            // Objects are never filterable; an absent value already gives false through the getter
-            // because OBJECT is not a simple type.
+            // Objects are never filterable, whether or not the schema sets it.
             if (filterable != null)
             {
                 LogHelper.Log(ResourceWrapper.WarnSchemaOptionIgnored, nameof(filterable), Id);
-                filterable = false;
             }
+            filterable = false;
 
             if (showInDialog != null)
             {
